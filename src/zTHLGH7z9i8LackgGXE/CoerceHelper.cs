@@ -7,7 +7,7 @@ namespace zTHLGH7z9i8LackgGXE
     /// Coerce callbacks for dependency properties; each returns a fallback instead of throwing when
     /// the value is not of the expected boxed type.
     /// </summary>
-    internal static class CoerceHelper
+    internal static class ValueCoercion
     {
         internal static object CoerceNonNegativeDouble(DependencyObject d, object value)
         {
@@ -27,7 +27,7 @@ namespace zTHLGH7z9i8LackgGXE
             }
         }
 
-        internal static object CoerceMinimumHundred(DependencyObject d, object value)
+        internal static object CoerceMaxWidth(DependencyObject d, object value)
         {
             try
             {

@@ -8,7 +8,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using TORREBEX.WPF.Core.Dock.Layout;
 using TORREBEX.WPF.Core.Dock.Layout.Util;
-using TORREBEX.WPF.Core.Dock.Serialization;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms.Integration;
@@ -40,6 +39,7 @@ namespace TORREBEX.WPF.Core
                 _layout = value;
                 // Assigning null throws here, before any handler is linked.
                 _layout.Tag = new ExtenInfo() { DllName = DllName, ClassFullName = ClassFullName };
+                _layout.IsFilck = IsFlicker;
                 // Handlers are linked on every assignment. Assigning the same LayoutContent twice
                 // links each handler twice, and LayoutContent_Closed unlinks only one copy from
                 // _layout.
@@ -1206,7 +1206,7 @@ namespace TORREBEX.WPF.Core
 
             // The comparison uses Equals on the pane, so it is true only for the panel's current
             // MainPane.
-            if (LDpane.Equals(this.PluginPanel.MainPane)) return true;
+            if (LDpane.Equals(this.PluginPanel.GetMainDocumentPane())) return true;
 
             return false;
         }
@@ -2635,6 +2635,8 @@ namespace TORREBEX.WPF.Core
             // IsClosed is set after OnPluginClosed returns, so it is still false inside
             // PluginClosed handlers.
             IsClosed = true;
+            // Leaves the panel's full screen once its last plugin has closed.
+            if (PluginPanel != null) PluginPanel.ExitFullScreenIfNoPlugins();
 
             //清理事件处理程序
             UnLinkLayoutContentEvents(_layout);

@@ -18,10 +18,10 @@ using TORREBEX.WPF.Core.Dock.Layout;
 using TORREBEX.WPF.Core.Dock.Layout.Serialization;
 using TORREBEX.WPF.Core.Dock.Layout.Generic;
 using TORREBEX.WPF.Core.Dock.Controls;
-using TORREBEX.WPF.Core.Dock.Constants;
 using System.Windows.Threading;
 using Proxies;
 using Resources;
+using App.Docking.Layout;
 
 namespace TORREBEX.WPF.Core
 {
@@ -1798,7 +1798,7 @@ namespace TORREBEX.WPF.Core
                 LayoutDocumentPaneControl paneControl = pane.GetPaneControl();
                 // Each document pane contributes the empty area of its tab strip, which needs the
                 // pane's control to be realised.
-                result.Add(paneControl.GetEmptyTabPanelRect());
+                result.Add(paneControl.GetTabPanelRect());
             }
             else if (element is LayoutDocumentPaneGroup)
             {

@@ -74,7 +74,7 @@ namespace TORREBEX.WPF.Core
         /// 获取主文档窗格
         /// </summary>
         /// <returns></returns>
-        internal LayoutDocumentPane GetDocumentPane()
+        internal LayoutDocumentPane GetMainDocumentPane()
         {
             return m_layoutDocumentPane;
         }

@@ -33,6 +33,28 @@ namespace TORREBEX.WPF.Core
 
         #endregion
 
+        #region Const
+        /// <summary> Location tag of log lines written by the utilities
+        /// </summary>
+        public const string UI_CTRL_BTN = "UI_CTRL_BTN";
+
+        /// <summary> Multipart form field: {0} field name, {1} value
+        /// </summary>
+        public const string HttpFormParametersTemplate = "Content-Disposition: form-data; name=\"{0}\"\r\n\r\n{1}\r\n";
+
+        /// <summary> Multipart file part header: {0} field name, {1} file name
+        /// </summary>
+        public const string HttpUploadFileParametersTemplate = "Content-Disposition: form-data; name=\"{0}\"; filename=\"{1}\"\r\nContent-Type: application/octet-stream\r\n\r\n";
+
+        /// <summary> Form field carrying the id of an upload
+        /// </summary>
+        public const string RecognizeResultFieldName = "log_id";
+
+        /// <summary> Form field carrying the uploaded file
+        /// </summary>
+        public const string InputFieldName = "file";
+        #endregion
+
         #region Var
         private static readonly object _lock_logger = new object();
 

@@ -12,7 +12,6 @@ namespace TORREBEX.WPF.Core.Dock
     using System.Windows.Media;
     using System.Windows.Threading;
     using TORREBEX.WPF.Core.Dock;
-    using TORREBEX.WPF.Core.UserControls;
     using TORREBEX.WPF.Core.Common;
 
     #endregion
@@ -384,7 +383,7 @@ namespace TORREBEX.WPF.Core.Dock
             // Existing commands are kept, so repeated initialisation does not replace a command
             // that bindings already hold.
             if (FullScreenCommand == null)
-                FullScreenCommand = new Commands.RelayCommand2(new Action<object>(OnFullScreenCommandExecute), new Predicate<object>(OnFullScreenCommandCanExecute));
+                FullScreenCommand = new Commands.RelayCommand2(new Action<object>(ToggleFullScreen), new Predicate<object>(OnFullScreenCommandCanExecute));
             if (MenuCloseCommand == null)
                 MenuCloseCommand = new Commands.RelayCommand2(new Action<object>(OnMenuCloseCommandExecute), new Predicate<object>(OnMenuCloseCommandCanExecute));
 

@@ -1000,6 +1000,15 @@ namespace TORREBEX.WPF.Core.Dock
             DockOutAutoHideWindowControlBackgroundProperty = DependencyProperty.Register(StringTable.StringTable.Get(24112),
             #endregion
                                                                                           typeof(Brush), typeof(DockingManager), new PropertyMetadata(new SolidColorBrush(Colors.Transparent)));
+
+            #region DockOutAutoHideWidthOrHeightProperty
+
+            // Wrapped by PluginDockOutWidthOrHeight: up to 1 a ratio of the manager's size, above 1
+            // a size in device-independent units.
+            DockOutAutoHideWidthOrHeightProperty = DependencyProperty.Register("PluginDockOutWidthOrHeight", typeof(double),
+            #endregion
+                typeof(DockingManager), new PropertyMetadata(0.25));
+
             #region PluginSpliterOpacityProperty
 
             // The splitter is drawn at 0.3 opacity when idle. The dragging opacity below has its
@@ -1421,6 +1430,13 @@ namespace TORREBEX.WPF.Core.Dock
             FullScreenCommandProperty = DependencyProperty.Register(StringTable.StringTable.Get(27334), typeof(ICommand),
             #endregion
                 typeof(DockingManager), new FrameworkPropertyMetadata(null, OnFullScreenCommandChanged, CoerceFullScreenCommand));
+
+            #region FullScreenState
+
+            // Templates bind to this flag; ToggleFullScreen flips it. It starts false.
+            FullScreenStateProperty = DependencyProperty.Register("FullScreenState", typeof(bool),
+            #endregion
+                typeof(DockingManager), new PropertyMetadata(false));
 
 
             #region DropBtnTemplate

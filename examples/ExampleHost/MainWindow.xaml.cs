@@ -1,0 +1,31 @@
+using System.Windows;
+using TORREBEX.WPF.Core;
+
+namespace ExampleHost
+{
+    public partial class MainWindow : Window
+    {
+        private int opened;
+
+        public MainWindow()
+        {
+            InitializeComponent();
+        }
+
+        private void Open_Click(object sender, RoutedEventArgs e)
+        {
+            opened++;
+            UcfContext.PluginOper.OpenPlugin(new PluginOpenParam("ExamplePlugin.dll", "ExamplePlugin.HelloPlugin", "hello" + opened, new object[] { "world " + opened }));
+        }
+
+        private void Save_Click(object sender, RoutedEventArgs e)
+        {
+            UcfContext.PluginOper.SaveLayouts("example");
+        }
+
+        private void Restore_Click(object sender, RoutedEventArgs e)
+        {
+            UcfContext.PluginOper.OpenLayouts("example");
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace TORREBEX.WPF.Core
+{
+    /// <summary>
+    /// Kind of plugin.
+    /// </summary>
+    public enum PluginType
+    {
+        WpfPlugin
+    }
+}

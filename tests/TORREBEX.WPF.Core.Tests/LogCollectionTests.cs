@@ -1,0 +1,129 @@
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+using TORREBEX.Communication;
+using Xunit;
+
+namespace TORREBEX.WPF.Core.Tests
+{
+    /// <summary>
+    /// Start of the log collection on the message bus, and the upload status calls to the server.
+    /// </summary>
+    [Collection(UcfCollection.Name)]
+    public class LogCollectionTests
+    {
+        private static LogStartInfo Info(string userId) => new LogStartInfo
+        {
+            ConfigFile = "client.ini",
+            Address = "127.0.0.1:1",
+            UserID = userId,
+            LogDirList = new List<string>(),
+            Token = "abc"
+        };
+
+        [Fact]
+        public void Start_connects_and_subscribes_to_the_log_topic()
+        {
+            var t2 = new T2DataHandler();
+            try
+            {
+                LogCollectionHandler.Start(Info("u-start"), t2);
+
+                Assert.True(t2.Initialed);
+                Assert.Equal("client.ini", t2.ConfigFile);
+                Assert.True(t2.Connected);
+                Assert.Contains("ICC对象订阅主题（" + ConstantDef.ICC_LogTopicFullName + "）完成", BizLog.Text());
+            }
+            finally
+            {
+                t2.Dispose();
+            }
+        }
+
+        [Fact]
+        public void Start_with_a_missing_field_logs_and_does_not_connect()
+        {
+            var t2 = new T2DataHandler();
+            LogStartInfo info = Info("u-missing");
+            info.Token = "";
+
+            LogCollectionHandler.Start(info, t2);
+
+            Assert.False(t2.Connected);
+            Assert.Contains("[" + ConstantDef.LogMethodName + "] ICC对象启动传入参数有空值", BizLog.Text());
+        }
+
+        [Fact]
+        public void Start_logs_and_rethrows_a_failed_connection()
+        {
+            var t2 = new T2DataHandler();
+            t2.Dispose();
+
+            Assert.Throws<T2CommunicationException>(() => LogCollectionHandler.Start(Info("u-fail"), t2));
+            Assert.Contains("ICC对象创建T2连接失败", BizLog.Text());
+        }
+
+        [Fact]
+        public void UpdateStatus_posts_the_users_status_to_the_status_path()
+        {
+            using (var server = new LoopbackServer("{\"err_no\":0,\"err_info\":\"\",\"data\":null}"))
+            {
+                LogCollectionHandler.UpdateStatus(1, server.Address, "u-update", "abc");
+
+                Received r = server.Single();
+                JObject body = JObject.Parse(r.BodyText);
+                Assert.Equal("POST", r.Method);
+                Assert.Equal(ConstantDef.UpdateStatus_ReqPath, r.Path);
+                Assert.Equal("Token abc", r.Headers["Authorization"]);
+                Assert.Equal("u-update", (string)body["user_id"]);
+                Assert.Equal(1, (int)body["upload_status"]);
+                Assert.Contains("用户（userid:u-update），更新日志状态(upload_status:1)请求成功", BizLog.Text());
+            }
+        }
+
+        [Fact]
+        public void UpdateStatus_logs_a_refusal_of_the_server_and_sends_nothing_with_a_missing_argument()
+        {
+            using (var server = new LoopbackServer("{\"err_no\":-1,\"err_info\":\"denied\"}"))
+            {
+                LogCollectionHandler.UpdateStatus(0, server.Address, "u-refused", "abc");
+                Assert.Contains("用户：u-refused 更新日志状态失败：denied", BizLog.Text());
+
+                LogCollectionHandler.UpdateStatus(0, server.Address, "u-refused", "");
+                LogCollectionHandler.UpdateStatus(0, server.Address, null, "abc");
+                LogCollectionHandler.UpdateStatus(0, "", "u-refused", "abc");
+                Assert.Single(server.Requests);
+            }
+        }
+
+        [Fact]
+        public void GetQueryStatusInfo_reads_the_users_status()
+        {
+            using (var server = new LoopbackServer("{\"err_no\":0,\"err_info\":\"\",\"data\":{\"user_id\":\"u-query\",\"status\":1}}"))
+            {
+                QueryStatusInfo info = LogCollectionHandler.GetQueryStatusInfo(server.Address, "u-query", "abc");
+
+                Received r = server.Single();
+                Assert.Equal("GET", r.Method);
+                Assert.Equal(ConstantDef.QueryStatus_ReqPath + "u-query", r.Path);
+                Assert.Equal("Token abc", r.Headers["Authorization"]);
+                Assert.Equal(0, info.err_no);
+                Assert.Equal("u-query", info.data.user_id);
+                Assert.Equal(1, info.data.status);
+                Assert.Null(info.data.id);
+            }
+        }
+
+        [Fact]
+        public void GetQueryStatusInfo_gives_null_for_a_missing_argument_or_a_failed_request()
+        {
+            using (var server = new LoopbackServer("not json"))
+            {
+                Assert.Null(LogCollectionHandler.GetQueryStatusInfo(server.Address, "", "abc"));
+                Assert.Empty(server.Requests);
+
+                Assert.Null(LogCollectionHandler.GetQueryStatusInfo(server.Address, "u-bad", "abc"));
+                Assert.Contains("[" + ConstantDef.LogMethodName + "] Newtonsoft.Json.JsonReaderException", BizLog.Text());
+            }
+        }
+    }
+}
