@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using TORREBEX.WPF.Core.Common;
 using Xunit;
 
@@ -23,10 +24,17 @@ namespace TORREBEX.WPF.Core.Tests
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
+        /// <summary>
+        /// Made on a thread that has ended, so no stale stack slot (Mono scans stacks
+        /// conservatively) keeps the object alive.
+        /// </summary>
         private static WeakReference MakeFinalizable()
         {
-            return new WeakReference(new Finalizable(), true);
+            WeakReference weak = null;
+            var t = new Thread(() => weak = new WeakReference(new Finalizable(), true));
+            t.Start();
+            t.Join();
+            return weak;
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace TORREBEX.WPF.Core
@@ -18,5 +19,20 @@ namespace TORREBEX.WPF.Core
         /// Removes the plugin from the list of tracked open plugins.
         /// </summary>
         void UpdateOpenedPluginsList(PluginBase plugin);
+
+        /// <summary>
+        /// Opens a plugin into the current panel (the host's call).
+        /// </summary>
+        PluginBase OpenPlugin(PluginOpenParam param);
+
+        /// <summary>
+        /// Saves the current panel's layout under the name (the host's call).
+        /// </summary>
+        IEnumerable<string> SaveLayouts(string name);
+
+        /// <summary>
+        /// Restores the layout saved under the name (the host's call).
+        /// </summary>
+        void OpenLayouts(string name, Func<string, object[]> setInnerParams = null);
     }
 }

@@ -109,19 +109,19 @@ namespace TORREBEX.WPF.Core
             string start = string.Empty;
             string end = string.Empty;
             // Same-day ranges show only hours and minutes in the window, and the file-name part is
-            // "yyyyMMdd HH:mm-yyyyMMdd HH:mm". Ranges that span days use an underscore between
-            // date and time instead of a space.
+            // "yyyyMMdd HHmm-yyyyMMdd HHmm" (no ':', which Windows file names refuse). Ranges that
+            // span days use an underscore between date and time instead of a space.
             if (LogUtil.IsSameDay(strLogStrat, strLogEnd))
             {
                 start = strLogStrat.ToString("HH:mm");
                 end = strLogEnd.ToString("HH:mm");
-                strTime = strLogStrat.ToString("yyyyMMdd HH:mm") + "-" + strLogEnd.ToString("yyyyMMdd HH:mm");
+                strTime = strLogStrat.ToString("yyyyMMdd HHmm") + "-" + strLogEnd.ToString("yyyyMMdd HHmm");
             }
             else
             {
                 start = strLogStrat.ToString("yyyy-MM-dd HH:mm");
                 end = strLogEnd.ToString("yyyy-MM-dd HH:mm");
-                strTime = strLogStrat.ToString("yyyyMMdd_HH:mm") + "-" + strLogEnd.ToString("yyyyMMdd_HH:mm");
+                strTime = strLogStrat.ToString("yyyyMMdd_HHmm") + "-" + strLogEnd.ToString("yyyyMMdd_HHmm");
             }
 
             // The callback does not run on the UI thread, so the window is created through the

@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using TORREBEX.WPF.Core.Dock.Layout;
-using TORREBEX.WPF.Core.Dock.Layout.Util;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms.Integration;

@@ -590,7 +590,7 @@ namespace TORREBEX.WPF.Core
             bool isOpenNoActive = openParam.IsOpenNoActive;
             if (string.IsNullOrWhiteSpace(pluginId)) throw new PluginException(string.Format(OpenPluginIdNullMessage, dllName, classFullName));
 
-            var result = RegisterPlugin(dllName, classFullName);
+            var result = RegisterPlugin(dllName, classFullName, throwException);
 
             openParam.SetTargetType(result.GetResultType());
 
@@ -612,7 +612,7 @@ namespace TORREBEX.WPF.Core
 
             }
 
-            PluginBase plu = OpenPluginbyPanelID(panelID, openParam, true, throwException);
+            PluginBase plu = OpenPluginbyPanelID(panelID, openParam, throwException, throwException);
             return plu;
         }
 
@@ -982,7 +982,7 @@ namespace TORREBEX.WPF.Core
             bool isOpenNoActive = openParam.IsOpenNoActive;
             if (string.IsNullOrWhiteSpace(pluginId)) throw new PluginException(string.Format(OpenPluginIdNullMessage, dllName, classFullName));
 
-            var result = RegisterPlugin(dllName, classFullName);
+            var result = RegisterPlugin(dllName, classFullName, throwException);
             openParam.SetTargetType(result.GetResultType());
 
             PluginBase plugin = GetPlugin(pluginId, classFullName);

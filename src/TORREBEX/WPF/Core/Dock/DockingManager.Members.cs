@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using TORREBEX.WPF.Core.Dock.Controls;
 using TORREBEX.WPF.Core.Dock.Layout;
 using TORREBEX.WPF.Core.Dock.Themes;
 
@@ -472,7 +473,7 @@ namespace TORREBEX.WPF.Core.Dock
         /// </summary>
         public DockingManager()
         {
-            Layout = new LayoutRoot { RootPanel = new LayoutPanel() };
+            Layout = new LayoutRoot();
             InitializeCommands();
             UcfContext.EventAggregator.Subscribe(this);
         }
@@ -570,11 +571,27 @@ namespace TORREBEX.WPF.Core.Dock
         }
 
         /// <summary>
+        /// Tears down the UI; its document pane controls stop following this manager's property
+        /// changes, since their layout may lose its manager.
+        /// </summary>
+        private void ReleaseUI()
+        {
+            DetachUI();
+            if (PropertyChanged != null)
+            {
+                foreach (PropertyChangedEventHandler handler in PropertyChanged.GetInvocationList())
+                {
+                    if (handler.Target is LayoutDocumentPaneControl) PropertyChanged -= handler;
+                }
+            }
+        }
+
+        /// <summary>
         /// Tears down the UI and builds it again for the current Layout.
         /// </summary>
         private void RebuildUI()
         {
-            DetachUI();
+            ReleaseUI();
             BuildUI();
         }
 
@@ -695,7 +712,7 @@ namespace TORREBEX.WPF.Core.Dock
             if (oldLayout != null)
             {
                 oldLayout.PropertyChanged -= manager.OnLayoutRootPropertyChanged;
-                manager.DetachUI();
+                manager.ReleaseUI();
                 oldLayout.Manager = null;
             }
             LayoutRoot newLayout = (LayoutRoot)e.NewValue;
@@ -709,7 +726,7 @@ namespace TORREBEX.WPF.Core.Dock
         /// </summary>
         private static object CoerceLayoutValue(DependencyObject d, object value)
         {
-            return value ?? new LayoutRoot { RootPanel = new LayoutPanel() };
+            return value ?? new LayoutRoot();
         }
 
         /// <summary>
@@ -732,12 +749,12 @@ namespace TORREBEX.WPF.Core.Dock
         }
 
         /// <summary>
-        /// Each item of a new documents source becomes a document of the first document pane.
+        /// Each item of a new documents source becomes a document of the main document pane.
         /// </summary>
         private static void OnDocumentsSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             DockingManager manager = (DockingManager)d;
-            manager.ChangeSource((IEnumerable)e.OldValue, (IEnumerable)e.NewValue, a => manager.Layout.Descendents().OfType<LayoutDocumentPane>().First().Children.Add(a));
+            manager.ChangeSource((IEnumerable)e.OldValue, (IEnumerable)e.NewValue, a => manager.Layout.GetMainDocumentPane().Children.Add(a));
         }
 
         /// <summary>

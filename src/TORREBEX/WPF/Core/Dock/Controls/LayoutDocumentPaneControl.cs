@@ -169,7 +169,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 			model.Attach(this);
 			SetBinding(global::System.Windows.Controls.ItemsControl.ItemsSourceProperty, new global::System.Windows.Data.Binding("Children")
 			{
-				Source = this
+				Source = model
 			});
 			SetBinding(global::System.Windows.FrameworkElement.FlowDirectionProperty, new global::System.Windows.Data.Binding("FlowDirection")
 			{
@@ -490,6 +490,14 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 				return new global::DockSplitLineTabs.SplitLineDocumentTabItem();
 			}
 			return new global::DockUnfocusableTabs.UnfocusableTabItem();
+		}
+
+		/// <summary>Gives each tab the plugin context menu of its content.</summary>
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		protected override void PrepareContainerForItemOverride(global::System.Windows.DependencyObject element, object item)
+		{
+			base.PrepareContainerForItemOverride(element, item);
+			PluginContextMenu.Attach((global::System.Windows.FrameworkElement)element, item as global::TORREBEX.WPF.Core.Dock.Layout.LayoutContent, false);
 		}
 
 		/// <summary>Gets the tab panel rect.</summary>

@@ -1,0 +1,236 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using TORREBEX.WPF.Core.Dock.Layout;
+
+namespace TORREBEX.WPF.Core.Dock.Controls
+{
+    /// <summary>
+    /// Floating window of anchorables. Its caption shows the title and the lock, minimise,
+    /// maximise and close boxes; the first three are shown as the manager's FloatWindowShow…
+    /// properties (and, for minimise and maximise, every plugin's own) say.
+    /// </summary>
+    [TemplatePart(Name = "PART_Caption", Type = typeof(FrameworkElement))]
+    public class LayoutAnchorableFloatingWindowControl : LayoutFloatingWindowControl
+    {
+        /// <summary>The floating window model.</summary>
+        private readonly LayoutAnchorableFloatingWindow model;
+
+        /// <summary>The manager the window belongs to.</summary>
+        private readonly DockingManager manager;
+
+        /// <summary>The plugins whose box settings are followed.</summary>
+        private readonly List<PluginBase> plugins;
+
+        /// <summary>The content whose floating size the window follows.</summary>
+        private readonly LayoutContent firstContent;
+
+        private FrameworkElement lockBox;
+
+        private FrameworkElement minimizeBox;
+
+        private FrameworkElement maximizeBox;
+
+        internal LayoutAnchorableFloatingWindowControl(LayoutAnchorableFloatingWindow model, DockingManager manager)
+        {
+            this.model = model;
+            this.manager = manager;
+            firstContent = Contents.FirstOrDefault();
+            plugins = Contents.Select(c => c.Content).OfType<PluginBase>().ToList();
+            if (firstContent != null)
+            {
+                Title = firstContent.Title;
+                firstContent.PropertyChanged += FirstContent_PropertyChanged;
+            }
+            Content = manager.CreateUIElementForModel(model.RootPanel);
+            manager.AddFloatWindowShowLockBoxChanged(Boxes_Changed);
+            manager.AddFloatWindowShowMaximizeBoxChanged(Boxes_Changed);
+            manager.AddFloatWindowShowMinimizeBoxChanged(Boxes_Changed);
+            foreach (PluginBase plugin in plugins)
+            {
+                plugin.AddMaximizeBoxChangedHandler(Boxes_Changed);
+                plugin.AddMinimizeBoxChangedHandler(Boxes_Changed);
+            }
+        }
+
+        /// <summary>
+        /// Gets the floating window model shown by this window.
+        /// </summary>
+        public override ILayoutElement Model
+        {
+            get { return model; }
+        }
+
+        /// <summary>The contents of the floating window.</summary>
+        private IEnumerable<LayoutContent> Contents
+        {
+            get { return model.Descendents().OfType<LayoutContent>(); }
+        }
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            if (GetTemplateChild("PART_Caption") is FrameworkElement caption)
+            {
+                caption.MouseLeftButtonDown += Caption_MouseLeftButtonDown;
+                if (firstContent != null)
+                {
+                    PluginContextMenu.Attach(caption, firstContent, true);
+                }
+            }
+            lockBox = GetTemplateChild("PART_LockBox") as FrameworkElement;
+            minimizeBox = GetTemplateChild("PART_MinimizeBox") as FrameworkElement;
+            maximizeBox = GetTemplateChild("PART_MaximizeBox") as FrameworkElement;
+            if (minimizeBox is ButtonBase minimizeButton)
+            {
+                minimizeButton.Click += (sender, e) => { if (!IsLocked) WindowState = WindowState.Minimized; };
+            }
+            if (maximizeBox is ButtonBase maximizeButton)
+            {
+                maximizeButton.Click += (sender, e) => ToggleMaximized();
+            }
+            if (GetTemplateChild("PART_CloseBox") is ButtonBase closeButton)
+            {
+                closeButton.Click += (sender, e) => Close();
+            }
+            UpdateBoxes();
+        }
+
+        private void Boxes_Changed(object sender, EventArgs e)
+        {
+            UpdateBoxes();
+        }
+
+        /// <summary>
+        /// Shows or hides the lock, minimise and maximise boxes.
+        /// </summary>
+        private void UpdateBoxes()
+        {
+            if (lockBox != null)
+            {
+                lockBox.Visibility = manager.FloatWindowShowLockBox ? Visibility.Visible : Visibility.Collapsed;
+            }
+            if (minimizeBox != null)
+            {
+                minimizeBox.Visibility = manager.FloatWindowShowMinimizeBox && plugins.All(p => p.FloatWindowShowMinimizeBox) ? Visibility.Visible : Visibility.Collapsed;
+            }
+            if (maximizeBox != null)
+            {
+                maximizeBox.Visibility = manager.FloatWindowShowMaximizeBox && plugins.All(p => p.FloatWindowShowMaximizeBox) ? Visibility.Visible : Visibility.Collapsed;
+            }
+        }
+
+        private void ToggleMaximized()
+        {
+            if (!IsLocked)
+            {
+                WindowState = WindowState == WindowState.Maximized ? WindowState.Normal : WindowState.Maximized;
+            }
+        }
+
+        /// <summary>
+        /// Dragging the caption moves the window, a double-click maximises or restores it (when
+        /// the maximise box is shown); neither while locked.
+        /// </summary>
+        private void Caption_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            if (e.ClickCount == 2)
+            {
+                if (maximizeBox == null || maximizeBox.Visibility == Visibility.Visible)
+                {
+                    ToggleMaximized();
+                }
+            }
+            else if (!IsLocked)
+            {
+                DragMove();
+            }
+        }
+
+        /// <summary>
+        /// The window follows later changes of its content's floating size.
+        /// </summary>
+        private void FirstContent_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "FloatingWidth" && firstContent.FloatingWidth > 0)
+            {
+                Width = firstContent.FloatingWidth;
+            }
+            else if (e.PropertyName == "FloatingHeight" && firstContent.FloatingHeight > 0)
+            {
+                Height = firstContent.FloatingHeight;
+            }
+        }
+
+        /// <summary>
+        /// Unless the layout closes the window, each content's float window closing handlers run
+        /// and may cancel.
+        /// </summary>
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            base.OnClosing(e);
+            if (e.Cancel || IsClosingSilently)
+            {
+                return;
+            }
+            foreach (LayoutContent content in Contents.ToList())
+            {
+                content.OnFloatWindowClosing(e);
+                if (e.Cancel)
+                {
+                    return;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Unless the layout closed the window, each content is docked back (a PluginPanel with
+        /// FloatWindowRestoreWhenClose) or closed, then its float window closed handlers run; the
+        /// floating window model leaves the root.
+        /// </summary>
+        protected override void OnClosed(EventArgs e)
+        {
+            base.OnClosed(e);
+            if (firstContent != null)
+            {
+                firstContent.PropertyChanged -= FirstContent_PropertyChanged;
+            }
+            manager.RemoveFloatWindowShowLockBoxChanged(Boxes_Changed);
+            manager.RemoveFloatWindowShowMaximizeBoxChanged(Boxes_Changed);
+            manager.RemoveFloatWindowShowMinimizeBoxChanged(Boxes_Changed);
+            foreach (PluginBase plugin in plugins)
+            {
+                plugin.RemoveMaximizeBoxChangedHandler(Boxes_Changed);
+                plugin.RemoveMinimizeBoxChangedHandler(Boxes_Changed);
+            }
+            DockingManager.DetachUIElement(Content as FrameworkElement);
+            if (IsClosingSilently)
+            {
+                return;
+            }
+            LayoutRoot root = model.Root as LayoutRoot;
+            PluginPanel panel = manager as PluginPanel;
+            foreach (LayoutContent content in Contents.ToList())
+            {
+                if (panel != null && panel.FloatWindowRestoreWhenClose && content is LayoutAnchorable anchorable)
+                {
+                    manager.DockAnchorable(anchorable);
+                }
+                else
+                {
+                    content.Close();
+                }
+                content.OnFloatWindowClosed();
+            }
+            model.FloatingWindowControl = null;
+            if (root != null)
+            {
+                root.FloatingWindows.Remove(model);
+            }
+        }
+    }
+}

@@ -1,0 +1,98 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Input;
+using TORREBEX.WPF.Core.Dock.Layout;
+
+namespace TORREBEX.WPF.Core.Dock.Controls
+{
+    /// <summary>
+    /// Tab control of an anchorable pane. Its tabs are trapezoid or rectangle anchorable tabs, as
+    /// the manager's TabStyle selects when they are generated.
+    /// </summary>
+    public class LayoutAnchorablePaneControl : TabControl
+    {
+        /// <summary>The title expansion property</summary>
+        public static readonly DependencyProperty TitleExpansionProperty = DependencyProperty.Register("TitleExpansion", typeof(object), typeof(LayoutAnchorablePaneControl), new FrameworkPropertyMetadata(null));
+
+        /// <summary>The pane shown by this control.</summary>
+        private readonly LayoutAnchorablePane model;
+
+        static LayoutAnchorablePaneControl()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(LayoutAnchorablePaneControl), new FrameworkPropertyMetadata(typeof(LayoutAnchorablePaneControl)));
+            FocusableProperty.OverrideMetadata(typeof(LayoutAnchorablePaneControl), new FrameworkPropertyMetadata(false));
+        }
+
+        /// <summary>
+        /// Shows the pane's children as tabs. The selection is bound TwoWay to the pane's
+        /// SelectedContentIndex, so a tab click reaches the model before OnSelectionChanged.
+        /// </summary>
+        internal LayoutAnchorablePaneControl(LayoutAnchorablePane model)
+        {
+            this.model = model;
+            model.Attach(this);
+            SetBinding(ItemsSourceProperty, new Binding("Children") { Source = model });
+            SetBinding(SelectedIndexProperty, new Binding("SelectedContentIndex") { Source = model, Mode = BindingMode.TwoWay });
+        }
+
+        /// <summary>
+        /// Gets the pane shown by this control.
+        /// </summary>
+        public ILayoutElement Model
+        {
+            get { return model; }
+        }
+
+        /// <summary>
+        /// Gets or sets the title expansion.
+        /// </summary>
+        public object TitleExpansion
+        {
+            get { return GetValue(TitleExpansionProperty); }
+            set { SetValue(TitleExpansionProperty, value); }
+        }
+
+        protected override DependencyObject GetContainerForItemOverride()
+        {
+            if (model.Root != null && model.Root.Manager.TabStyle == TabStyle.Rectangle)
+            {
+                return new LayoutAnchorablePaneRectangleTabItem();
+            }
+            return new LayoutAnchorablePaneTrapezoidTabItem();
+        }
+
+        /// <summary>
+        /// Gives each tab the plugin context menu of its content.
+        /// </summary>
+        protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
+        {
+            base.PrepareContainerForItemOverride(element, item);
+            PluginContextMenu.Attach((FrameworkElement)element, item as LayoutContent, false);
+        }
+
+        /// <summary>
+        /// The newly selected content becomes the active one.
+        /// </summary>
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            if (model.SelectedContent != null)
+            {
+                model.SelectedContent.IsActive = true;
+            }
+        }
+
+        /// <summary>
+        /// A click in the pane activates its selected content.
+        /// </summary>
+        protected override void OnPreviewMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            base.OnPreviewMouseLeftButtonDown(e);
+            if (!e.Handled && model.SelectedContent != null)
+            {
+                model.SelectedContent.IsActive = true;
+            }
+        }
+    }
+}
