@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using TORREBEX.WPF.Core.Common;
 using Xunit;
@@ -8,12 +7,6 @@ namespace TORREBEX.WPF.Core.Tests
 {
     public class MemoryTests
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private static WeakReference MakeGarbage()
-        {
-            return new WeakReference(new object());
-        }
-
         private class Finalizable
         {
             public static int Finalized;
@@ -50,7 +43,7 @@ namespace TORREBEX.WPF.Core.Tests
         [Fact]
         public void FlushMemory_reclaims_unreferenced_objects_without_a_Windows_call()
         {
-            WeakReference weak = MakeGarbage();
+            WeakReference weak = MakeFinalizable();
             UcfTech.FlushMemory();
             Assert.False(weak.IsAlive);
         }
