@@ -35,13 +35,16 @@ namespace TORREBEX.WPF.Core
             // be set before LayoutContent, or the Tag records their earlier values.
             internal set
             {
+                // The handlers linked to the previous content (or to this one, when assigned twice as
+                // AddPlugin does for side panels) are unlinked first, so each event is handled once.
+                if (_layout != null) UnLinkLayoutContentEvents(_layout);
                 _layout = value;
                 // Assigning null throws here, before any handler is linked.
                 _layout.Tag = new ExtenInfo() { DllName = DllName, ClassFullName = ClassFullName };
+                // The tab options the plugin set before it had a tab are handed to it.
                 _layout.IsFilck = IsFlicker;
-                // Handlers are linked on every assignment. Assigning the same LayoutContent twice
-                // links each handler twice, and LayoutContent_Closed unlinks only one copy from
-                // _layout.
+                _layout.ShowTabCloseBox = ShowTabCloseBox;
+                _layout.CanFloat = IsCanFloat;
                 LinkLayoutContentEvents(_layout);
             }
         }

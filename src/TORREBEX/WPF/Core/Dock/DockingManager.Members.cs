@@ -797,8 +797,8 @@ namespace TORREBEX.WPF.Core.Dock
         }
 
         /// <summary>
-        /// Pane templates and styles and the layout item templates, styles and selectors are
-        /// applied when the UI is built, so a change rebuilds it.
+        /// Pane templates and styles are applied when the UI is built, so a change rebuilds it; a
+        /// change of the layout item templates, styles and selectors (read by no control) rebuilds it too.
         /// </summary>
         private static void OnDocumentPaneTemplateChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {

@@ -75,7 +75,8 @@ namespace TORREBEX.WPF.Core.Dock
 
         /// <summary>
         /// A click on a tab's close box (PART_TabCloseBox) closes the tab's content through
-        /// MenuCloseCommand.
+        /// MenuCloseCommand. The tabs take no focus, so a press does not select them: a left-button
+        /// release on a tab (not handled by a button in it) activates its content, which selects it.
         /// </summary>
         private void AddCloseBoxHandler(Control paneControl)
         {
@@ -84,6 +85,14 @@ namespace TORREBEX.WPF.Core.Dock
                 if (e.OriginalSource is Button closeBox && closeBox.Name == "PART_TabCloseBox")
                 {
                     MenuCloseCommand.Execute(closeBox.DataContext);
+                }
+            }));
+            paneControl.AddHandler(UIElement.MouseLeftButtonUpEvent, new MouseButtonEventHandler((sender, e) =>
+            {
+                ItemsControl pane = (ItemsControl)sender;
+                if (ItemsControl.ContainerFromElement(pane, (DependencyObject)e.OriginalSource) is TabItem tab && pane.ItemContainerGenerator.ItemFromContainer(tab) is LayoutContent content)
+                {
+                    content.IsActive = true;
                 }
             }));
         }
@@ -214,7 +223,7 @@ namespace TORREBEX.WPF.Core.Dock
         /// <summary>
         /// Disconnects a control made by CreateUIElementForModel from its model. The selection
         /// binding is cleared before the items, so emptying the control does not reset the
-        /// model's selection.
+        /// model's selection; a document pane also lets go of its slot contents.
         /// </summary>
         internal static void DetachUIElement(FrameworkElement element)
         {
@@ -226,6 +235,7 @@ namespace TORREBEX.WPF.Core.Dock
             {
                 BindingOperations.ClearBinding(itemsControl, Selector.SelectedIndexProperty);
                 itemsControl.ItemsSource = null;
+                (itemsControl as LayoutDocumentPaneControl)?.ReleaseTabPanelContent();
             }
         }
 

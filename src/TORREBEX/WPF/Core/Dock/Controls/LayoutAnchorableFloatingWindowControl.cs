@@ -189,8 +189,8 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 
         /// <summary>
         /// Unless the layout closed the window, each content is docked back (a PluginPanel with
-        /// FloatWindowRestoreWhenClose) or closed, then its float window closed handlers run; the
-        /// floating window model leaves the root.
+        /// FloatWindowRestoreWhenClose) or closed; its float window closed handlers run after the
+        /// dock, before the close. The floating window model leaves the root.
         /// </summary>
         protected override void OnClosed(EventArgs e)
         {
@@ -214,17 +214,25 @@ namespace TORREBEX.WPF.Core.Dock.Controls
             }
             LayoutRoot root = model.Root as LayoutRoot;
             PluginPanel panel = manager as PluginPanel;
+            bool restore = panel != null && panel.FloatWindowRestoreWhenClose;
             foreach (LayoutContent content in Contents.ToList())
             {
-                if (panel != null && panel.FloatWindowRestoreWhenClose && content is LayoutAnchorable anchorable)
+                if (!restore)
+                {
+                    // Run before Close, since the plugin unlinks its handlers once closed.
+                    content.OnFloatWindowClosed();
+                    content.Close();
+                }
+                // A content whose plugin vetoed closing is docked back too, not left in the
+                // floating window model that leaves the root below.
+                if (content.IsFloating && content is LayoutAnchorable anchorable)
                 {
                     manager.DockAnchorable(anchorable);
                 }
-                else
+                if (restore)
                 {
-                    content.Close();
+                    content.OnFloatWindowClosed();
                 }
-                content.OnFloatWindowClosed();
             }
             model.FloatingWindowControl = null;
             if (root != null)

@@ -781,6 +781,22 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 			}
 		}
 
+		/// <summary>
+		///     Lets go of the manager's slot contents and the title expansion when the control is
+		///     dropped, so the control made next for the pane can show them (an element has one parent).
+		/// </summary>
+		internal void ReleaseTabPanelContent()
+		{
+			foreach (global::System.Windows.Controls.ContentControl slot in new[] { ToolBarRectangleContent, TopRectangleContent, LeftRectangleContent, RightRectangleContent, BottomRectangleContent })
+			{
+				if (slot != null)
+				{
+					slot.Content = null;
+				}
+			}
+			TitleExpansion = null;
+		}
+
 		/// <summary>Gets the have main plugin.</summary>
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private bool? GetHaveMainPlugin()

@@ -170,7 +170,9 @@ namespace TORREBEX.WPF.Core.Dock.Controls
                         menu.Items.Add(item);
                     }
                 }
-                if (menu.Items.Count == 0) target.ContextMenu = null;
+                // An empty menu is not opened, but stays set: WPF opens only a menu that the target
+                // already had when the event reached it, so a null here would miss the next opening.
+                if (menu.Items.Count == 0) e.Handled = true;
             }
 
             /// <summary>

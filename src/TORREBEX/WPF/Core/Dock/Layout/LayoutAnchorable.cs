@@ -129,12 +129,15 @@ namespace TORREBEX.WPF.Core.Dock.Layout
         /// <summary>
         /// Returns a floating, hidden or auto-hidden anchorable to its previous container at its
         /// previous index while that container is still in the layout; otherwise to the edge it
-        /// was docked at, or else to the main document pane. Then activates it.
+        /// was docked at, or else to the main document pane. Then selects its tab (it is often
+        /// already active, as its float window's pane activated it) and activates it.
         /// </summary>
         public void Dock()
         {
             if (Root == null || (Parent is ILayoutPane && !IsFloating)) return;
             ReturnToPrevious();
+            var pane = Parent as ILayoutPane;
+            if (pane != null) pane.SelectedContentIndex = pane.IndexOfChild(this);
             IsActive = true;
         }
 
