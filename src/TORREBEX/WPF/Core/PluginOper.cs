@@ -381,6 +381,7 @@ namespace TORREBEX.WPF.Core
                         // the placeholder document stays with its loading grid. A direction that
                         // is not one of the four Out values adds the anchorable to no layout.
                         LayoutAnchorable layAnchor = new LayoutAnchorable();
+                        layAnchor.ContentId = p.PluginID;
                         layAnchor.Title = p.PluginTitle;
                         p.IsFlicker = openParams.IsFlicker;
                         layAnchor.Content = p;
