@@ -34,5 +34,18 @@ namespace TORREBEX.WPF.Core
         /// Restores the layout saved under the name (the host's call).
         /// </summary>
         void OpenLayouts(string name, Func<string, object[]> setInnerParams = null);
+
+        // The tab context menu's commands.
+        bool ClosePlugin(string pluginID);
+
+        void CloseAll();
+
+        void CloseButThis(string pluginID);
+
+        void ExecuteDockRightPane(PluginBase pluginBase);
+
+        void ExecuteFloat(PluginBase pluginBase);
+
+        void ExecuteDock(PluginBase pluginBase);
     }
 }

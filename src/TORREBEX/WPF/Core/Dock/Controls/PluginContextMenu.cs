@@ -180,7 +180,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
             /// </summary>
             private void Execute(PluginBase plugin, PluginBaseContextMenuCommandType commandType)
             {
-                PluginOper oper = (PluginOper)UcfContext.PluginOper;
+                IPluginOper oper = UcfContext.PluginOper;
                 switch (commandType)
                 {
                     case PluginBaseContextMenuCommandType.ClosePlugin:
