@@ -6,17 +6,21 @@ using System.Threading.Tasks;
 namespace TORREBEX.BehaviorStat
 {
     /// <summary>
-    /// Holds the user's current location and the gathered behaviour records.
+    /// Holds the user's current location and the gathered behaviour records. The service is one per process, so
+    /// every StatManager (UcfContext.StatManager, UserBehaviorHelper's) sees the same state.
     /// </summary>
     public class StatManager
     {
-        public IDictionary<string, string> CurrentLocation { get; private set; }
+        private static IDictionary<string, string> currentLocation;
+        private static readonly ConcurrentQueue<IDictionary<string, string>> records = new ConcurrentQueue<IDictionary<string, string>>();
 
-        public ConcurrentQueue<IDictionary<string, string>> Records { get; } = new ConcurrentQueue<IDictionary<string, string>>();
+        public IDictionary<string, string> CurrentLocation => currentLocation;
+
+        public ConcurrentQueue<IDictionary<string, string>> Records => records;
 
         public void SetCurrentLocation(IDictionary<string, string> location)
         {
-            CurrentLocation = location;
+            currentLocation = location;
         }
 
         /// <summary>

@@ -1,4 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
 using Newtonsoft.Json.Linq;
 using TORREBEX.Communication;
 using Xunit;
@@ -60,6 +64,46 @@ namespace TORREBEX.WPF.Core.Tests
 
             Assert.Throws<T2CommunicationException>(() => LogCollectionHandler.Start(Info("u-fail"), t2));
             Assert.Contains("ICC对象创建T2连接失败", BizLog.Text());
+        }
+
+        [Fact]
+        public void A_request_on_the_bus_agreed_once_reports_the_status_and_uploads_the_logs_of_its_range()
+        {
+            var t2 = new T2DataHandler();
+            using (var logs = new TempDir())
+            using (var server = new LoopbackServer("{\"err_no\":0,\"err_info\":\"\",\"data\":null}"))
+            {
+                logs.File("app2024-05-01.log", "2024-05-01 09:00:00 before\n2024-05-01 10:30:00 inside\n");
+                LogStartInfo info = Info("u-bus");
+                info.Address = server.Address;
+                info.LogDirList.Add(logs.Path);
+                LogCollectionHandler.Start(info, t2);
+                long ms(DateTime d) => (long)(d - LogUtil.DateTimeJs2Csharp(0)).TotalMilliseconds;
+                string json = new JObject { { "id", 77 }, { "user_id", "u-bus" }, { "start_time", ms(new DateTime(2024, 5, 1, 10, 0, 0)) }, { "end_time", ms(new DateTime(2024, 5, 1, 11, 0, 0)) } }.ToString();
+                byte[] data = T2Packer.Pack(new[] { "other", ConstantDef.MC2DataField }, new[] { 83, 83 }, new[] { "x", json });
+                try
+                {
+                    t2.GetPublisher(ConstantDef.ICC_LogTopicFullName, 1, 1000, false).Publish(data, new Dictionary<string, string> { { ConstantDef.MC2MsgDataFilter, "u-bus" } }).Wait();
+                }
+                catch (AggregateException)
+                {
+                    // The consent window needs a WPF application; its "agree once" button is pressed below.
+                }
+                string work = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConstantDef.LogFilename_Dir);
+                typeof(LogCollectionHandler).GetMethod("LogCollection_OnceAgreeEvent", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                for (int i = 0; i < 200 && (server.Requests.Count < 2 || Directory.Exists(work)); i++)
+                    Thread.Sleep(50);
+                t2.Dispose();
+
+                Received[] r = server.Requests.ToArray();
+                Assert.Equal(2, r.Length);
+                Assert.Equal(ConstantDef.UpdateStatus_ReqPath, r[0].Path);
+                Assert.Equal(0, (int)JObject.Parse(r[0].BodyText)["upload_status"]);
+                Assert.Equal(ConstantDef.UploadFile_ReqPath, r[1].Path);
+                Assert.Contains("name=\"log_id\"\r\n\r\n77\r\n", r[1].BodyText);
+                Assert.Contains("filename=\"u-bus_20240501 1000-20240501 1100_log.zip\"", r[1].BodyText);
+                Assert.False(Directory.Exists(work));
+            }
         }
 
         [Fact]
