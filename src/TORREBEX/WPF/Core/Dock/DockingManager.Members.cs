@@ -571,27 +571,11 @@ namespace TORREBEX.WPF.Core.Dock
         }
 
         /// <summary>
-        /// Tears down the UI; its document pane controls stop following this manager's property
-        /// changes, since their layout may lose its manager.
-        /// </summary>
-        private void ReleaseUI()
-        {
-            DetachUI();
-            if (PropertyChanged != null)
-            {
-                foreach (PropertyChangedEventHandler handler in PropertyChanged.GetInvocationList())
-                {
-                    if (handler.Target is LayoutDocumentPaneControl) PropertyChanged -= handler;
-                }
-            }
-        }
-
-        /// <summary>
         /// Tears down the UI and builds it again for the current Layout.
         /// </summary>
         private void RebuildUI()
         {
-            ReleaseUI();
+            DetachUI();
             BuildUI();
         }
 
@@ -712,7 +696,7 @@ namespace TORREBEX.WPF.Core.Dock
             if (oldLayout != null)
             {
                 oldLayout.PropertyChanged -= manager.OnLayoutRootPropertyChanged;
-                manager.ReleaseUI();
+                manager.DetachUI();
                 oldLayout.Manager = null;
             }
             LayoutRoot newLayout = (LayoutRoot)e.NewValue;
@@ -842,13 +826,12 @@ namespace TORREBEX.WPF.Core.Dock
 
         /// <summary>
         /// Of a template and its selector the selector wins: the template coerces to null while
-        /// the selector is set. A change of either re-coerces the other and rebuilds the UI.
+        /// the selector is set. A change of either re-coerces the other (no control reads them, so
+        /// the UI is not rebuilt).
         /// </summary>
         private static void OnTemplatePairChanged(DependencyObject d, DependencyProperty partner)
         {
-            DockingManager manager = (DockingManager)d;
-            manager.CoerceValue(partner);
-            manager.RebuildUI();
+            ((DockingManager)d).CoerceValue(partner);
         }
 
         private static void OnDocumentHeaderTemplateChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

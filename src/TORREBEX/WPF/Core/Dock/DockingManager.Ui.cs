@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -164,7 +165,8 @@ namespace TORREBEX.WPF.Core.Dock
         /// <summary>
         /// Tears down the UI built for the previous layout: pane controls lose their items, panel
         /// controls stop following their models, the side panels and fly-out are cleared and the
-        /// floating windows closed.
+        /// floating windows closed. The document pane controls stop following this manager's
+        /// property changes, since their layout may lose its manager.
         /// </summary>
         internal void DetachUI()
         {
@@ -186,6 +188,13 @@ namespace TORREBEX.WPF.Core.Dock
                 }
             }
             uiLayout = null;
+            if (PropertyChanged != null)
+            {
+                foreach (PropertyChangedEventHandler handler in PropertyChanged.GetInvocationList())
+                {
+                    if (handler.Target is LayoutDocumentPaneControl) PropertyChanged -= handler;
+                }
+            }
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
@@ -22,38 +21,16 @@ namespace TORREBEX.WPF.Core.Dock.Controls
         /// <summary>The group shown by this control.</summary>
         private readonly ILayoutOrientableGroup model;
 
-        /// <summary>The model's children collection (an ObservableCollection).</summary>
-        private readonly IEnumerable children;
-
         /// <summary>The control made for each child model, kept across rebuilds.</summary>
         private Dictionary<ILayoutElement, FrameworkElement> childControls = new Dictionary<ILayoutElement, FrameworkElement>();
 
         internal LayoutPanelControl(ILayoutOrientableGroup model)
         {
             this.model = model;
-            if (model is LayoutPanel panel)
-            {
-                children = panel.Children;
-            }
-            else if (model is LayoutDocumentPaneGroup documentGroup)
-            {
-                children = documentGroup.Children;
-            }
-            else
-            {
-                children = ((LayoutAnchorablePaneGroup)model).Children;
-            }
-            ((INotifyCollectionChanged)children).CollectionChanged += Children_CollectionChanged;
+            // A group's Children is its ObservableCollection itself.
+            ((INotifyCollectionChanged)model.Children).CollectionChanged += Children_CollectionChanged;
             ((INotifyPropertyChanged)model).PropertyChanged += Model_PropertyChanged;
             Rebuild();
-        }
-
-        /// <summary>
-        /// Gets the group shown by this control.
-        /// </summary>
-        public ILayoutElement Model
-        {
-            get { return model; }
         }
 
         /// <summary>
@@ -61,7 +38,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
         /// </summary>
         internal void Detach()
         {
-            ((INotifyCollectionChanged)children).CollectionChanged -= Children_CollectionChanged;
+            ((INotifyCollectionChanged)model.Children).CollectionChanged -= Children_CollectionChanged;
             ((INotifyPropertyChanged)model).PropertyChanged -= Model_PropertyChanged;
             foreach (KeyValuePair<ILayoutElement, FrameworkElement> pair in childControls)
             {
@@ -108,7 +85,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
             DockingManager manager = model.Root != null ? model.Root.Manager : null;
             bool horizontal = model.Orientation == Orientation.Horizontal;
             int position = 0;
-            foreach (ILayoutElement child in children.OfType<ILayoutElement>().ToList())
+            foreach (ILayoutElement child in model.Children.ToList())
             {
                 FrameworkElement control;
                 if (oldControls.TryGetValue(child, out control))

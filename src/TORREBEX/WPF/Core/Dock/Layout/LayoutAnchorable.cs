@@ -165,17 +165,15 @@ namespace TORREBEX.WPF.Core.Dock.Layout
         }
 
         /// <summary>
-        /// Takes title, icon, header extras, flags and float size from the plugin that replaces
-        /// the loading placeholder. The ContentId is kept.
+        /// Takes title, icon, header extras and float size from the plugin that replaces the
+        /// loading placeholder; its tab flags come with PluginBase.LayoutContent. The ContentId
+        /// is kept.
         /// </summary>
         internal void SetPropertyByPlugin(PluginBase plugin)
         {
             if (string.IsNullOrEmpty(Title)) Title = string.IsNullOrEmpty(plugin.PluginTitle) ? Msg.PluginNoTitle : plugin.PluginTitle;
             ImageKey = plugin.ImageKey;
             HomePageButton = plugin.HomePageButton;
-            ShowTabCloseBox = plugin.ShowTabCloseBox;
-            CanFloat = plugin.IsCanFloat;
-            IsFilck = plugin.IsFlicker;
             FloatingWidth = plugin.FloatWindowWidth;
             FloatingHeight = plugin.FloatWindowHeight;
         }
