@@ -45,7 +45,7 @@ namespace TORREBEX.WPF.Core.Dock
                 // TwoWay, so a tab click moves the pane's selection before OnSelectionChanged reads
                 // it, and activating a content selects its tab.
                 documentPaneControl.SetBinding(Selector.SelectedIndexProperty, new Binding("SelectedContentIndex") { Source = documentPane, Mode = BindingMode.TwoWay });
-                AddCloseBoxHandler(documentPaneControl);
+                AddTabHandlers(documentPaneControl);
                 return documentPaneControl;
             }
             if (model is LayoutAnchorablePane anchorablePane)
@@ -59,7 +59,7 @@ namespace TORREBEX.WPF.Core.Dock
                 {
                     anchorablePaneControl.Template = anchorablePaneTemplate;
                 }
-                AddCloseBoxHandler(anchorablePaneControl);
+                AddTabHandlers(anchorablePaneControl);
                 return anchorablePaneControl;
             }
             if (model is LayoutAnchorSide side)
@@ -79,7 +79,7 @@ namespace TORREBEX.WPF.Core.Dock
         /// MenuCloseCommand. The tabs take no focus, so a press does not select them: a left-button
         /// release on a tab (not handled by a button in it) activates its content, which selects it.
         /// </summary>
-        private void AddCloseBoxHandler(Control paneControl)
+        private void AddTabHandlers(Control paneControl)
         {
             paneControl.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler((sender, e) =>
             {
