@@ -72,12 +72,13 @@ namespace TORREBEX.WPF.Core.Dock.Controls
         }
 
         /// <summary>
-        /// The newly selected content becomes the active one.
+        /// The newly selected content becomes the active one; a selection that is only cleared (as
+        /// when DockingManager.DetachUIElement empties the control) activates nothing.
         /// </summary>
         protected override void OnSelectionChanged(SelectionChangedEventArgs e)
         {
             base.OnSelectionChanged(e);
-            if (model.SelectedContent != null)
+            if (e.AddedItems.Count > 0 && model.SelectedContent != null)
             {
                 model.SelectedContent.IsActive = true;
             }

@@ -387,7 +387,9 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 		protected override void OnSelectionChanged(global::System.Windows.Controls.SelectionChangedEventArgs e)
 		{
 			base.OnSelectionChanged(e);
-			if (myModel.SelectedContent != null)
+			// Only a new selection activates: emptying the control (DockingManager.DetachUIElement)
+			// only clears it and leaves the active content as it is.
+			if (e.AddedItems.Count > 0 && myModel.SelectedContent != null)
 			{
 				myModel.SelectedContent.IsActive = true;
 			}

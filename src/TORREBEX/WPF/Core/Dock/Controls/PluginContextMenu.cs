@@ -52,6 +52,19 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 
             private DockingManager Manager => content.Root == null ? null : content.Root.Manager;
 
+            /// <summary>
+            /// The content's plugin, or the first child of the grid that holds it when it was opened
+            /// behind the loading placeholder (OpenPluginAsync).
+            /// </summary>
+            private PluginBase Plugin
+            {
+                get
+                {
+                    Grid grid = content.Content as Grid;
+                    return grid != null && grid.Children.Count > 0 ? grid.Children[0] as PluginBase : content.Content as PluginBase;
+                }
+            }
+
             internal void Detach()
             {
                 target.Loaded -= Target_Loaded;
@@ -117,7 +130,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
                     return;
                 }
                 HsContextMenu menu = new HsContextMenu();
-                PluginBase plugin = content.Content as PluginBase;
+                PluginBase plugin = Plugin;
                 if (plugin != null)
                 {
                     bool floating = content.IsFloating;
@@ -156,7 +169,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
                 Build();
                 HsContextMenu menu = target.ContextMenu as HsContextMenu;
                 if (menu == null) return;
-                PluginBase plugin = content.Content as PluginBase;
+                PluginBase plugin = Plugin;
                 List<PluginContextMenuItem> customItems = Manager.CustomPluginContextMenuItemList;
                 if (plugin != null && customItems != null)
                 {
