@@ -11,7 +11,7 @@ using Newtonsoft.Json.Linq;
 namespace LogServer
 {
     /// <summary>
-    /// LogServer PORT [UPLOAD_DIR] [--upload PATH] [--update PATH] [--query PATH]; listens on 127.0.0.1 until killed.
+    /// LogServer PORT [UPLOAD_DIR]; listens on 127.0.0.1 until killed.
     /// </summary>
     internal static class Program
     {
@@ -19,24 +19,16 @@ namespace LogServer
         private static readonly Dictionary<string, int> userLog = new Dictionary<string, int>();
         private static readonly Dictionary<int, int> logStatus = new Dictionary<int, int>();
         private static readonly Encoding latin1 = Encoding.GetEncoding("ISO-8859-1");
-        private static string uploadPath = "/log/upload";
-        private static string updatePath = "/log/status/update";
-        private static string queryPath = "/log/status/query/";
+        private const string uploadPath = "/log/upload";
+        private const string updatePath = "/log/status/update";
+        private const string queryPath = "/log/status/query/";
         private static string uploadDir = "uploads";
 
         private static void Main(string[] args)
         {
             int port = int.Parse(args[0]);
-            for (int i = 1; i < args.Length; i++)
-            {
-                switch (args[i])
-                {
-                    case "--upload": uploadPath = args[++i]; break;
-                    case "--update": updatePath = args[++i]; break;
-                    case "--query": queryPath = args[++i]; break;
-                    default: uploadDir = args[i]; break;
-                }
-            }
+            if (args.Length > 1)
+                uploadDir = args[1];
             var listener = new HttpListener();
             listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
             listener.Start();

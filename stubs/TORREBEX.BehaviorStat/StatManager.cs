@@ -14,10 +14,6 @@ namespace TORREBEX.BehaviorStat
         private static IDictionary<string, string> currentLocation;
         private static readonly ConcurrentQueue<IDictionary<string, string>> records = new ConcurrentQueue<IDictionary<string, string>>();
 
-        public IDictionary<string, string> CurrentLocation => currentLocation;
-
-        public ConcurrentQueue<IDictionary<string, string>> Records => records;
-
         public void SetCurrentLocation(IDictionary<string, string> location)
         {
             currentLocation = location;
@@ -28,7 +24,7 @@ namespace TORREBEX.BehaviorStat
         /// </summary>
         public Task GatherAsync(IDictionary<string, string> data)
         {
-            return Task.Run(() => Records.Enqueue(data));
+            return Task.Run(() => records.Enqueue(data));
         }
     }
 }

@@ -10,7 +10,7 @@ namespace TORREBEX.WPF.Core
     /// </summary>
     public static class UserBehaviorHelper
     {
-        public static StatManager Manager { get; set; } = new StatManager();
+        public static StatManager Manager { get; } = new StatManager();
 
         public static void SetCurrentLocation(Dictionary<string, string> location) => Manager.SetCurrentLocation(location);
 

@@ -66,24 +66,25 @@ namespace TORREBEX.WPF.Core.Tests
             Assert.Contains("ICC对象创建T2连接失败", BizLog.Text());
         }
 
-        [Fact]
-        public void A_request_on_the_bus_agreed_once_reports_the_status_and_uploads_the_logs_of_its_range()
+        /// <summary>
+        /// Publishes a request for the user's logs of [from, to] on the bus, agrees to it once, and gives what the
+        /// server received.
+        /// </summary>
+        private static Received[] AgreedRequest(string userId, string logDir, DateTime from, DateTime to)
         {
             var t2 = new T2DataHandler();
-            using (var logs = new TempDir())
             using (var server = new LoopbackServer("{\"err_no\":0,\"err_info\":\"\",\"data\":null}"))
             {
-                logs.File("app2024-05-01.log", "2024-05-01 09:00:00 before\n2024-05-01 10:30:00 inside\n");
-                LogStartInfo info = Info("u-bus");
+                LogStartInfo info = Info(userId);
                 info.Address = server.Address;
-                info.LogDirList.Add(logs.Path);
+                info.LogDirList.Add(logDir);
                 LogCollectionHandler.Start(info, t2);
                 long ms(DateTime d) => (long)(d - LogUtil.DateTimeJs2Csharp(0)).TotalMilliseconds;
-                string json = new JObject { { "id", 77 }, { "user_id", "u-bus" }, { "start_time", ms(new DateTime(2024, 5, 1, 10, 0, 0)) }, { "end_time", ms(new DateTime(2024, 5, 1, 11, 0, 0)) } }.ToString();
+                string json = new JObject { { "id", 77 }, { "user_id", userId }, { "start_time", ms(from) }, { "end_time", ms(to) } }.ToString();
                 byte[] data = T2Packer.Pack(new[] { "other", ConstantDef.MC2DataField }, new[] { 83, 83 }, new[] { "x", json });
                 try
                 {
-                    t2.GetPublisher(ConstantDef.ICC_LogTopicFullName, 1, 1000, false).Publish(data, new Dictionary<string, string> { { ConstantDef.MC2MsgDataFilter, "u-bus" } }).Wait();
+                    t2.GetPublisher(ConstantDef.ICC_LogTopicFullName, 1, 1000, false).Publish(data, new Dictionary<string, string> { { ConstantDef.MC2MsgDataFilter, userId } }).Wait();
                 }
                 catch (AggregateException)
                 {
@@ -94,15 +95,45 @@ namespace TORREBEX.WPF.Core.Tests
                 for (int i = 0; i < 200 && (server.Requests.Count < 2 || Directory.Exists(work)); i++)
                     Thread.Sleep(50);
                 t2.Dispose();
+                Assert.False(Directory.Exists(work));
+                return server.Requests.ToArray();
+            }
+        }
 
-                Received[] r = server.Requests.ToArray();
+        [Fact]
+        public void A_request_on_the_bus_agreed_once_reports_the_status_and_uploads_the_logs_of_its_range()
+        {
+            using (var logs = new TempDir())
+            {
+                logs.File("app2024-05-01.log", "2024-05-01 09:00:00 before\n2024-05-01 10:30:00 inside\n");
+
+                Received[] r = AgreedRequest("u-bus", logs.Path, new DateTime(2024, 5, 1, 10, 0, 0), new DateTime(2024, 5, 1, 11, 0, 0));
+
                 Assert.Equal(2, r.Length);
                 Assert.Equal(ConstantDef.UpdateStatus_ReqPath, r[0].Path);
                 Assert.Equal(0, (int)JObject.Parse(r[0].BodyText)["upload_status"]);
                 Assert.Equal(ConstantDef.UploadFile_ReqPath, r[1].Path);
                 Assert.Contains("name=\"log_id\"\r\n\r\n77\r\n", r[1].BodyText);
                 Assert.Contains("filename=\"u-bus_20240501 1000-20240501 1100_log.zip\"", r[1].BodyText);
-                Assert.False(Directory.Exists(work));
+            }
+        }
+
+        [Fact]
+        public void A_request_across_days_uploads_the_files_of_both_days_from_the_subfolders_of_a_log_folder()
+        {
+            using (var logs = new TempDir())
+            {
+                logs.File(Path.Combine("123456", "201908", "app2024-05-01.log"), "first day");
+                logs.File(Path.Combine("123456", "201908", "app2024-05-02.log"), "second day");
+                logs.File(Path.Combine("123456", "201908", "app2024-05-03.log"), "after");
+
+                Received[] r = AgreedRequest("u-days", logs.Path, new DateTime(2024, 5, 1, 10, 0, 0), new DateTime(2024, 5, 2, 11, 0, 0));
+
+                Assert.Equal(2, r.Length);
+                Assert.Equal(ConstantDef.UploadFile_ReqPath, r[1].Path);
+                Assert.Contains("app2024-05-01.log", r[1].BodyText);
+                Assert.Contains("app2024-05-02.log", r[1].BodyText);
+                Assert.DoesNotContain("app2024-05-03.log", r[1].BodyText);
             }
         }
 

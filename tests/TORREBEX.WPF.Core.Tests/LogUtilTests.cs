@@ -37,7 +37,7 @@ namespace TORREBEX.WPF.Core.Tests
         }
 
         [Fact]
-        public void CopyLogDir_copies_the_files_dated_in_the_range_and_skips_filtered_folders()
+        public void CopyLogDir_copies_the_files_dated_in_the_range_from_the_start_day_on_and_skips_filtered_folders()
         {
             using (var src = new TempDir())
             using (var dst = new TempDir())
@@ -48,7 +48,7 @@ namespace TORREBEX.WPF.Core.Tests
                 src.File("d2020-01-05.log", "out");
                 src.File("e.log", "undated");
 
-                LogUtil.CopyLogDir(src.Path, Path.Combine(dst.Path, "out"), new DateTime(2020, 1, 2), new DateTime(2020, 1, 3, 12, 0, 0), "skip");
+                LogUtil.CopyLogDir(src.Path, Path.Combine(dst.Path, "out"), new DateTime(2020, 1, 2, 10, 0, 0), new DateTime(2020, 1, 3, 12, 0, 0), "skip");
 
                 string[] copied = Directory.GetFiles(dst.Path, "*", SearchOption.AllDirectories)
                     .Select(f => f.Substring(dst.Path.Length + 1).Replace('\\', '/')).OrderBy(f => f).ToArray();

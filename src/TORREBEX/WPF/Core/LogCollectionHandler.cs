@@ -231,8 +231,8 @@ namespace TORREBEX.WPF.Core
                         // 获取时间戳后缀文件，打包
                         LogUtil.CopyLogDir(v_LogDir, v_temp_outfile_dir, strLogStrat, strLogEnd, "");
 
-                        // Only files directly inside the numbered subfolder count as collected.
-                        if (Directory.Exists(v_temp_outfile_dir) && Directory.GetFiles(v_temp_outfile_dir, "*").Count() > 0) v_bNoFile = false;
+                        // CopyLogDir copies the whole tree, so files in any subfolder count as collected.
+                        if (Directory.Exists(v_temp_outfile_dir) && Directory.GetFiles(v_temp_outfile_dir, "*", SearchOption.AllDirectories).Count() > 0) v_bNoFile = false;
                     }
                     if(v_bNoFile)
                     {

@@ -41,10 +41,10 @@ namespace TORREBEX.WPF.Core
             // "2015-1-12", even though the pattern above accepts it. The exception propagates to
             // CopyLogDir, which logs it and rethrows.
             DateTime dt1 = DateTime.ParseExact(dt, "yyyy-MM-dd", System.Globalization.CultureInfo.CurrentCulture);
-            // The file date is at midnight, so a dtStart with a time of day leaves out that day's
-            // file. dtEnd is compared the same way, and its day is kept whenever dtEnd is at or
+            // The file date is at midnight, so it is compared with dtStart's day: a file dated on
+            // the start day belongs to the range. dtEnd's day is kept whenever dtEnd is at or
             // after midnight.
-            if (dt1 >= dtStart && dt1 <= dtEnd) return true;
+            if (dt1 >= dtStart.Date && dt1 <= dtEnd) return true;
             else return false;
         }
 
