@@ -25,7 +25,8 @@ namespace ExampleHost
 
         private void Restore_Click(object sender, RoutedEventArgs e)
         {
-            UcfContext.PluginOper.OpenLayouts("example");
+            // Each plugin gets the parameters the open button gave it: "helloN" gets "world N".
+            UcfContext.PluginOper.OpenLayouts("example", pluginID => new object[] { "world " + pluginID.Substring("hello".Length) });
         }
     }
 }

@@ -664,6 +664,12 @@ namespace TORREBEX.WPF.Core
                 {
                     ((LayoutAnchorable)LayoutContent).IsVisible = true;
                 }
+                // An auto-hidden anchorable is shown in the auto-hide fly-out, since activation
+                // alone would leave it unseen in its side strip.
+                if (LayoutContent.Parent is LayoutAnchorGroup && LayoutContent.Root != null && LayoutContent.Root.Manager != null)
+                {
+                    LayoutContent.Root.Manager.ShowAutoHideWindow((LayoutAnchorable)LayoutContent, false);
+                }
                 LayoutContent.IsActive = true;
             }
             // Reload is raised on every Activate call, even without a LayoutContent, so handlers
@@ -1207,7 +1213,7 @@ namespace TORREBEX.WPF.Core
             if (LDpane == null) return false;
 
             // The comparison uses Equals on the pane, so it is true only for the panel's current
-            // MainPane.
+            // main document pane.
             if (LDpane.Equals(this.PluginPanel.GetMainDocumentPane())) return true;
 
             return false;
@@ -2194,7 +2200,7 @@ namespace TORREBEX.WPF.Core
         /// 插件图标KEY
         /// </summary>
         public static readonly DependencyProperty ImageKeyProperty =
-            DependencyProperty.Register("ImageKey", typeof(string), typeof(PluginBase), new PropertyMetadata(string.Empty));
+            DependencyProperty.Register("ImageKey", typeof(string), typeof(PluginBase), new PropertyMetadata(string.Empty, new PropertyChangedCallback(OnImageKeyChanged)));
 
         /// <summary>
         /// 获取或设置插件图标
@@ -2204,6 +2210,18 @@ namespace TORREBEX.WPF.Core
         {
             get { return (string)this.GetValue(ImageKeyProperty); }
             set { this.SetValue(ImageKeyProperty, value); }
+        }
+
+        /// <summary>
+        /// A later change of the key reaches the plugin's tab, as PluginTitle's does.
+        /// </summary>
+        private static void OnImageKeyChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+        {
+            PluginBase pb = obj as PluginBase;
+            if (pb != null && pb.LayoutContent is LayoutAnchorable anchorable)
+            {
+                anchorable.ImageKey = (string)e.NewValue;
+            }
         }
 
         #region 屏蔽右键菜单

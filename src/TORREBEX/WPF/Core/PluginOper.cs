@@ -374,6 +374,9 @@ namespace TORREBEX.WPF.Core
                         }
 
                         p.LayoutContent = document;
+                        // The placeholder was activated before the plugin was linked to it, so the
+                        // plugin gets its activation now.
+                        if (document.IsActive) document.RaiseActivation();
                     }
                     else
                     {
@@ -464,7 +467,7 @@ namespace TORREBEX.WPF.Core
                 }
 
                 plugin.PluginID = param.PluginID;
-                plugin.PluginTitle = param.PluginTitle;
+                if (!string.IsNullOrEmpty(param.PluginTitle)) plugin.PluginTitle = param.PluginTitle;
                 plugin.DllName = param.DllName;
                 plugin.ClassFullName = param.ClassFullName;
                 plugin.IsOpenNoActive = param.IsOpenNoActive;
@@ -878,7 +881,9 @@ namespace TORREBEX.WPF.Core
                 layoutSerializer.DockingManagerLayoutChanging += (oldLayout, newLayout) =>
                 {
                     //关闭已不存在的插件
-                    var openedPlugins = GetOpenedPlugins();
+                    // The plugins of the panel being restored, hidden ones included.
+                    var openedPlugins = new List<PluginBase>();
+                    foreach (var content in aimPluginPanel.Layout.Descendents().OfType<LayoutContent>()) AddContentPlugin(openedPlugins, content.Content);
                     if (openedPlugins != null)
                     {
                         foreach (var plugin in openedPlugins)
@@ -1658,7 +1663,15 @@ namespace TORREBEX.WPF.Core
         internal static List<PluginBase> CollectActivePluginsFromElement(ILayoutElement element)
         {
             List<PluginBase> result = new List<PluginBase>();
-            if (element is LayoutAnchorablePane)
+            if (element is LayoutPanel)
+            {
+                LayoutPanel lp = element as LayoutPanel;
+                foreach (var child in lp.Children)
+                {
+                    result = result.Concat(CollectActivePluginsFromElement(child)).ToList();
+                }
+            }
+            else if (element is LayoutAnchorablePane)
             {
                 LayoutAnchorablePane pane = element as LayoutAnchorablePane;
                 if (pane.SelectedContent != null)
@@ -1905,16 +1918,10 @@ namespace TORREBEX.WPF.Core
 
             try
             {
-                PluginBase result = null;
-                // Only direct PluginBase content counts. Content wrapped in a placeholder grid
-                // yields null.
-                if (pluginPanel.ActiveContent is PluginBase)
-                {
-                    result = (PluginBase)pluginPanel.ActiveContent;
-                    return result;
-                }
-
-                return null;
+                List<PluginBase> result = new List<PluginBase>();
+                // A plugin opened behind the loading placeholder is found inside its grid.
+                AddSelectedPlugin(result, pluginPanel.ActiveContent);
+                return result.FirstOrDefault();
             }
             catch (Exception e)
             {

@@ -331,9 +331,9 @@ namespace TORREBEX.WPF.Core
                         m_ControlMain = false;
 
                     // In main-plugin mode the main plugin always goes to the first tab. Other
-                    // plugins go to the second tab while a main plugin holds the first, otherwise
-                    // to the first. Each new non-main document therefore appears just after the
-                    // main plugin, ahead of older ones.
+                    // plugins go last when IsShowInLastIndex is set; otherwise to the second tab
+                    // while a main plugin holds the first, else to the first, so each new non-main
+                    // document appears just after the main plugin, ahead of older ones.
                     if (content.IsMainPlugin)
                     {
                         // Inserting at 0 puts the main plugin ahead of any documents already open.
@@ -343,7 +343,9 @@ namespace TORREBEX.WPF.Core
                     else
                     {
                         //如果存在MainPlugin则显示到第2个Tab上
-                        if (m_ControlMain)
+                        if (IsShowInLastIndex)
+                            m_layoutDocumentPane.Children.Add(document);
+                        else if (m_ControlMain)
                             m_layoutDocumentPane.Children.Insert(1, document);
                         else
                             m_layoutDocumentPane.Children.Insert(0, document);

@@ -15,7 +15,7 @@ namespace TORREBEX.WPF.Core.Dock
     /// <summary>
     /// 工作区管理器：静态字段、回调、构造函数与实例成员
     /// </summary>
-    public partial class DockingManager : Control, Contracts.IDockHost, IHandle<string>
+    public partial class DockingManager : Control, Contracts.IDockHost, IHandle<string>, INotifyPropertyChanged
     {
         #region 静态字段
 
@@ -453,10 +453,29 @@ namespace TORREBEX.WPF.Core.Dock
         public event EventHandler ActivedPluginChanged;
 
         /// <summary>
-        /// Raised after any dependency property of the manager changes; the document pane controls
-        /// reapply their tab style and template on it.
+        /// Raised after any dependency property of the manager changes, under the property's CLR
+        /// name, so the templates' bindings to the CLR properties follow the change; the document
+        /// pane controls also reapply their tab style and template on it.
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// The CLR name of each of the manager's dependency properties: the name of its static
+        /// …Property field without that suffix (the registered names are tokens). Built on first
+        /// use, after the static constructor has filled the fields.
+        /// </summary>
+        private static readonly Lazy<Dictionary<DependencyProperty, string>> clrNames = new Lazy<Dictionary<DependencyProperty, string>>(() =>
+        {
+            Dictionary<DependencyProperty, string> names = new Dictionary<DependencyProperty, string>();
+            foreach (System.Reflection.FieldInfo field in typeof(DockingManager).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static))
+            {
+                if (field.Name.EndsWith("Property") && field.GetValue(null) is DependencyProperty property)
+                {
+                    names[property] = field.Name.Substring(0, field.Name.Length - "Property".Length);
+                }
+            }
+            return names;
+        });
 
         /// <summary>
         /// The plugin whose title the ModifyPluginTitle dialog edits; set by the context menu.
@@ -559,14 +578,17 @@ namespace TORREBEX.WPF.Core.Dock
         #region 方法
 
         /// <summary>
-        /// Raises PropertyChanged after the property system has stored the new value.
+        /// Raises PropertyChanged after the property system has stored the new value, under the
+        /// CLR name (a property not declared by the manager, such as Control's or PluginPanel's,
+        /// under its registered name, which is its CLR name).
         /// </summary>
         protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
         {
             base.OnPropertyChanged(e);
             if (PropertyChanged != null)
             {
-                PropertyChanged(this, new PropertyChangedEventArgs(e.Property.Name));
+                string name;
+                PropertyChanged(this, new PropertyChangedEventArgs(clrNames.Value.TryGetValue(e.Property, out name) ? name : e.Property.Name));
             }
         }
 
@@ -714,12 +736,15 @@ namespace TORREBEX.WPF.Core.Dock
         }
 
         /// <summary>
-        /// Makes the content that holds the new active object the active content.
+        /// Makes the content that holds the new active object the active content, then raises
+        /// ActivedPluginChanged.
         /// </summary>
         private static void OnActiveContentChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            LayoutContent content = ((DockingManager)d).Layout.Descendents().OfType<LayoutContent>().FirstOrDefault(c => c.Content != null && c.Content == e.NewValue);
+            DockingManager manager = (DockingManager)d;
+            LayoutContent content = manager.Layout.Descendents().OfType<LayoutContent>().FirstOrDefault(c => c.Content != null && c.Content == e.NewValue);
             if (content != null && !content.IsActive) content.IsActive = true;
+            manager.ActivedPluginChanged?.Invoke(manager, EventArgs.Empty);
         }
 
         /// <summary>

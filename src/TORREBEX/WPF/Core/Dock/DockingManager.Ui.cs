@@ -22,6 +22,12 @@ namespace TORREBEX.WPF.Core.Dock
         private LayoutRoot uiLayout;
 
         /// <summary>
+        /// True while BindPaneSelection attaches a selection binding; LayoutContent.IsActive then
+        /// activates nothing.
+        /// </summary>
+        internal bool attachingSelection;
+
+        /// <summary>
         /// Creates the control for a layout element: a LayoutPanelControl for a panel or pane group,
         /// a pane control for a pane, a side control for an anchor side. The manager's pane styles
         /// and templates are applied when set.
@@ -42,15 +48,14 @@ namespace TORREBEX.WPF.Core.Dock
                 {
                     documentPaneControl.Template = documentPaneTemplate;
                 }
-                // TwoWay, so a tab click moves the pane's selection before OnSelectionChanged reads
-                // it, and activating a content selects its tab.
-                documentPaneControl.SetBinding(Selector.SelectedIndexProperty, new Binding("SelectedContentIndex") { Source = documentPane, Mode = BindingMode.TwoWay });
+                BindPaneSelection(documentPaneControl, documentPane);
                 AddTabHandlers(documentPaneControl);
                 return documentPaneControl;
             }
             if (model is LayoutAnchorablePane anchorablePane)
             {
                 LayoutAnchorablePaneControl anchorablePaneControl = new LayoutAnchorablePaneControl(anchorablePane);
+                BindPaneSelection(anchorablePaneControl, anchorablePane);
                 if (GetValue(AnchorablePaneControlStyleProperty) is Style anchorablePaneStyle)
                 {
                     anchorablePaneControl.Style = anchorablePaneStyle;
@@ -60,6 +65,7 @@ namespace TORREBEX.WPF.Core.Dock
                     anchorablePaneControl.Template = anchorablePaneTemplate;
                 }
                 AddTabHandlers(anchorablePaneControl);
+                anchorablePaneControl.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(DockOutCaption_Click));
                 return anchorablePaneControl;
             }
             if (model is LayoutAnchorSide side)
@@ -75,9 +81,26 @@ namespace TORREBEX.WPF.Core.Dock
         }
 
         /// <summary>
+        /// Binds a pane control's selection TwoWay to its pane's SelectedContentIndex, so a tab
+        /// click moves the pane's selection before OnSelectionChanged reads it, and activating a
+        /// content selects its tab. The selection a new control takes from its pane is no user's
+        /// choice: its OnSelectionChanged activates nothing.
+        /// </summary>
+        private void BindPaneSelection(Selector paneControl, ILayoutPane pane)
+        {
+            attachingSelection = true;
+            paneControl.SetBinding(Selector.SelectedIndexProperty, new Binding("SelectedContentIndex") { Source = pane, Mode = BindingMode.TwoWay });
+            attachingSelection = false;
+        }
+
+        /// <summary>
         /// A click on a tab's close box (PART_TabCloseBox) closes the tab's content through
-        /// MenuCloseCommand. The tabs take no focus, so a press does not select them: a left-button
-        /// release on a tab (not handled by a button in it) activates its content, which selects it.
+        /// MenuCloseCommand. The overflow button of the tab strip (PART_OverFlowButton) drops down,
+        /// as DropDownType says, the list of the pane's tabs, where choosing one activates it (which
+        /// selects it); the dock button (PART_DockButton) docks the plugin of the selected tab back,
+        /// as the context menu's dock item does. The tabs take no focus, so a press does not select
+        /// them: a left-button release on a tab (not handled by a button in it) activates its
+        /// content, which selects it.
         /// </summary>
         private void AddTabHandlers(Control paneControl)
         {
@@ -86,6 +109,23 @@ namespace TORREBEX.WPF.Core.Dock
                 if (e.OriginalSource is Button closeBox && closeBox.Name == "PART_TabCloseBox")
                 {
                     MenuCloseCommand.Execute(closeBox.DataContext);
+                }
+                else if (e.OriginalSource is Button overFlowButton && overFlowButton.Name == "PART_OverFlowButton" && DropDownType == DropDownButtonDropType.ContextMenu)
+                {
+                    HsContextMenu menu = new HsContextMenu { PlacementTarget = overFlowButton, Placement = PlacementMode.Bottom };
+                    foreach (LayoutContent content in ((ItemsControl)sender).Items)
+                    {
+                        MenuItem item = new MenuItem { Header = content.Title };
+                        item.Click += (s, a) => content.IsActive = true;
+                        menu.Items.Add(item);
+                    }
+                    menu.IsOpen = true;
+                }
+                else if (e.OriginalSource is Button dockButton && dockButton.Name == "PART_DockButton" && ((Selector)sender).SelectedItem is LayoutContent selected)
+                {
+                    // The plugin is the first child of a grid while it loads behind the placeholder.
+                    Grid grid = selected.Content as Grid;
+                    UcfContext.PluginOper.ExecuteDock(grid != null && grid.Children.Count > 0 ? grid.Children[0] as PluginBase : selected.Content as PluginBase);
                 }
             }));
             paneControl.AddHandler(UIElement.MouseLeftButtonUpEvent, new MouseButtonEventHandler((sender, e) =>
@@ -152,14 +192,46 @@ namespace TORREBEX.WPF.Core.Dock
         }
 
         /// <summary>
-        /// Shows an auto-hidden anchorable in the fly-out; showing the one already shown hides it.
+        /// Shows an auto-hidden anchorable in the fly-out; showing the one already shown hides it
+        /// unless toggle is false (as when the plugin is activated).
         /// </summary>
-        internal void ShowAutoHideWindow(LayoutAnchorable anchorable)
+        internal void ShowAutoHideWindow(LayoutAnchorable anchorable, bool toggle = true)
         {
             if (GetValue(AutoHideWindowProperty) is LayoutAutoHideWindowControl autoHideWindow)
             {
-                autoHideWindow.Show(anchorable);
+                autoHideWindow.Show(anchorable, toggle);
             }
+        }
+
+        /// <summary>
+        /// The boxes of the caption of an outer-docked pane or of the fly-out (DockOutCaptionStyle)
+        /// act on the anchorable the caption shows: the menu box opens the context menu its tab
+        /// has, the auto-hide box moves a docked anchorable to its side strip and docks an
+        /// auto-hidden one back, the close box closes it as the tab's close box does.
+        /// </summary>
+        internal void DockOutCaption_Click(object sender, RoutedEventArgs e)
+        {
+            Button box = e.OriginalSource as Button;
+            if (!(box?.DataContext is LayoutAnchorable anchorable))
+            {
+                return;
+            }
+            switch (box.Name)
+            {
+                case "PART_DockOutMenuBox":
+                    PluginContextMenu.Open(box, anchorable);
+                    break;
+                case "PART_DockOutAutoHideBox":
+                    if (anchorable.Parent is LayoutAnchorGroup) anchorable.Dock();
+                    else anchorable.SetAutoHidden(true);
+                    break;
+                case "PART_DockOutCloseBox":
+                    MenuCloseCommand.Execute(anchorable);
+                    break;
+                default:
+                    return;
+            }
+            e.Handled = true;
         }
 
         /// <summary>

@@ -1433,7 +1433,7 @@ namespace TORREBEX.WPF.Core.Dock
 
             #region FullScreenState
 
-            // Templates bind to this flag; ToggleFullScreen flips it. It starts false.
+            // ToggleFullScreen flips this flag. It starts false.
             FullScreenStateProperty = DependencyProperty.Register("FullScreenState", typeof(bool),
             #endregion
                 typeof(DockingManager), new PropertyMetadata(false));

@@ -29,6 +29,8 @@ namespace TORREBEX.WPF.Core.Dock.Controls
         /// <summary>The content whose floating size the window follows.</summary>
         private readonly LayoutContent firstContent;
 
+        private FrameworkElement caption;
+
         private FrameworkElement lockBox;
 
         private FrameworkElement minimizeBox;
@@ -74,7 +76,8 @@ namespace TORREBEX.WPF.Core.Dock.Controls
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
-            if (GetTemplateChild("PART_Caption") is FrameworkElement caption)
+            caption = GetTemplateChild("PART_Caption") as FrameworkElement;
+            if (caption != null)
             {
                 caption.MouseLeftButtonDown += Caption_MouseLeftButtonDown;
                 if (firstContent != null)
@@ -98,6 +101,32 @@ namespace TORREBEX.WPF.Core.Dock.Controls
                 closeButton.Click += (sender, e) => Close();
             }
             UpdateBoxes();
+            UpdateCaption();
+        }
+
+        protected override void OnPreviewMouseMove(MouseEventArgs e)
+        {
+            base.OnPreviewMouseMove(e);
+            UpdateCaption();
+        }
+
+        protected override void OnMouseLeave(MouseEventArgs e)
+        {
+            base.OnMouseLeave(e);
+            UpdateCaption();
+        }
+
+        /// <summary>
+        /// While the manager's IsFloatWindowCaptionHidden is set, the caption shows only while the
+        /// mouse is within FloatWindowCaptionHotFieldHeight of the window's top or over the caption.
+        /// </summary>
+        private void UpdateCaption()
+        {
+            if (caption != null)
+            {
+                bool show = !manager.IsFloatWindowCaptionHidden || (IsMouseOver && (caption.IsMouseOver || Mouse.GetPosition(this).Y < manager.FloatWindowCaptionHotFieldHeight));
+                caption.Visibility = show ? Visibility.Visible : Visibility.Collapsed;
+            }
         }
 
         private void Boxes_Changed(object sender, EventArgs e)
@@ -152,11 +181,16 @@ namespace TORREBEX.WPF.Core.Dock.Controls
         }
 
         /// <summary>
-        /// The window follows later changes of its content's floating size.
+        /// The window follows later changes of its content's title (a rename, or the title a plugin
+        /// opened behind the loading placeholder brings) and floating size.
         /// </summary>
         private void FirstContent_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == "FloatingWidth" && firstContent.FloatingWidth > 0)
+            if (e.PropertyName == "Title")
+            {
+                Title = firstContent.Title;
+            }
+            else if (e.PropertyName == "FloatingWidth" && firstContent.FloatingWidth > 0)
             {
                 Width = firstContent.FloatingWidth;
             }

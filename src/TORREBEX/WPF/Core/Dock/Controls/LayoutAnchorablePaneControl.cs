@@ -25,15 +25,14 @@ namespace TORREBEX.WPF.Core.Dock.Controls
         }
 
         /// <summary>
-        /// Shows the pane's children as tabs. The selection is bound TwoWay to the pane's
-        /// SelectedContentIndex, so a tab click reaches the model before OnSelectionChanged.
+        /// Shows the pane's children as tabs. The manager binds the selection to the pane's
+        /// SelectedContentIndex (DockingManager.BindPaneSelection).
         /// </summary>
         internal LayoutAnchorablePaneControl(LayoutAnchorablePane model)
         {
             this.model = model;
             model.Attach(this);
             SetBinding(ItemsSourceProperty, new Binding("Children") { Source = model });
-            SetBinding(SelectedIndexProperty, new Binding("SelectedContentIndex") { Source = model, Mode = BindingMode.TwoWay });
         }
 
         /// <summary>
@@ -51,6 +50,27 @@ namespace TORREBEX.WPF.Core.Dock.Controls
         {
             get { return GetValue(TitleExpansionProperty); }
             set { SetValue(TitleExpansionProperty, value); }
+        }
+
+        /// <summary>
+        /// A docked pane shows the caption of its selected anchorable (PART_DockOutCaption); a pane
+        /// in a floating window has the window's caption instead.
+        /// </summary>
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            if (GetTemplateChild("PART_DockOutCaption") is FrameworkElement caption && model.FindParent<LayoutFloatingWindow>() == null)
+            {
+                caption.Visibility = Visibility.Visible;
+            }
+        }
+
+        /// <summary>
+        /// The tab strip of the template, hidden and shown by PluginBase.SetPaneTabPanelHidden/Visible.
+        /// </summary>
+        internal Grid GetTabPanelGrid()
+        {
+            return GetTemplateChild("PART_TabPanelGrid") as Grid;
         }
 
         protected override DependencyObject GetContainerForItemOverride()

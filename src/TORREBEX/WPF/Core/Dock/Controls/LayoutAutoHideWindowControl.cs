@@ -1,6 +1,7 @@
 using System.Collections.Specialized;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using TORREBEX.WPF.Core.Dock.Layout;
 
 namespace TORREBEX.WPF.Core.Dock.Controls
@@ -30,16 +31,18 @@ namespace TORREBEX.WPF.Core.Dock.Controls
         {
             this.manager = manager;
             Visibility = Visibility.Collapsed;
+            AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(manager.DockOutCaption_Click));
         }
 
         /// <summary>
-        /// Shows the anchorable's content; showing the one already shown hides the fly-out.
+        /// Shows the anchorable's content; showing the one already shown hides the fly-out when
+        /// toggle is true and leaves it shown otherwise.
         /// </summary>
-        internal void Show(LayoutAnchorable value)
+        internal void Show(LayoutAnchorable value, bool toggle)
         {
             if (value == anchorable)
             {
-                Hide();
+                if (toggle) Hide();
                 return;
             }
             Hide();

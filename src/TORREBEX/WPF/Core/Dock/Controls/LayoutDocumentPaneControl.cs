@@ -201,6 +201,8 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 			base.OnItemsChanged(e);
 			UpdateItemSeparators(this);
 			ApplyItemMargins();
+			// The host slots follow whether the pane holds the main plugin.
+			UpdateTabPanelRectangleContent();
 			// On Reset the title expansion is taken from the first item's plugin, and only if none
 			// is set yet.
 			if (e.Action == global::System.Collections.Specialized.NotifyCollectionChangedAction.Reset && base.HasItems)
@@ -700,6 +702,16 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 			base.OnMouseDoubleClick(e);
 			if (e.ChangedButton == global::System.Windows.Input.MouseButton.Left)
 			{
+				// A double-click on a tab floats its plugin while the panel's DoubleClickedPluginToFloat
+				// is on; the rest handles the empty part of the tab strip.
+				if (ContainerFromElement(this, (global::System.Windows.DependencyObject)e.OriginalSource) is global::System.Windows.Controls.TabItem tab)
+				{
+					if (Model.Root.Manager is PluginPanel panel && panel.DoubleClickedPluginToFloat && ItemContainerGenerator.ItemFromContainer(tab) is global::TORREBEX.WPF.Core.Dock.Layout.LayoutContent content)
+					{
+						panel.FloatContent(content);
+					}
+					return;
+				}
 				global::System.Windows.Rect tabPanelRect = GetTabPanelRect();
 				// Same reset as in OnMouseMove. The rect above was computed first, so this
 				// double-click still uses the old index.
@@ -748,39 +760,49 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void GetTabPanelRectangleContent()
 		{
-			bool? haveMainPlugin = GetHaveMainPlugin();
 			ToolBarRectangleContent = GetTemplateChild<global::System.Windows.Controls.ContentControl>("ToolBarRectangleContent");
-			// Content is filled when haveMainPlugin is true or null; only false skips it. The null
-			// check always passes because GetTemplateChild<T> never returns null.
-			if (ToolBarRectangleContent != null && haveMainPlugin != false)
-			{
-				ToolBarRectangleContent.Content = Model.Root.Manager.ToolBarRectangle;
-			}
 			TopRectangleContent = GetTemplateChild<global::System.Windows.Controls.ContentControl>("TopRectangleContent");
-			if (TopRectangleContent != null && haveMainPlugin != false)
-			{
-				TopRectangleContent.Content = Model.Root.Manager.TopRectangle;
-			}
 			LeftRectangleContent = GetTemplateChild<global::System.Windows.Controls.ContentControl>("LeftRectangleContent");
-			if (LeftRectangleContent != null && haveMainPlugin != false)
-			{
-				LeftRectangleContent.Content = Model.Root.Manager.LeftRectangle;
-			}
 			RightRectangleContent = GetTemplateChild<global::System.Windows.Controls.ContentControl>("RightRectangleContent");
-			if (RightRectangleContent != null && haveMainPlugin != false)
-			{
-				RightRectangleContent.Content = Model.Root.Manager.RightRectangle;
-			}
 			BottomRectangleContent = GetTemplateChild<global::System.Windows.Controls.ContentControl>("BottomRectangleContent");
-			if (BottomRectangleContent != null && haveMainPlugin != false)
-			{
-				BottomRectangleContent.Content = Model.Root.Manager.BottomRectangle;
-			}
 			ToolBarExpandContent = GetTemplateChild<global::System.Windows.Controls.ContentControl>("ToolBarExpandContent");
-			if (ToolBarExpandContent != null && haveMainPlugin != false)
+			UpdateTabPanelRectangleContent();
+		}
+
+		/// <summary>
+		///     Fills the slots with the manager's contents while GetHaveMainPlugin is true or null
+		///     (the pane holds the main plugin, or its last tab a plugin still loading) and empties
+		///     them when it is false; called when the template is applied and when the tabs change.
+		/// </summary>
+		private void UpdateTabPanelRectangleContent()
+		{
+			// Before the template is applied there are no slots; a pane out of the layout has no manager.
+			if (ToolBarRectangleContent == null || Model.Root == null)
 			{
-				ToolBarExpandContent.Template = Model.Root.Manager.ExpandTemplate;
+				return;
 			}
+			bool fill = GetHaveMainPlugin() != false;
+			DockingManager manager = Model.Root.Manager;
+			SetSlotContent(ToolBarRectangleContent, fill ? manager.ToolBarRectangle : null);
+			SetSlotContent(TopRectangleContent, fill ? manager.TopRectangle : null);
+			SetSlotContent(LeftRectangleContent, fill ? manager.LeftRectangle : null);
+			SetSlotContent(RightRectangleContent, fill ? manager.RightRectangle : null);
+			SetSlotContent(BottomRectangleContent, fill ? manager.BottomRectangle : null);
+			ToolBarExpandContent.Template = fill ? manager.ExpandTemplate : null;
+		}
+
+		/// <summary>
+		///     Puts the content into the slot. An element still in the slot of another pane's
+		///     control (as after "move right" of the main plugin) is taken from there first, since an
+		///     element has one logical parent.
+		/// </summary>
+		private static void SetSlotContent(global::System.Windows.Controls.ContentControl slot, object content)
+		{
+			if (content is global::System.Windows.DependencyObject element && global::System.Windows.LogicalTreeHelper.GetParent(element) is global::System.Windows.Controls.ContentControl oldSlot && oldSlot != slot)
+			{
+				oldSlot.Content = null;
+			}
+			slot.Content = content;
 		}
 
 		/// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using TORREBEX.WPF.Core.Dock.Layout;
 
 namespace TORREBEX.WPF.Core.Dock.Controls
@@ -26,6 +27,22 @@ namespace TORREBEX.WPF.Core.Dock.Controls
                 hosts.Remove(target);
             }
             hosts.Add(target, new MenuHost(target, content, inFloatWindowCaption));
+        }
+
+        /// <summary>
+        /// Gives target the menu of content's plugin and opens it below target, with the items a
+        /// right click on target would show.
+        /// </summary>
+        internal static void Open(FrameworkElement target, LayoutContent content)
+        {
+            MenuHost host;
+            Attach(target, content, false);
+            hosts.TryGetValue(target, out host);
+            HsContextMenu menu = host.Prepare();
+            if (menu == null || menu.Items.Count == 0) return;
+            menu.PlacementTarget = target;
+            menu.Placement = PlacementMode.Bottom;
+            menu.IsOpen = true;
         }
 
         /// <summary>
@@ -160,15 +177,23 @@ namespace TORREBEX.WPF.Core.Dock.Controls
                 menu.Items.Add(item);
             }
 
+            private void Target_ContextMenuOpening(object sender, ContextMenuEventArgs e)
+            {
+                HsContextMenu menu = Prepare();
+                // An empty menu is not opened, but stays set: WPF opens only a menu that the target
+                // already had when the event reached it, so a null here would miss the next opening.
+                if (menu != null && menu.Items.Count == 0) e.Handled = true;
+            }
+
             /// <summary>
             /// Rebuilds the menu, so shields and the float state are read as they are now, and moves
-            /// the shared custom items into it.
+            /// the shared custom items into it; null while ShowPluginContextMenu is off.
             /// </summary>
-            private void Target_ContextMenuOpening(object sender, ContextMenuEventArgs e)
+            internal HsContextMenu Prepare()
             {
                 Build();
                 HsContextMenu menu = target.ContextMenu as HsContextMenu;
-                if (menu == null) return;
+                if (menu == null) return null;
                 PluginBase plugin = Plugin;
                 List<PluginContextMenuItem> customItems = Manager.CustomPluginContextMenuItemList;
                 if (plugin != null && customItems != null)
@@ -183,9 +208,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
                         menu.Items.Add(item);
                     }
                 }
-                // An empty menu is not opened, but stays set: WPF opens only a menu that the target
-                // already had when the event reached it, so a null here would miss the next opening.
-                if (menu.Items.Count == 0) e.Handled = true;
+                return menu;
             }
 
             /// <summary>

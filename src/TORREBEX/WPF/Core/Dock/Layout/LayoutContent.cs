@@ -81,6 +81,9 @@ namespace TORREBEX.WPF.Core.Dock.Layout
             {
                 if (isActive == value) return;
                 var root = Root as LayoutRoot;
+                // A new pane control taking its pane's selection (DockingManager.BindPaneSelection)
+                // activates nothing.
+                if (value && root != null && root.Manager != null && root.Manager.attachingSelection) return;
                 if (value)
                 {
                     if (root != null && root.ActiveContent != null) root.ActiveContent.IsActive = false;
@@ -103,6 +106,7 @@ namespace TORREBEX.WPF.Core.Dock.Layout
                     pluginDeactiving?.Invoke(this, EventArgs.Empty);
                     isActive = false;
                     if (root != null && root.ActiveContent == this) root.ActiveContent = null;
+                    if (root != null && root.Manager != null && root.Manager.ActiveContent == Content) root.Manager.ActiveContent = null;
                     RaisePropertyChanged();
                     pluginDeactived?.Invoke(this, EventArgs.Empty);
                 }
@@ -249,7 +253,8 @@ namespace TORREBEX.WPF.Core.Dock.Layout
         }
 
         /// <summary>
-        /// Hides the tab strip of the document pane holding this content.
+        /// Hides the tab strip of the document pane or outer-docked anchorable pane holding this
+        /// content.
         /// </summary>
         public void HidePaneTabPanel()
         {
@@ -257,7 +262,8 @@ namespace TORREBEX.WPF.Core.Dock.Layout
         }
 
         /// <summary>
-        /// Shows the tab strip of the document pane holding this content again.
+        /// Shows the tab strip of the document pane or outer-docked anchorable pane holding this
+        /// content again.
         /// </summary>
         public void ShowPaneTabPanel()
         {
@@ -266,8 +272,8 @@ namespace TORREBEX.WPF.Core.Dock.Layout
 
         private void SetPaneTabPanelVisibility(Visibility visibility)
         {
-            var pane = Parent as LayoutDocumentPane;
-            var grid = pane?.GetPaneControl()?.GetTabPanelGrid();
+            var grid = (Parent as LayoutDocumentPane)?.GetPaneControl()?.GetTabPanelGrid();
+            if (Parent is LayoutAnchorablePane anchorablePane && !IsFloating) grid = anchorablePane.GetPaneControl()?.GetTabPanelGrid();
             if (grid != null) grid.Visibility = visibility;
         }
 
@@ -293,6 +299,16 @@ namespace TORREBEX.WPF.Core.Dock.Layout
         internal void OnFloatWindowClosed()
         {
             pluginClosed?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Runs the activating and activated handlers without a change of IsActive; for a plugin
+        /// linked to its content after the content was activated (the loading placeholder).
+        /// </summary>
+        internal void RaiseActivation()
+        {
+            pluginActiving?.Invoke(this, new PluginOperEventArgs(PluginBase.PluginActivingEvent, this));
+            pluginActived?.Invoke(this, EventArgs.Empty);
         }
 
         #region Plugin handlers
