@@ -376,7 +376,13 @@ namespace TORREBEX.WPF.Core
                         p.LayoutContent = document;
                         // The placeholder was activated before the plugin was linked to it, so the
                         // plugin gets its activation now.
-                        if (document.IsActive) document.RaiseActivation();
+                        if (document.IsActive)
+                        {
+                            document.RaiseActivation();
+                            pluginPanel.RaiseActivedPluginChanged();
+                        }
+                        // The host slots follow the panes' tabs, which no longer hold a loading plugin.
+                        foreach (var pane in pluginPanel.Layout.Descendents().OfType<LayoutDocumentPane>()) pane.GetPaneControl()?.UpdateTabPanelRectangleContent();
                     }
                     else
                     {

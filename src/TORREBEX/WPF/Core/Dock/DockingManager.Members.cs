@@ -744,7 +744,15 @@ namespace TORREBEX.WPF.Core.Dock
             DockingManager manager = (DockingManager)d;
             LayoutContent content = manager.Layout.Descendents().OfType<LayoutContent>().FirstOrDefault(c => c.Content != null && c.Content == e.NewValue);
             if (content != null && !content.IsActive) content.IsActive = true;
-            manager.ActivedPluginChanged?.Invoke(manager, EventArgs.Empty);
+            manager.RaiseActivedPluginChanged();
+        }
+
+        /// <summary>
+        /// Raises ActivedPluginChanged; also for a plugin that arrives in the active loading placeholder.
+        /// </summary>
+        internal void RaiseActivedPluginChanged()
+        {
+            ActivedPluginChanged?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>

@@ -52,6 +52,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
             manager.AddFloatWindowShowLockBoxChanged(Boxes_Changed);
             manager.AddFloatWindowShowMaximizeBoxChanged(Boxes_Changed);
             manager.AddFloatWindowShowMinimizeBoxChanged(Boxes_Changed);
+            manager.PropertyChanged += Manager_PropertyChanged;
             foreach (PluginBase plugin in plugins)
             {
                 plugin.AddMaximizeBoxChangedHandler(Boxes_Changed);
@@ -127,6 +128,11 @@ namespace TORREBEX.WPF.Core.Dock.Controls
                 bool show = !manager.IsFloatWindowCaptionHidden || (IsMouseOver && (caption.IsMouseOver || Mouse.GetPosition(this).Y < manager.FloatWindowCaptionHotFieldHeight));
                 caption.Visibility = show ? Visibility.Visible : Visibility.Collapsed;
             }
+        }
+
+        private void Manager_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "IsFloatWindowCaptionHidden") UpdateCaption();
         }
 
         private void Boxes_Changed(object sender, EventArgs e)
@@ -236,6 +242,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
             manager.RemoveFloatWindowShowLockBoxChanged(Boxes_Changed);
             manager.RemoveFloatWindowShowMaximizeBoxChanged(Boxes_Changed);
             manager.RemoveFloatWindowShowMinimizeBoxChanged(Boxes_Changed);
+            manager.PropertyChanged -= Manager_PropertyChanged;
             foreach (PluginBase plugin in plugins)
             {
                 plugin.RemoveMaximizeBoxChangedHandler(Boxes_Changed);

@@ -774,7 +774,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 		///     (the pane holds the main plugin, or its last tab a plugin still loading) and empties
 		///     them when it is false; called when the template is applied and when the tabs change.
 		/// </summary>
-		private void UpdateTabPanelRectangleContent()
+		internal void UpdateTabPanelRectangleContent()
 		{
 			// Before the template is applied there are no slots; a pane out of the layout has no manager.
 			if (ToolBarRectangleContent == null || Model.Root == null)

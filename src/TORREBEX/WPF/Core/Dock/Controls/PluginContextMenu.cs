@@ -30,15 +30,15 @@ namespace TORREBEX.WPF.Core.Dock.Controls
         }
 
         /// <summary>
-        /// Gives target the menu of content's plugin and opens it below target, with the items a
-        /// right click on target would show.
+        /// Opens below target the menu of content's plugin, with the items its tab's menu has. The
+        /// menu is built for this opening only and stays off target, which (a caption box) shows
+        /// another plugin later.
         /// </summary>
         internal static void Open(FrameworkElement target, LayoutContent content)
         {
-            MenuHost host;
-            Attach(target, content, false);
-            hosts.TryGetValue(target, out host);
+            MenuHost host = new MenuHost(target, content, false);
             HsContextMenu menu = host.Prepare();
+            host.Detach();
             if (menu == null || menu.Items.Count == 0) return;
             menu.PlacementTarget = target;
             menu.Placement = PlacementMode.Bottom;

@@ -13,6 +13,8 @@ namespace TORREBEX.WPF.Core.Dock.Layout
     /// </summary>
     public abstract class LayoutContent : LayoutElement, LayoutContentState
     {
+        /// <summary>True while the active content is deactivated because another one is activated.</summary>
+        private static bool handingOver;
         private object content;
         private string title;
         private bool isActive;
@@ -86,7 +88,12 @@ namespace TORREBEX.WPF.Core.Dock.Layout
                 if (value && root != null && root.Manager != null && root.Manager.attachingSelection) return;
                 if (value)
                 {
-                    if (root != null && root.ActiveContent != null) root.ActiveContent.IsActive = false;
+                    if (root != null && root.ActiveContent != null)
+                    {
+                        handingOver = true;
+                        root.ActiveContent.IsActive = false;
+                        handingOver = false;
+                    }
                     pluginActiving?.Invoke(this, new PluginOperEventArgs(PluginBase.PluginActivingEvent, this));
                     // The flag is set first, so the selection and manager callbacks below find the
                     // content already active and do not activate it again.
@@ -106,7 +113,8 @@ namespace TORREBEX.WPF.Core.Dock.Layout
                     pluginDeactiving?.Invoke(this, EventArgs.Empty);
                     isActive = false;
                     if (root != null && root.ActiveContent == this) root.ActiveContent = null;
-                    if (root != null && root.Manager != null && root.Manager.ActiveContent == Content) root.Manager.ActiveContent = null;
+                    // When another content takes over, the manager's ActiveContent passes straight to it.
+                    if (!handingOver && root != null && root.Manager != null && root.Manager.ActiveContent == Content) root.Manager.ActiveContent = null;
                     RaisePropertyChanged();
                     pluginDeactived?.Invoke(this, EventArgs.Empty);
                 }
