@@ -101,7 +101,11 @@ namespace TORREBEX.WPF.Core.Dock.Layout
                 var length = size > 1 ? new GridLength(size) : size > 0 && size < 1 ? new GridLength(size / (1 - size), GridUnitType.Star) : pane.DockWidth;
                 if (horizontal) pane.DockWidth = length;
                 else pane.DockHeight = length;
+                // The anchorable is in the pane before the pane's control is made, so the control
+                // takes the selection without activating it (IsOpenNoActive holds).
+                pane.Children.Add(this);
                 panel.InsertChildAt(first ? 0 : panel.ChildrenCount, pane);
+                return;
             }
             pane.Children.Add(this);
         }
