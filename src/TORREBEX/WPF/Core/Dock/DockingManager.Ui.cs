@@ -123,9 +123,7 @@ namespace TORREBEX.WPF.Core.Dock
                 }
                 else if (e.OriginalSource is Button dockButton && dockButton.Name == "PART_DockButton" && ((Selector)sender).SelectedItem is LayoutContent selected)
                 {
-                    // The plugin is the first child of a grid while it loads behind the placeholder.
-                    Grid grid = selected.Content as Grid;
-                    UcfContext.PluginOper.ExecuteDock(grid != null && grid.Children.Count > 0 ? grid.Children[0] as PluginBase : selected.Content as PluginBase);
+                    UcfContext.PluginOper.ExecuteDock(PluginContextMenu.PluginOf(selected));
                 }
             }));
             paneControl.AddHandler(UIElement.MouseLeftButtonUpEvent, new MouseButtonEventHandler((sender, e) =>

@@ -46,6 +46,16 @@ namespace TORREBEX.WPF.Core.Dock.Controls
         }
 
         /// <summary>
+        /// The content's plugin, or the first child of the grid that holds it when it was opened
+        /// behind the loading placeholder (OpenPluginAsync).
+        /// </summary>
+        internal static PluginBase PluginOf(LayoutContent content)
+        {
+            Grid grid = content.Content as Grid;
+            return grid != null && grid.Children.Count > 0 ? grid.Children[0] as PluginBase : content.Content as PluginBase;
+        }
+
+        /// <summary>
         /// Keeps one target's menu in step with the manager switches while the target is loaded.
         /// </summary>
         private sealed class MenuHost
@@ -69,18 +79,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 
             private DockingManager Manager => content.Root == null ? null : content.Root.Manager;
 
-            /// <summary>
-            /// The content's plugin, or the first child of the grid that holds it when it was opened
-            /// behind the loading placeholder (OpenPluginAsync).
-            /// </summary>
-            private PluginBase Plugin
-            {
-                get
-                {
-                    Grid grid = content.Content as Grid;
-                    return grid != null && grid.Children.Count > 0 ? grid.Children[0] as PluginBase : content.Content as PluginBase;
-                }
-            }
+            private PluginBase Plugin => PluginOf(content);
 
             internal void Detach()
             {
