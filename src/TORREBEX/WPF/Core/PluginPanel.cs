@@ -452,7 +452,8 @@ namespace TORREBEX.WPF.Core
             {
                 //新建一个文档窗格
                 var newDocumentPane = new LayoutDocumentPane();
-                newDocumentPane.Children.Add(content);
+                // The move keeps the active content active (DockingManager.WithoutActivation).
+                WithoutActivation(() => newDocumentPane.Children.Add(content));
                 // In a horizontal group the new pane becomes the group's second child, to the
                 // right of the main pane, so the main pane keeps the first position.
                 if (orientablePanel.Orientation == System.Windows.Controls.Orientation.Horizontal)
@@ -484,7 +485,7 @@ namespace TORREBEX.WPF.Core
                 // because each Close changes the pane's children while they would otherwise still
                 // be enumerated.
                 var temp = new List<LayoutContent>();
-                otherDocumentPane.InsertChildAt(0, content);
+                WithoutActivation(() => otherDocumentPane.InsertChildAt(0, content));
                 otherDocumentPane.Descendents().OfType<LayoutContent>().ForEach(x => { if (!x.Equals(content)) temp.Add(x); });
                 temp.ForEach(x => { x.Close(); });
             }

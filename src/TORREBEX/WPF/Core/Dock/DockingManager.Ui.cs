@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
@@ -22,10 +23,9 @@ namespace TORREBEX.WPF.Core.Dock
         private LayoutRoot uiLayout;
 
         /// <summary>
-        /// True while BindPaneSelection attaches a selection binding; LayoutContent.IsActive then
-        /// activates nothing.
+        /// True while WithoutActivation runs a change; LayoutContent.IsActive then activates nothing.
         /// </summary>
-        internal bool attachingSelection;
+        internal bool keepActivation;
 
         /// <summary>
         /// Creates the control for a layout element: a LayoutPanelControl for a panel or pane group,
@@ -88,9 +88,26 @@ namespace TORREBEX.WPF.Core.Dock
         /// </summary>
         private void BindPaneSelection(Selector paneControl, ILayoutPane pane)
         {
-            attachingSelection = true;
-            paneControl.SetBinding(Selector.SelectedIndexProperty, new Binding("SelectedContentIndex") { Source = pane, Mode = BindingMode.TwoWay });
-            attachingSelection = false;
+            WithoutActivation(() => paneControl.SetBinding(Selector.SelectedIndexProperty, new Binding("SelectedContentIndex") { Source = pane, Mode = BindingMode.TwoWay }));
+        }
+
+        /// <summary>
+        /// Runs a change during which a pane control's new selection activates nothing: a new
+        /// control taking its pane's selection, or a content moving to another pane or a float
+        /// window (LayoutContent.Float, PluginPanel.SplitPaneForContent), whose old pane then
+        /// selects a neighbour. The active content stays active.
+        /// </summary>
+        internal void WithoutActivation(Action change)
+        {
+            keepActivation = true;
+            try
+            {
+                change();
+            }
+            finally
+            {
+                keepActivation = false;
+            }
         }
 
         /// <summary>

@@ -45,7 +45,8 @@ namespace TORREBEX.WPF.Core.Dock.Controls
             plugins = Contents.Select(c => c.Content).OfType<PluginBase>().ToList();
             if (firstContent != null)
             {
-                Title = firstContent.Title;
+                // Window.Title refuses null: a content with no title yet shows an empty one.
+                Title = firstContent.Title ?? string.Empty;
                 firstContent.PropertyChanged += FirstContent_PropertyChanged;
             }
             Content = manager.CreateUIElementForModel(model.RootPanel);
@@ -194,7 +195,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
         {
             if (e.PropertyName == "Title")
             {
-                Title = firstContent.Title;
+                Title = firstContent.Title ?? string.Empty;
             }
             else if (e.PropertyName == "FloatingWidth" && firstContent.FloatingWidth > 0)
             {

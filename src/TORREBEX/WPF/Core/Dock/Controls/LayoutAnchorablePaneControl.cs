@@ -67,9 +67,11 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 
         /// <summary>
         /// The tab strip of the template, hidden and shown by PluginBase.SetPaneTabPanelHidden/Visible.
+        /// The template is applied first, so a pane made just now (not yet laid out) has its part.
         /// </summary>
         internal Grid GetTabPanelGrid()
         {
+            ApplyTemplate();
             return GetTemplateChild("PART_TabPanelGrid") as Grid;
         }
 

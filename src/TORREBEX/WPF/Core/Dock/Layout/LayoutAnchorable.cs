@@ -134,7 +134,7 @@ namespace TORREBEX.WPF.Core.Dock.Layout
         /// Returns a floating, hidden or auto-hidden anchorable to its previous container at its
         /// previous index while that container is still in the layout; otherwise to the edge it
         /// was docked at, or else to the main document pane. Then selects its tab (it is often
-        /// already active, as its float window's pane activated it) and activates it.
+        /// still active, as floating keeps the activation) and activates it.
         /// </summary>
         public void Dock()
         {

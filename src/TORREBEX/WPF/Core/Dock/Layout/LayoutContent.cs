@@ -83,9 +83,9 @@ namespace TORREBEX.WPF.Core.Dock.Layout
             {
                 if (isActive == value) return;
                 var root = Root as LayoutRoot;
-                // A new pane control taking its pane's selection (DockingManager.BindPaneSelection)
-                // activates nothing.
-                if (value && root != null && root.Manager != null && root.Manager.attachingSelection) return;
+                // A pane's selection changing while the manager keeps the activation
+                // (DockingManager.WithoutActivation) activates nothing.
+                if (value && root != null && root.Manager != null && root.Manager.keepActivation) return;
                 if (value)
                 {
                     if (root != null && root.ActiveContent != null)
@@ -238,7 +238,7 @@ namespace TORREBEX.WPF.Core.Dock.Layout
         /// <summary>
         /// Moves the content into a new floating window and opens the window, unless it cannot
         /// float, already floats, or a floating handler cancels. The window exists when the
-        /// floated handlers run.
+        /// floated handlers run. Which content is active does not change.
         /// </summary>
         public void Float()
         {
@@ -250,7 +250,8 @@ namespace TORREBEX.WPF.Core.Dock.Layout
             if (args.Cancel) return;
             anchorable.RememberPosition();
             var pane = new LayoutAnchorablePane();
-            pane.Children.Add(anchorable);
+            // The content that was active stays active, not the neighbour its old pane selects.
+            root.Manager.WithoutActivation(() => pane.Children.Add(anchorable));
             var group = new LayoutAnchorablePaneGroup();
             group.Children.Add(pane);
             var window = new LayoutAnchorableFloatingWindow { RootPanel = group };
