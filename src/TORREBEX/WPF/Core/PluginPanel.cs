@@ -485,7 +485,8 @@ namespace TORREBEX.WPF.Core
                 // because each Close changes the pane's children while they would otherwise still
                 // be enumerated.
                 var temp = new List<LayoutContent>();
-                WithoutActivation(() => otherDocumentPane.InsertChildAt(0, content));
+                // Selected at once, so closing the others hands no activation on.
+                WithoutActivation(() => { otherDocumentPane.InsertChildAt(0, content); otherDocumentPane.SelectedContentIndex = 0; });
                 otherDocumentPane.Descendents().OfType<LayoutContent>().ForEach(x => { if (!x.Equals(content)) temp.Add(x); });
                 temp.ForEach(x => { x.Close(); });
             }

@@ -32,6 +32,9 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 		/// <summary>The change</summary>
 		private bool change;
 
+		/// <summary>True from a double-click that floated a tab's plugin until the next release or press.</summary>
+		private bool floatedOnDoubleClick;
+
 		/// <summary>The m timer</summary>
 		private global::System.Windows.Threading.DispatcherTimer mTimer;
 
@@ -441,6 +444,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 		protected override void OnPreviewMouseLeftButtonDown(global::System.Windows.Input.MouseButtonEventArgs e)
 		{
 			base.OnPreviewMouseLeftButtonDown(e);
+			floatedOnDoubleClick = false;
 			// Skipped if a handler already marked the press handled. Otherwise any click in the
 			// pane activates the selected content.
 			if (!e.Handled)
@@ -449,6 +453,20 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 				{
 					myModel.SelectedContent.IsActive = true;
 				}
+			}
+		}
+
+		/// <summary>
+		/// The release of a double-click that floated a plugin activates no tab that has moved
+		/// under the mouse.
+		/// </summary>
+		protected override void OnPreviewMouseLeftButtonUp(global::System.Windows.Input.MouseButtonEventArgs e)
+		{
+			base.OnPreviewMouseLeftButtonUp(e);
+			if (floatedOnDoubleClick)
+			{
+				floatedOnDoubleClick = false;
+				e.Handled = true;
 			}
 		}
 
@@ -709,6 +727,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 					if (Model.Root.Manager is PluginPanel panel && panel.DoubleClickedPluginToFloat && ItemContainerGenerator.ItemFromContainer(tab) is global::TORREBEX.WPF.Core.Dock.Layout.LayoutContent content)
 					{
 						panel.FloatContent(content);
+						floatedOnDoubleClick = true;
 					}
 					return;
 				}
@@ -745,6 +764,8 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		internal global::System.Windows.Controls.Grid GetTabPanelGrid()
 		{
+			// The template is applied first, so a pane control made just now has its part.
+			ApplyTemplate();
 			return GetTemplateChild("PART_TabPanelGrid") as global::System.Windows.Controls.Grid;
 		}
 
