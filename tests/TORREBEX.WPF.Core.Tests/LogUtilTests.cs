@@ -20,12 +20,11 @@ namespace TORREBEX.WPF.Core.Tests
             Assert.False(LogUtil.IsMatch(null));
 
             Assert.True(LogUtil.IsAimDay("app2020-01-02.log.1", new DateTime(2020, 1, 2, 15, 0, 0)));
-            Assert.False(LogUtil.IsAimDay("app2020-1-2.log", new DateTime(2020, 1, 2)));
+            Assert.True(LogUtil.IsAimDay("app2020-1-2.log", new DateTime(2020, 1, 2)));
 
             Assert.True(LogUtil.IsSameDay(new DateTime(2020, 1, 2, 1, 0, 0), new DateTime(2020, 1, 2, 23, 0, 0)));
             Assert.False(LogUtil.IsSameDay(new DateTime(2020, 1, 2, 10, 0, 0), new DateTime(2020, 1, 3, 10, 0, 0)));
-            // Hour 0 on either side counts as another day.
-            Assert.False(LogUtil.IsSameDay(new DateTime(2020, 1, 2, 0, 30, 0), new DateTime(2020, 1, 2, 10, 0, 0)));
+            Assert.True(LogUtil.IsSameDay(new DateTime(2020, 1, 2, 0, 30, 0), new DateTime(2020, 1, 2, 10, 0, 0)));
         }
 
         [Fact]
@@ -62,7 +61,7 @@ namespace TORREBEX.WPF.Core.Tests
             using (var src = new TempDir())
             using (var dst = new TempDir())
             {
-                src.File("a2020-1-2.log", "x");
+                src.File("a2020-13-45.log", "x");
                 Assert.Throws<FormatException>(() => LogUtil.CopyLogDir(src.Path, dst.Path, DateTime.MinValue, DateTime.MaxValue));
                 Assert.Contains("[拷贝文件发生异常] System.FormatException", BizLog.Text());
             }
@@ -75,12 +74,13 @@ namespace TORREBEX.WPF.Core.Tests
             using (var work = new TempDir())
             {
                 src.File("app2020-01-02.log",
-                    "2020-01-02 10:00:30 [INFO] before\n" +
+                    "2020-01-02 09:59:30 [INFO] before\n" +
                     "2020-01-02 10:05:00 [INFO] inside\n" +
                     "  continuation\n" +
                     "2020-01-02 10:30:00 [INFO] after\n" +
                     "  dropped continuation\n");
                 src.File(Path.Combine("sub", "app2020-01-02.log.1"), "2020-01-02 10:10:00 [INFO] rolled\n");
+                src.File(Path.Combine("sub2", "app2020-01-02.log.1"), "2020-01-02 10:11:00 [INFO] same name\n");
                 src.File("app2020-01-03.log", "2020-01-03 10:05:00 [INFO] other day\n");
                 string outDir = Path.Combine(work.Path, "out");
 
@@ -90,7 +90,8 @@ namespace TORREBEX.WPF.Core.Tests
                 Assert.Equal(new[] { "app2020-01-02.log" }, Directory.GetFiles(outDir).Select(Path.GetFileName).ToArray());
                 string text = File.ReadAllText(Path.Combine(outDir, "app2020-01-02.log"));
                 Assert.Contains("inside\n  continuation\n", text.Replace("\r\n", "\n"));
-                Assert.Contains("rolled", text);
+                Assert.Single(text.Split('\n'), l => l.Contains("rolled"));
+                Assert.Contains("same name", text);
                 Assert.DoesNotContain("before", text);
                 Assert.DoesNotContain("after", text);
                 Assert.DoesNotContain("dropped", text);

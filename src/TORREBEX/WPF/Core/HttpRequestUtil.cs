@@ -26,11 +26,13 @@ namespace TORREBEX.WPF.Core
                 }
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                 Stream s = response.GetResponseStream();
-                StreamReader sr = new StreamReader(s, Encoding.UTF8);
-                string content = sr.ReadToEnd();
-                sr.Close();
-                s.Close();
-                return content;
+                using (StreamReader sr = new StreamReader(s, Encoding.UTF8))
+                {
+                    string content = sr.ReadToEnd();
+                    sr.Close();
+                    s.Close();
+                    return content;
+                }
             }
             catch (Exception ex)
             {
@@ -140,14 +142,16 @@ namespace TORREBEX.WPF.Core
                 // GetRequestStream; the file is held in memory in full.
                 request.ContentLength = ms.Length;
 
-                Stream requestStream = request.GetRequestStream();
-                // Rewind before reading back, or Read returns nothing.
-                ms.Position = 0;
-                byte[] tempBuffer = new byte[ms.Length];
-                ms.Read(tempBuffer, 0, tempBuffer.Length);
-                ms.Close();
-                requestStream.Write(tempBuffer, 0, tempBuffer.Length);
-                requestStream.Close();
+                using (Stream requestStream = request.GetRequestStream())
+                {
+                    // Rewind before reading back, or Read returns nothing.
+                    ms.Position = 0;
+                    byte[] tempBuffer = new byte[ms.Length];
+                    ms.Read(tempBuffer, 0, tempBuffer.Length);
+                    ms.Close();
+                    requestStream.Write(tempBuffer, 0, tempBuffer.Length);
+                    requestStream.Close();
+                }
 
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                 string retString = string.Empty;

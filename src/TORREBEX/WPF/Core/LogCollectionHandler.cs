@@ -264,9 +264,10 @@ namespace TORREBEX.WPF.Core
             catch (Exception ex)
             {
                 // Any exception during collection, zipping or upload is reported to the server as
-                // status 2.
+                // status 2, and the collected copies and the zip are removed as after an upload.
                 UcfContext.LogError(ex.ToString(), ConstantDef.LogMethodName);
                 UpdateStatusReq(2);
+                if (Directory.Exists(v_logfiles_dir)) Directory.Delete(v_logfiles_dir, true);
 
             }
         }

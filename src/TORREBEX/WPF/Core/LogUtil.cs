@@ -37,10 +37,10 @@ namespace TORREBEX.WPF.Core
             string pattern = @"\d{4}-\d{1,2}-\d{1,2}";
             string dt = Regex.Match(str, pattern).Value;
             if (string.IsNullOrEmpty(dt)) return false;
-            // ParseExact throws FormatException for a single-digit month or day such as
-            // "2015-1-12", even though the pattern above accepts it. The exception propagates to
-            // CopyLogDir, which logs it and rethrows.
-            DateTime dt1 = DateTime.ParseExact(dt, "yyyy-MM-dd", System.Globalization.CultureInfo.CurrentCulture);
+            // "yyyy-M-d" reads a month or day of one or two digits, as the pattern above accepts
+            // ("2015-1-12" and "2015-01-12"). A date that does not exist, such as "2015-13-45",
+            // throws FormatException up to CopyLogDir, which logs it and rethrows.
+            DateTime dt1 = DateTime.ParseExact(dt, "yyyy-M-d", System.Globalization.CultureInfo.CurrentCulture);
             // The file date is at midnight, so it is compared with dtStart's day: a file dated on
             // the start day belongs to the range. dtEnd's day is kept whenever dtEnd is at or
             // after midnight.
@@ -56,9 +56,7 @@ namespace TORREBEX.WPF.Core
         /// <returns></returns>
         public static bool IsSameDay(DateTime d1, DateTime d2)
         {
-            // Returns false whenever either time is in hour 0, even on the same date. For 00:30
-            // and 10:00 on one day the result is false.
-            if (DateTime.Equals(d1.Date, d2.Date) && (d1.Hour != 0 && d2.Hour != 0)) return true;
+            if (DateTime.Equals(d1.Date, d2.Date)) return true;
             else return false;
         }
 
@@ -74,9 +72,9 @@ namespace TORREBEX.WPF.Core
             string pattern = @"\d{4}-\d{1,2}-\d{1,2}";
             string aim = Regex.Match(fileName, pattern).Value;
             if (string.IsNullOrEmpty(aim)) return false;
-            // Needs the file's date to be zero-padded. "2015-1-12" never equals the formatted
-            // "2015-01-12".
-            if (dt.Date.ToString("yyyy-MM-dd").Equals(aim)) return true;
+            // The file's date may have a one-digit month or day: "2015-1-12" is 2015-01-12 too.
+            DateTime aimDate;
+            if (DateTime.TryParseExact(aim, "yyyy-M-d", System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.None, out aimDate) && aimDate == dt.Date) return true;
             else return false;
         }
 
@@ -177,11 +175,10 @@ namespace TORREBEX.WPF.Core
         /// <returns></returns>
         public static DateTime DateTimeJs2Csharp(long jsTimeStamp)
         {
-            // This takes 1970-01-01 as local time and converts it again to local, so the result
-            // shifts by the machine's UTC offset. The offset is the one that applies at the epoch,
-            // not at the timestamp, so a daylight-saving change can add an error of one hour.
-            DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-            DateTime dt2 = dt.AddMilliseconds(jsTimeStamp);
+            // The milliseconds count from 1970-01-01 UTC; the sum is turned into local time with
+            // the offset that applies at the timestamp itself (daylight saving included).
+            DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            DateTime dt2 = dt.AddMilliseconds(jsTimeStamp).ToLocalTime();
             return dt2;
         }
 
@@ -213,22 +210,21 @@ namespace TORREBEX.WPF.Core
                         string pattern = @"\d{4}-\d{1,2}-\d{1,2}";
                         string aim = Regex.Match(fileInfo.Name, pattern).Value;
                         int idx = fileInfo.Name.IndexOf(aim);
-                        // The key is the file name cut just after the 10-character date plus
-                        // ".log". For "app2015-01-12.log.1" the key is "app2015-01-12.log", so
-                        // rolled parts of one day go into one output file. This relies on the date
-                        // being exactly 10 characters, which IsAimDay guarantees by comparing it
-                        // with a yyyy-MM-dd string.
-                        string strKey = fileInfo.Name.Substring(0, idx + 10) + ".log";
+                        // The key is the file name cut just after the date plus ".log". For
+                        // "app2015-01-12.log.1" the key is "app2015-01-12.log", so rolled parts of
+                        // one day, and files of that name in several subfolders, go into one
+                        // output file.
+                        string strKey = fileInfo.Name.Substring(0, idx + aim.Length) + ".log";
                         //建立临时目录存储日志文件，避拷贝的同时记录日志，导致文件无法读打开
                         if (!Directory.Exists(tmpPath))
                         {
                             Directory.CreateDirectory(tmpPath);
                         }
-                        string destPath = System.IO.Path.Combine(tmpPath, System.IO.Path.GetFileName(str));
+                        // Each copy is numbered by the files listed so far, so files with the same
+                        // name from different subfolders do not overwrite each other.
+                        string destPath = System.IO.Path.Combine(tmpPath, dic.Values.Sum(l => l.Count) + "_" + System.IO.Path.GetFileName(str));
                         // Reading from a copy in tmpPath avoids an open error while the live log
-                        // is still being written. Files with the same name from different
-                        // subfolders overwrite each other here, and each destPath is still listed
-                        // once per source file.
+                        // is still being written.
                         File.Copy(str, destPath, true);
                         if (!dic.ContainsKey(strKey))
                         {
@@ -257,7 +253,7 @@ namespace TORREBEX.WPF.Core
         public static void InterceptLogFile(string srcFileName, string destFilePath, string fileName, DateTime dtStart, DateTime dtEnd)
         {
             //开始时间
-            string strStart = dtStart.ToString("yyyy-MM-dd HH:mm:ss");
+            string strStart = dtStart.ToString("yyyy-MM-dd HH:mm");
             //结束时间
             string strEnd = dtEnd.ToString("yyyy-MM-dd HH:mm:ss");
 
@@ -282,11 +278,10 @@ namespace TORREBEX.WPF.Core
                         string line_dt = Regex.Match(line, pattern).Value;
                         // Compares the timestamp text with the bounds as strings, which only
                         // orders them correctly while both use the same zero-padded layout.
-                        // line_dt has no seconds, so "2015-01-12 14:25" is less than a start of
-                        // "2015-01-12 14:25:00" and lines in the start minute are left out; lines
-                        // in the end minute are kept. A match on the start exactly is rejected
-                        // because Compare must return 1.
-                        if (!string.IsNullOrEmpty(line_dt) && string.Compare(line_dt, strStart, true) == 1 && string.Compare(strEnd, line_dt, true) == 1)
+                        // line_dt has no seconds, so it is compared with the start minute
+                        // ("2015-01-12 14:25" is kept for a start of 14:25:30); lines in the end
+                        // minute are kept too.
+                        if (!string.IsNullOrEmpty(line_dt) && string.Compare(line_dt, strStart, true) >= 0 && string.Compare(strEnd, line_dt, true) == 1)
                         {
                             sw.WriteLine(line);
                             writeFlag = true;
