@@ -27,9 +27,9 @@ namespace CoreUtilities
             if (type == null) return false;
             if (targetType.IsInterface)
             {
-                // Interfaces are matched by simple name, so a same-named interface from another
-                // namespace counts as implemented.
-                if (type.GetInterfaces().Any(s => s.Name == targetType.Name)) return true;
+                // Interfaces are matched by type, so only an interface assignable to the target
+                // (same interface and type arguments, or a variant of them) counts as implemented.
+                if (type.GetInterfaces().Any(s => targetType.IsAssignableFrom(s))) return true;
             }
             if (type == targetType) return true;
             if (type.BaseType == null) return false;

@@ -64,21 +64,23 @@ namespace EventAggregation
             List<WeakSubscriber> deadKeys = new List<WeakSubscriber>();
             foreach (var item in subscribers)
             {
+                // One strong read of the target, so a collection cannot clear it between uses.
+                object target = item.Key.GetTarget();
                 // Clean the DEAD references
-                if (item.Key.IsCollected())
+                if (target == null)
                 {
                     deadKeys.Add(item.Key);
                     continue;
                 }
                 //取得具有對應類型的Value存在的父消息發布者
-                List<Type> interfaces = item.Key.GetTarget().GetType().GetInterfaces().ToList();
+                List<Type> interfaces = target.GetType().GetInterfaces().ToList();
                 // Only subscribers implementing IHandle<T> for exactly this T receive the message.
                 if (!interfaces.Any(s => s == typeof(IHandle<T>))) continue;
                 // A null or empty target list means broadcast to every matching subscriber.
                 if (targetHandleIDs == null || !(targetHandleIDs.Count() > 0))
                 {
                     //廣播支持
-                    this.SendMessage<T>(item.Key.GetTarget() as IHandle<T>, value, srcHandleID, isAsync);
+                    this.SendMessage<T>(target as IHandle<T>, value, srcHandleID, isAsync);
                 }
                 else
                 {
@@ -87,7 +89,7 @@ namespace EventAggregation
                     {
                         // A subscriber receives the message once per occurrence of its id in
                         // targetHandleIDs, so a duplicated id delivers it twice.
-                        if (item.Key.GetHandleId() == id) this.SendMessage<T>(item.Key.GetTarget() as IHandle<T>, value, srcHandleID, isAsync);
+                        if (item.Key.GetHandleId() == id) this.SendMessage<T>(target as IHandle<T>, value, srcHandleID, isAsync);
                     }
                 }
 

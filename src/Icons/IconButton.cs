@@ -189,12 +189,12 @@ namespace Icons
         {
             //获取icon资源
             object iconRes = null;
-            // All looks only in the application's resources. Local uses FindResource, which walks
-            // up the element tree and throws if the key is not found.
+            // All looks only in the application's resources. Local uses TryFindResource, which walks
+            // up the element tree and returns null if the key is not found.
             if (ResourceLocation == ResourceScope.All)
                 iconRes = System.Windows.Application.Current.Resources[ResourceKey];
             else
-                iconRes = FindResource(ResourceKey);
+                iconRes = TryFindResource(ResourceKey);
 
             //资源错误，未找到
             if (iconRes == null)
@@ -233,8 +233,10 @@ namespace Icons
                 {
                     minX = left;
                     minY = top;
-                    leftRatio = Width / (canvas.Width - minX);
-                    topRatio = Height / (canvas.Height - minY);
+                    // An unset (NaN) size on the control or the resource canvas leaves that axis
+                    // unscaled (ratio 1) instead of making every offset NaN.
+                    leftRatio = double.IsNaN(Width) || double.IsNaN(canvas.Width) ? 1 : Width / (canvas.Width - minX);
+                    topRatio = double.IsNaN(Height) || double.IsNaN(canvas.Height) ? 1 : Height / (canvas.Height - minY);
                 }
 
                 // Each copy is stretched uniformly to the full control size and filled with the
@@ -295,6 +297,8 @@ namespace Icons
         protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
         {
             base.OnMouseLeftButtonUp(e);
+            //点击时变色
+            ApplyIconBrush(MouseClickColor);
         }
 
         /// <summary>
