@@ -223,9 +223,9 @@ namespace DockSplitLineTabs
                     }
                 }
                 //下一个显示状态
-                if (tabControl == null || tabControl.ItemContainerGenerator == null)
+                // A detached tab (i is -1) has no next tab.
+                if (i < 0 || tabControl == null || tabControl.ItemContainerGenerator == null)
                     return;
-                // When i is -1 this reads index 0 as the "next" tab.
                 var nextObj = tabControl.ItemContainerGenerator.ContainerFromIndex(i + 1);
                 if (nextObj != null)
                 {

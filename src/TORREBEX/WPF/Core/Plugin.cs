@@ -205,7 +205,7 @@ namespace TORREBEX.WPF.Core
             str += (!string.IsNullOrEmpty(str) ? "\r\n" : "") + e.Message + string.Format("\r\n线程ID：{0}\r\n", Resources.StringResources.ResourceText33()) + e.StackTrace;
             Exception ie = e.InnerException;
             if (ie != null)
-                GetMsg(ie, str);
+                str = GetMsg(ie, str);
 			return str;
 		}
 	}

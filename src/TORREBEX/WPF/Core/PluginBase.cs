@@ -944,14 +944,16 @@ namespace TORREBEX.WPF.Core
 
         private void LayoutContent_PluginClosing(LayoutContent sender, CancelEventArgs e)
         {
-            // The location handler is detached before the float window closing is raised, even
-            // when a handler later cancels the close.
+            // The location handler is detached before the float window closing is raised, and
+            // attached again when a handler cancels the close.
             LayoutContent.FloatWindow.LocationChanged -= new EventHandler(FloatingWindow_LocationChanged);
             // The plugin-level closing from the layout content is routed as
             // PluginFloatWindowClosing, not as PluginClosing.
             PluginOperEventArgs eventArgs = new PluginOperEventArgs(PluginFloatWindowClosingEvent, this, e.Cancel);
             OnPluginFloatWindowClosing(eventArgs);
             e.Cancel = eventArgs.Cancel;
+            if (e.Cancel)
+                LayoutContent.FloatWindow.LocationChanged += new EventHandler(FloatingWindow_LocationChanged);
         }
         /// <summary>
         /// 插件浮动窗口关闭结束事件处理
@@ -1634,9 +1636,9 @@ namespace TORREBEX.WPF.Core
                         {
                             if (lc != null)
                             {
-                                // Children are cast to LayoutAnchorable even in document panes. An
-                                // entry of another type makes anchorable null.
-                                var anchorable = lc as LayoutAnchorable;
+                                // Document panes hold documents and anchorables, so children are
+                                // read as their common base LayoutContent.
+                                var anchorable = lc as LayoutContent;
                                 if (anchorable.Content == obj)
                                 {
                                     LayoutDocumentPane objPane = childobj as LayoutDocumentPane;
@@ -1708,7 +1710,7 @@ namespace TORREBEX.WPF.Core
                         {
                             if (lc != null)
                             {
-                                var anchorable = lc as LayoutAnchorable;
+                                var anchorable = lc as LayoutContent;
                                 if (anchorable.Content == obj)
                                 {
                                     LayoutDocumentPane objPane = childobj as LayoutDocumentPane;
@@ -1778,7 +1780,7 @@ namespace TORREBEX.WPF.Core
                         {
                             if (lc != null)
                             {
-                                var anchorable = lc as LayoutAnchorable;
+                                var anchorable = lc as LayoutContent;
                                 if (anchorable.Content == obj)
                                 {
                                     LayoutDocumentPane objPane = childobj as LayoutDocumentPane;
@@ -2399,7 +2401,7 @@ namespace TORREBEX.WPF.Core
                         {
                             if (lc != null)
                             {
-                                var anchorable = lc as LayoutAnchorable;
+                                var anchorable = lc as LayoutContent;
                                 if (anchorable.Content == tmp)
                                 {
                                     // The new value is converted through its string form into a
@@ -2451,7 +2453,7 @@ namespace TORREBEX.WPF.Core
                         {
                             if (lc != null)
                             {
-                                var anchorable = lc as LayoutAnchorable;
+                                var anchorable = lc as LayoutContent;
                                 if (anchorable.Content == tmp)
                                 {
                                     // Casting to a nullable GridLength unboxes the value. The

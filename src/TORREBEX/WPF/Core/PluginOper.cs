@@ -346,7 +346,19 @@ namespace TORREBEX.WPF.Core
             // time of return.
             pluginPanel.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action<PluginBase>((p) =>
             {
-                p = this.NewPluginInstance(openParams, isThrowException, opened, closed);
+                try
+                {
+                    p = this.NewPluginInstance(openParams, isThrowException, opened, closed);
+                }
+                catch (Exception e)
+                {
+                    // No caller waits for the deferred construction, so its failure is logged
+                    // here; the reservation is released and the loading tab goes.
+                    UcfContext.LogException(e, null);
+                    Remove(openParams.PluginID);
+                    document.Close();
+                    return;
+                }
 
                 document.PluginTitleExpansion = p.PluginTitleExpansion;
                 document.ShowTabCloseBox = p.ShowTabCloseBox;
@@ -387,7 +399,7 @@ namespace TORREBEX.WPF.Core
                     else
                     {
                         // For outer dock directions a separate anchorable holds the plugin, and
-                        // the placeholder document stays with its loading grid. A direction that
+                        // the placeholder document is closed once it is in place. A direction that
                         // is not one of the four Out values adds the anchorable to no layout.
                         LayoutAnchorable layAnchor = new LayoutAnchorable();
                         layAnchor.ContentId = p.PluginID;
@@ -417,12 +429,14 @@ namespace TORREBEX.WPF.Core
 
                         //窗体上弹出不获取焦点
                         if (!openParams.IsOpenNoActive) layAnchor.IsActive = true;
+                        // The tab selected in the placeholder's place is not activated, so the
+                        // plugin keeps the activation.
+                        pluginPanel.WithoutActivation(document.Close);
                     }
                 }
 
                 // The ID reservation taken in OpenPluginAsyncCore is released only after the
-                // deferred construction runs. If NewPluginInstance throws here, this line is not
-                // reached.
+                // deferred construction runs; a failed construction releases it in its catch.
                 Remove(openParams.PluginID);
             }), plugin);
             return plugin;
@@ -824,8 +838,7 @@ namespace TORREBEX.WPF.Core
                 string saveUrl = layoutsDir + "\\" + fileName;
                 if (!File.Exists(saveUrl)) return;
 
-                // Restoring mode is set around deserialization. It is not reset if deserialization
-                // throws, because the catch only wraps the exception.
+                // Restoring mode is set around deserialization and reset even if it throws.
                 aimPluginPanel.SetLayoutRestoring(true);
                 var plugins = new List<PluginBase>();
                 XmlLayoutSerializer layoutSerializer = new XmlLayoutSerializer(aimPluginPanel);
@@ -906,9 +919,14 @@ namespace TORREBEX.WPF.Core
                     // the deserialized root.
                     aimPluginPanel.Layout = null;
                 };
-                layoutSerializer.Deserialize(saveUrl);
-
-                aimPluginPanel.SetLayoutRestoring(false);
+                try
+                {
+                    layoutSerializer.Deserialize(saveUrl);
+                }
+                finally
+                {
+                    aimPluginPanel.SetLayoutRestoring(false);
+                }
 
                 if (plugins != null && plugins.Count > 0)
                 {
@@ -1022,7 +1040,9 @@ namespace TORREBEX.WPF.Core
                 return null;
             }
 
-            var p1 = CreatePluginInstance(openParam, throwException, true);
+            // As in OpenPluginbyPanelSelect, a restore (throwException false) leaves the plugin to
+            // the layout being deserialized instead of opening it in the panel.
+            var p1 = CreatePluginInstance(openParam, throwException, throwException);
             UcfContext.OutTime("PluginOper.OpenPlugin.OpenPlugin1 结束");
             return p1;
         }
@@ -2210,9 +2230,14 @@ namespace TORREBEX.WPF.Core
                     pluginPanel.Layout.CollectGarbage();
                     pluginPanel.Layout = null;
                 };
-                layoutSerializer.Deserialize(saveUrl);
-
-                pluginPanel.SetLayoutRestoring(false);
+                try
+                {
+                    layoutSerializer.Deserialize(saveUrl);
+                }
+                finally
+                {
+                    pluginPanel.SetLayoutRestoring(false);
+                }
 
                 if (plugins != null && plugins.Count > 0)
                 {
@@ -2349,7 +2374,9 @@ namespace TORREBEX.WPF.Core
                 // Only LayoutAnchorable nodes are pruned. Documents stay in the file whatever IDs
                 // are passed.
                 XmlNodeList anchorblesXNL = xmlDoc.SelectNodes("//LayoutAnchorable");
-                foreach (XmlNode item in anchorblesXNL)
+                // ToArray reads the whole result before any node is removed, so removing one does
+                // not end the lazily evaluated list early.
+                foreach (XmlNode item in anchorblesXNL.Cast<XmlNode>().ToArray())
                 {
                     string pid = item.Attributes["ContentId"].Value;
                     // pluginIDs lists the IDs to keep. A node whose ID is not in it is removed

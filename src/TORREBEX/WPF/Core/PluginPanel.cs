@@ -121,7 +121,7 @@ namespace TORREBEX.WPF.Core
 
             if (e.Property.Equals(PanelIDProperty))
             {
-                var value = e.NewValue.ToString();
+                var value = e.NewValue as string;
 
                 if (!string.IsNullOrEmpty(value))
                 {
@@ -416,8 +416,10 @@ namespace TORREBEX.WPF.Core
 
                 if (param.IsFloat)
                 {
-                    // Unlike the document branch, this branch does not remove an existing entry
-                    // with the same ContentId before adding.
+                    // As in the document branch, an earlier entry with the same ContentId is
+                    // replaced.
+                    var fitem = m_floatWindowCollect.FirstOrDefault(x => x.ContentId == document.ContentId);
+                    if (fitem != null) m_floatWindowCollect.Remove(fitem);
                     m_floatWindowCollect.Add(document);
                     document.Float();
                 }

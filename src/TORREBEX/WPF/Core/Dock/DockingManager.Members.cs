@@ -493,6 +493,8 @@ namespace TORREBEX.WPF.Core.Dock
         public DockingManager()
         {
             Layout = new LayoutRoot();
+            // Each manager gets its own custom menu list; the registered default is one list shared by all.
+            SetCurrentValue(CustomPluginContextMenuItemListProperty, new List<PluginContextMenuItem>());
             InitializeCommands();
             UcfContext.EventAggregator.Subscribe(this);
         }

@@ -160,14 +160,14 @@ namespace TORREBEX.WPF.Core.Dock.Controls
             // event is still raised.
             try
             {
-                if (IsPolygonVisible != Visibility.Visible)
+                if (IsPolygonVisible != Visibility.Visible && _p1 != null && _p2 != null)
                 {
                     _p1.Visibility = IsPolygonVisible;
                     _p2.Visibility = IsPolygonVisible;
                     return;
                 }
 
-                if (_p1 == null) return;
+                if (_p1 == null || _p2 == null) return;
                 HsContextMenu me = e.Source as HsContextMenu;
                 if (me == null) return;
                 if (me.PlacementTarget == null) return;

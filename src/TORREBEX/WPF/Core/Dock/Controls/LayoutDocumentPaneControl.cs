@@ -176,7 +176,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 			});
 			SetBinding(global::System.Windows.FrameworkElement.FlowDirectionProperty, new global::System.Windows.Data.Binding("FlowDirection")
 			{
-				Source = this
+				Source = Model.Root.Manager
 			});
 			base.LayoutUpdated += LayoutDocumentPaneControl_LayoutUpdated;
 			base.Loaded += LayoutDocumentPaneControl_Loaded;
@@ -704,10 +704,11 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void MTimer_Tick(object sender, global::System.EventArgs e)
 		{
-			// Ends the interval opened by a double-click maximise and stops the timer so it fires
-			// only once per start.
+			// Ends the interval opened by a double-click maximise, stops the timer so it fires
+			// only once per start and removes the handler that the double-click added.
 			change = false;
 			mTimer.Stop();
+			mTimer.Tick -= new global::System.EventHandler(MTimer_Tick);
 		}
 
 		/// <summary>
