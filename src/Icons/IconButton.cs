@@ -297,6 +297,17 @@ namespace Icons
         protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
         {
             base.OnMouseLeftButtonUp(e);
+            // The click is over while the pointer stays on the icon: back to the hover colour.
+            ApplyIconBrush(MouseOverColor);
+        }
+
+        /// <summary>
+        /// 按下时显示点击颜色.
+        /// </summary>
+        /// <param name="e">事件数据.</param>
+        protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonDown(e);
             //点击时变色
             ApplyIconBrush(MouseClickColor);
         }

@@ -79,7 +79,7 @@ namespace TORREBEX.WPF.Core.Tests
                 info.Address = server.Address;
                 info.LogDirList.Add(logDir);
                 LogCollectionHandler.Start(info, t2);
-                long ms(DateTime d) => (long)(d - LogUtil.DateTimeJs2Csharp(0)).TotalMilliseconds;
+                long ms(DateTime d) => new DateTimeOffset(d).ToUnixTimeMilliseconds();
                 string json = new JObject { { "id", 77 }, { "user_id", userId }, { "start_time", ms(from) }, { "end_time", ms(to) } }.ToString();
                 byte[] data = T2Packer.Pack(new[] { "other", ConstantDef.MC2DataField }, new[] { 83, 83 }, new[] { "x", json });
                 try

@@ -32,7 +32,7 @@ namespace TORREBEX.WPF.Core.Tests
         {
             long ms = 1577934245000; // 2020-01-02 03:04:05 UTC
             Assert.Equal(DateTimeOffset.FromUnixTimeMilliseconds(0).LocalDateTime, LogUtil.DateTimeJs2Csharp(0));
-            Assert.Equal(TimeSpan.FromMilliseconds(ms), LogUtil.DateTimeJs2Csharp(ms) - LogUtil.DateTimeJs2Csharp(0));
+            Assert.Equal(DateTimeOffset.FromUnixTimeMilliseconds(ms).LocalDateTime, LogUtil.DateTimeJs2Csharp(ms));
         }
 
         [Fact]
