@@ -34,7 +34,6 @@ namespace EventAggregation
             }
             public object GetTarget() => handler.Target;
             public bool Matches(object target) => handler.Target == target;
-            public bool IsCollected() => handler.Target == null;
         }
 
         /// <summary>
