@@ -896,7 +896,7 @@ namespace TORREBEX.WPF.Core.Dock
             // CoerceNonNegativeDouble before they are stored.
             TabPanelHeightProperty = DependencyProperty.Register(StringTable.StringTable.Get(23486), typeof(double),
             #endregion
-                                                                 typeof(DockingManager), new PropertyMetadata((double)35, null, new CoerceValueCallback(zTHLGH7z9i8LackgGXE.ValueCoercion.CoerceNonNegativeDouble)));
+                                                                 typeof(DockingManager), new PropertyMetadata((double)35, null, new CoerceValueCallback(Coercion.ValueCoercion.CoerceNonNegativeDouble)));
 
 
             #region TabPanelVisibilityProperty
@@ -913,7 +913,7 @@ namespace TORREBEX.WPF.Core.Dock
             // value is routed through CoerceMaxWidth.
             TabTextMaxWidthProperty = DependencyProperty.Register(StringTable.StringTable.Get(23558),
             #endregion
-                                                                  typeof(double), typeof(DockingManager), new PropertyMetadata((double)120, null, new CoerceValueCallback(zTHLGH7z9i8LackgGXE.ValueCoercion.CoerceMaxWidth)));
+                                                                  typeof(double), typeof(DockingManager), new PropertyMetadata((double)120, null, new CoerceValueCallback(Coercion.ValueCoercion.CoerceMaxWidth)));
 
             #region TabTextHorizontalAlignmentProperty
 
@@ -1029,7 +1029,7 @@ namespace TORREBEX.WPF.Core.Dock
             // sits inside that range, so it stays at 0.5.
             PluginSpliterDraggingOpacityProperty = DependencyProperty.Register(StringTable.StringTable.Get(24314), typeof(double),
             #endregion
-                                                                               typeof(DockingManager), new FrameworkPropertyMetadata((double)0.5, null, new CoerceValueCallback(zTHLGH7z9i8LackgGXE.ValueCoercion.CoerceUnitInterval)));
+                                                                               typeof(DockingManager), new FrameworkPropertyMetadata((double)0.5, null, new CoerceValueCallback(Coercion.ValueCoercion.CoerceUnitInterval)));
 
 
 
@@ -1045,7 +1045,7 @@ namespace TORREBEX.WPF.Core.Dock
             // runs only when the effective value actually changes after coercion.
             FloatWindowCaptionHeightProperty = DependencyProperty.Register(StringTable.StringTable.Get(24420), typeof(double),
                                                                            #endregion
-                                                                           typeof(DockingManager), new PropertyMetadata((double)40, RaisePluginPanelChanged, new CoerceValueCallback(zTHLGH7z9i8LackgGXE.ValueCoercion.CoerceNonNegativeDouble)));
+                                                                           typeof(DockingManager), new PropertyMetadata((double)40, RaisePluginPanelChanged, new CoerceValueCallback(Coercion.ValueCoercion.CoerceNonNegativeDouble)));
 
             #region FloatWindowCaptionBackground
 
@@ -1074,7 +1074,7 @@ namespace TORREBEX.WPF.Core.Dock
             // sides and bottom and 0 on top. Set values go through CoerceThickness.
             FloatWindowBorderThicknessProperty = DependencyProperty.Register(StringTable.StringTable.Get(24656), typeof(Thickness),
                                                                              #endregion
-                                                                             typeof(DockingManager), new PropertyMetadata(new Thickness(2, 0, 2, 2), null, new CoerceValueCallback(zTHLGH7z9i8LackgGXE.ValueCoercion.CoerceThickness)));
+                                                                             typeof(DockingManager), new PropertyMetadata(new Thickness(2, 0, 2, 2), null, new CoerceValueCallback(Coercion.ValueCoercion.CoerceThickness)));
 
             #region FloatWindowBorderBackgroundProperty
 
@@ -1100,7 +1100,7 @@ namespace TORREBEX.WPF.Core.Dock
             // any set value.
             FloatWindowTitleFontSizeProperty = DependencyProperty.Register(StringTable.StringTable.Get(24882), typeof(double), typeof
             #endregion
-                (DockingManager), new PropertyMetadata((double)18, null, new CoerceValueCallback(zTHLGH7z9i8LackgGXE.ValueCoercion.CoerceFontSize)));
+                (DockingManager), new PropertyMetadata((double)18, null, new CoerceValueCallback(Coercion.ValueCoercion.CoerceFontSize)));
 
             #region FloatWindowShowLockBox
 

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 
-namespace zTHLGH7z9i8LackgGXE
+namespace Coercion
 {
     /// <summary>
     /// Coerce callbacks for dependency properties; each returns a fallback instead of throwing when

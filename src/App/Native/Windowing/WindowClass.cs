@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace n62YNjs3ZOUQhco9jiI
+namespace App.Native.Windowing
 {
     /// <summary>
     /// Declaration order is the native memory layout, so reordering or inserting fields changes
