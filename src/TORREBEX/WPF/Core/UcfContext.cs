@@ -352,7 +352,7 @@ namespace TORREBEX.WPF.Core
                 // Lazy init without a lock, so concurrent first access could create two
                 // aggregators and subscriptions could be split between them.
                 if (_EventAggregator == null)
-                    _EventAggregator = new EventAggregation.EventAggregator2();
+                    _EventAggregator = new EventAggregation.EventAggregator();
                 return _EventAggregator;
             }
         }

@@ -12,7 +12,7 @@ namespace EventAggregation
     /// <summary>
     /// A concrete Event Aggregator that stores Weak references to Subscribers
     /// </summary>
-    internal class EventAggregator2 : IEventAggregator
+    internal class EventAggregator : IEventAggregator
     {
         /// <summary>
         /// Inner class that represents a weak reference to the handler with an ID
@@ -47,7 +47,7 @@ namespace EventAggregation
         /// <summary>
         /// Constructor
         /// </summary>
-        public EventAggregator2()
+        public EventAggregator()
         {
             subscribers = new ConcurrentDictionary<WeakSubscriber, string>();
         }
@@ -109,7 +109,7 @@ namespace EventAggregation
             {
                 // The dispatcher hop means async delivery runs later on the UI thread, not on the
                 // pool thread; Application.Current must be non-null when the work item runs.
-                System.Threading.ThreadPool.QueueUserWorkItem((b) => {
+                System.Threading.ThreadPool.QueueUserWorkItem((state) => {
                     Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                     {
                         handle.MsgHandle(value, srcHandleID);
