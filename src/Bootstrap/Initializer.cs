@@ -1,4 +1,4 @@
-// Stand-in for the code's hidden-string bootstrap (not decoded, per the rules): the stand-in tokens need no set-up.
+// Stand-in for the code's hidden-string bootstrap (not decoded): the stand-in tokens need no set-up.
 namespace Bootstrap
 {
     /// <summary>

@@ -11,7 +11,6 @@ namespace CoreUtilities
 
         static AppUtilities()
         {
-            logger = null;
             logger = new HsLogger(HSLogType.ASYN_ONLY);
             logger.SetLogDir(@"Logs\Exception");
             logger.SetUserName("System");
@@ -49,11 +48,11 @@ namespace CoreUtilities
                 // referenced by the config file.
                 doc.XmlResolver = null;
                 doc.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
-                foreach (XmlNode id in doc.DocumentElement)
+                foreach (XmlNode section in doc.DocumentElement)
                 {
-                    if (id.Name.Equals("appSettings"))
+                    if (section.Name.Equals("appSettings"))
                     {
-                        foreach (XmlNode iXmlNode in id.ChildNodes)
+                        foreach (XmlNode iXmlNode in section.ChildNodes)
                         {
                             // Assumes the key is the first attribute of each add element and the
                             // value the second; attribute order in the file matters.

@@ -20,7 +20,7 @@ namespace Icons
         /// Loaded can fire more than once, for example after re-parenting. This flag makes the
         /// setup run only the first time.
         /// </summary>
-        private bool _flag = false;
+        private bool _hasLoaded = false;
         /// <summary>
         /// 静态构造函数.
         /// </summary>
@@ -29,11 +29,11 @@ namespace Icons
             // Every property here is AffectsRender, so changing it triggers a re-render.
             ResourceKeyProperty = DependencyProperty.Register("ResourceKey", typeof(string), typeof(IconButton), new FrameworkPropertyMetadata(string.Empty, FrameworkPropertyMetadataOptions.AffectsRender));
             ResourceLocationProperty = DependencyProperty.Register("ResourceLocation", typeof(IconButton.ResourceScope), typeof(IconButton), new FrameworkPropertyMetadata(IconButton.ResourceScope.All, FrameworkPropertyMetadataOptions.AffectsRender));
-            MouseOverColorProperty = DependencyProperty.Register("MouseOverColor", typeof(SolidColorBrush), typeof(IconButton), new FrameworkPropertyMetadata((object)null, FrameworkPropertyMetadataOptions.AffectsRender));
-            MouseClickColorProperty = DependencyProperty.Register("MouseClickColor", typeof(SolidColorBrush), typeof(IconButton), new FrameworkPropertyMetadata((object)null, FrameworkPropertyMetadataOptions.AffectsRender));
-            NormalColorProperty = DependencyProperty.Register("NormalColor", typeof(SolidColorBrush), typeof(IconButton), new FrameworkPropertyMetadata((object)null, FrameworkPropertyMetadataOptions.AffectsRender));
-            IconContentProperty = DependencyProperty.Register("IconContent", typeof(System.Windows.Media.Visual), typeof(IconButton), new FrameworkPropertyMetadata((object)null, FrameworkPropertyMetadataOptions.AffectsRender));
-            FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(IconButton), new FrameworkPropertyMetadata((object)typeof(IconButton)));
+            MouseOverColorProperty = DependencyProperty.Register("MouseOverColor", typeof(SolidColorBrush), typeof(IconButton), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
+            MouseClickColorProperty = DependencyProperty.Register("MouseClickColor", typeof(SolidColorBrush), typeof(IconButton), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
+            NormalColorProperty = DependencyProperty.Register("NormalColor", typeof(SolidColorBrush), typeof(IconButton), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
+            IconContentProperty = DependencyProperty.Register("IconContent", typeof(System.Windows.Media.Visual), typeof(IconButton), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
+            FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(IconButton), new FrameworkPropertyMetadata(typeof(IconButton)));
         }
 
         /// <summary>
@@ -46,8 +46,8 @@ namespace Icons
 
         void IconButton_Loaded(object sender, RoutedEventArgs e)
         {
-            if (_flag) return;
-            _flag = true;
+            if (_hasLoaded) return;
+            _hasLoaded = true;
             // A transparent background, unlike a null one, makes the whole control area respond to
             // the mouse, not only the painted paths.
             this.Background = new SolidColorBrush(System.Windows.Media.Colors.Transparent);
@@ -221,12 +221,12 @@ namespace Icons
             foreach (var it in canvas.Children)
             {
                 //强制类型转换
-                Path s = it as Path;
-                if (s == null) continue;
+                Path sourcePath = it as Path;
+                if (sourcePath == null) continue;
 
                 //获取子元素坐标
-                double left = System.Windows.Controls.Canvas.GetLeft(s);
-                double top = System.Windows.Controls.Canvas.GetTop(s);
+                double left = System.Windows.Controls.Canvas.GetLeft(sourcePath);
+                double top = System.Windows.Controls.Canvas.GetTop(sourcePath);
 
                 //缩放比例初始化
                 if (index == 0)
@@ -243,7 +243,7 @@ namespace Icons
                 // given brush.
                 Path p = new Path()
                 {
-                    Data = s.Data,
+                    Data = sourcePath.Data,
                     Fill = brush,
                     Stretch = Stretch.Uniform,
                     Width = Width,

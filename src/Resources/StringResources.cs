@@ -1,4 +1,4 @@
-// Stand-in for the code's hidden resource texts (not decoded, per the rules): one meaningless token per member.
+// Stand-in for the code's hidden resource texts (not decoded): one meaningless token per member.
 namespace Resources
 {
     /// <summary>

@@ -1,4 +1,4 @@
-// Stand-in for the code's hidden-string helper (not decoded, per the rules): a distinct meaningless name per id.
+// Stand-in for the code's hidden-string helper (not decoded): a distinct meaningless name per id.
 namespace StringTable
 {
     /// <summary>

@@ -24,7 +24,7 @@ namespace App.MenuIcons
         }
 
         private static void OnIconTemplatePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        { ((IconMenuItem)(d)).OnIconTemplateChanged((DependencyPropertyChangedEventArgs)(e)); }
+        { ((IconMenuItem)(d)).OnIconTemplateChanged(e); }
 
         protected virtual void OnIconTemplateChanged(DependencyPropertyChangedEventArgs e) { UpdateIcon(); }
         public static readonly DependencyProperty IconTemplateSelectorProperty = DependencyProperty.Register(StringTable.StringTable.Pa2ILb04Ym(33310), typeof(DataTemplateSelector), typeof(IconMenuItem), new FrameworkPropertyMetadata(null, OnIconTemplateSelectorPropertyChanged));
@@ -41,7 +41,7 @@ namespace App.MenuIcons
         }
 
         private static void OnIconTemplateSelectorPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        { ((IconMenuItem)(d)).OnIconTemplateSelectorChanged((DependencyPropertyChangedEventArgs)(e)); }
+        { ((IconMenuItem)(d)).OnIconTemplateSelectorChanged(e); }
 
         protected virtual void OnIconTemplateSelectorChanged(DependencyPropertyChangedEventArgs e) { UpdateIcon(); }
 
