@@ -383,9 +383,9 @@ namespace TORREBEX.WPF.Core.Dock
             // Existing commands are kept, so repeated initialisation does not replace a command
             // that bindings already hold.
             if (FullScreenCommand == null)
-                FullScreenCommand = new Commands.RelayCommand2(new Action<object>(ToggleFullScreen), new Predicate<object>(OnFullScreenCommandCanExecute));
+                FullScreenCommand = new Commands.RelayCommand(new Action<object>(ToggleFullScreen), new Predicate<object>(OnFullScreenCommandCanExecute));
             if (MenuCloseCommand == null)
-                MenuCloseCommand = new Commands.RelayCommand2(new Action<object>(OnMenuCloseCommandExecute), new Predicate<object>(OnMenuCloseCommandCanExecute));
+                MenuCloseCommand = new Commands.RelayCommand(new Action<object>(OnMenuCloseCommandExecute), new Predicate<object>(OnMenuCloseCommandCanExecute));
 
         }
         #endregion

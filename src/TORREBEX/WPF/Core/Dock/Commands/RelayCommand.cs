@@ -6,12 +6,12 @@ namespace TORREBEX.WPF.Core.Dock.Commands
     /// <summary>
     /// Command that runs the given delegates; CanExecute is re-queried with the CommandManager.
     /// </summary>
-    internal class RelayCommand2 : ICommand
+    internal class RelayCommand : ICommand
     {
         private readonly Action<object> _execute;
         private readonly Predicate<object> _canExecute;
 
-        public RelayCommand2(Action<object> execute, Predicate<object> canExecute)
+        public RelayCommand(Action<object> execute, Predicate<object> canExecute)
         {
             _execute = execute;
             _canExecute = canExecute;
