@@ -437,7 +437,7 @@ namespace TORREBEX.WPF.Core.Dock
         /// <summary>
         /// 工作区全屏事件
         /// </summary>
-        internal void ToggleFullScreen(object obj)
+        internal void ToggleFullScreen(object parameter)
         {
             // A listener on the "before" event can veto the switch by setting Cancel. The state
             // then stays as it was and no "after" event is raised. With no handler attached, the

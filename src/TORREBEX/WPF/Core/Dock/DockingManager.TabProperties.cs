@@ -513,7 +513,7 @@ namespace TORREBEX.WPF.Core.Dock
         /// </summary>
         /// <param name="d"></param>
         /// <param name="e"></param>
-        private static void RaisePluginPanelChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void RaisePluginLayoutChanging(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             // This is a static callback with the PropertyChangedCallback signature, so it can be
             // attached to any dependency property whose change should announce a coming layout

@@ -478,16 +478,15 @@ namespace TORREBEX.WPF.Core.Dock
 
             ShowSystemMenuProperty = DependencyProperty.Register(StringTable.StringTable.Get(154), typeof(bool),
             #endregion
-                typeof(DockingManager), new FrameworkPropertyMetadata((bool)true));
+                typeof(DockingManager), new FrameworkPropertyMetadata(true));
 
 
             #region AllowMixedOrientation
 
-            // The value is boxed explicitly as object, but it is still a bool, so it matches the
-            // declared type.
+            // The default is a bool, so it matches the declared type.
             AllowMixedOrientationProperty = DependencyProperty.Register(StringTable.StringTable.Get(19724),
             #endregion
-                                                                        typeof(bool), typeof(DockingManager), new FrameworkPropertyMetadata((object)true));
+                                                                        typeof(bool), typeof(DockingManager), new FrameworkPropertyMetadata(true));
 
             
             #region CollectMemTypeWhenPluginClosed
@@ -496,7 +495,7 @@ namespace TORREBEX.WPF.Core.Dock
             // declares.
             CollectMemTypeWhenPluginClosedProperty = DependencyProperty.Register(StringTable.StringTable.Get(19770),
             #endregion
-                                                                                  typeof(MemoryCollectType), typeof(DockingManager), new FrameworkPropertyMetadata((object)MemoryCollectType.Default));
+                                                                                  typeof(MemoryCollectType), typeof(DockingManager), new FrameworkPropertyMetadata(MemoryCollectType.Default));
 
             
             #region MainPluginBorderThickness
@@ -933,7 +932,7 @@ namespace TORREBEX.WPF.Core.Dock
 
             IsAMFDockProperty = DependencyProperty.Register(StringTable.StringTable.Get(23684), typeof(bool),
                                                             #endregion
-                                                            typeof(DockingManager), new FrameworkPropertyMetadata((object)false));
+                                                            typeof(DockingManager), new FrameworkPropertyMetadata(false));
 
 
             #region RectangleTabItemMaginProperty
@@ -1029,7 +1028,7 @@ namespace TORREBEX.WPF.Core.Dock
             // sits inside that range, so it stays at 0.5.
             PluginSpliterDraggingOpacityProperty = DependencyProperty.Register(StringTable.StringTable.Get(24314), typeof(double),
             #endregion
-                                                                               typeof(DockingManager), new FrameworkPropertyMetadata((double)0.5, null, new CoerceValueCallback(Coercion.ValueCoercion.CoerceUnitInterval)));
+                                                                               typeof(DockingManager), new FrameworkPropertyMetadata(0.5, null, new CoerceValueCallback(Coercion.ValueCoercion.CoerceUnitInterval)));
 
 
 
@@ -1041,11 +1040,11 @@ namespace TORREBEX.WPF.Core.Dock
 
             #region FloatWindowCaptionHeight
 
-            // The default caption height of 40 is coerced non-negative. RaisePluginPanelChanged
+            // The default caption height of 40 is coerced non-negative. RaisePluginLayoutChanging
             // runs only when the effective value actually changes after coercion.
             FloatWindowCaptionHeightProperty = DependencyProperty.Register(StringTable.StringTable.Get(24420), typeof(double),
                                                                            #endregion
-                                                                           typeof(DockingManager), new PropertyMetadata((double)40, RaisePluginPanelChanged, new CoerceValueCallback(Coercion.ValueCoercion.CoerceNonNegativeDouble)));
+                                                                           typeof(DockingManager), new PropertyMetadata((double)40, RaisePluginLayoutChanging, new CoerceValueCallback(Coercion.ValueCoercion.CoerceNonNegativeDouble)));
 
             #region FloatWindowCaptionBackground
 
