@@ -25,7 +25,7 @@ namespace DockSplitLineTabs
             // Every tab except the first overlaps its left neighbour by 24 units.
             this.OverlapMargin = new Thickness(-(24), 0, 0, 0);
 
-            this.Loaded += LayoutAnchorablePaneTrapezoidTabItem_Loaded;
+            this.Loaded += SplitLineDocumentTabItem_Loaded;
         }
 
       
@@ -35,7 +35,7 @@ namespace DockSplitLineTabs
             return null;
         }
 
-        void LayoutAnchorablePaneTrapezoidTabItem_Loaded(object sender, RoutedEventArgs e)
+        void SplitLineDocumentTabItem_Loaded(object sender, RoutedEventArgs e)
         {
             LayoutDocumentPaneControl tabControl = this.FindLogicalAncestor<TabControl>() as LayoutDocumentPaneControl;
             if (tabControl == null)
@@ -82,15 +82,15 @@ namespace DockSplitLineTabs
             for (int i = 0; i < tabControl.Items.Count; i++)
             {
                 var container = tabControl.ItemContainerGenerator.ContainerFromIndex(i);
-                if (container is SplitLineDocumentTabItem layoutanchoreditem)
+                if (container is SplitLineDocumentTabItem tabItem)
                 {
 
                     if (i == 0)
                     {
-                        layoutanchoreditem.Margin = new Thickness(0);
+                        tabItem.Margin = new Thickness(0);
                     }
                     else
-                        layoutanchoreditem.Margin = this.OverlapMargin;
+                        tabItem.Margin = this.OverlapMargin;
                 }
             }
         }
@@ -287,8 +287,7 @@ namespace DockSplitLineTabs
                 // A missing template part yields a detached Grid instead of null.
                 element = new T();
             }
-            T result = element;
-            return result;
+            return element;
         }
     }
 }

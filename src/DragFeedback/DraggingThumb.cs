@@ -29,9 +29,9 @@ namespace DragFeedback
         {
             // Runs before any property is registered.
             Bootstrap.Initializer.Initialize();
-            BackgroundWhileDraggingProperty = DependencyProperty.Register(StringTable.StringTable.Pa2ILb04Ym(34932), typeof(Brush), typeof(DraggingThumb), new FrameworkPropertyMetadata((object)Brushes.Black));
+            BackgroundWhileDraggingProperty = DependencyProperty.Register(StringTable.StringTable.Pa2ILb04Ym(34932), typeof(Brush), typeof(DraggingThumb), new FrameworkPropertyMetadata(Brushes.Black));
             // Defaults to 0.5 and is never clamped here.
-            OpacityWhileDraggingProperty = DependencyProperty.Register(StringTable.StringTable.Pa2ILb04Ym(34982), typeof(double), typeof(DraggingThumb), new FrameworkPropertyMetadata((object)0.5));
+            OpacityWhileDraggingProperty = DependencyProperty.Register(StringTable.StringTable.Pa2ILb04Ym(34982), typeof(double), typeof(DraggingThumb), new FrameworkPropertyMetadata(0.5));
             // Points the default style lookup at this type, so its look comes from a style keyed
             // to DraggingThumb rather than the one Thumb uses.
             FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(DraggingThumb), new FrameworkPropertyMetadata(typeof(DraggingThumb)));

@@ -129,10 +129,10 @@ namespace TORREBEX.WPF.Core.Dock.Controls
             if (itemsPresenter != null)
             {
                 //强制菜单绘制的宽高度一致
-                double x = CornerRadius.TopLeft;
-                if (CornerRadius.TopLeft > 2) x = CornerRadius.TopLeft;
-                RectangleGeometry r = new RectangleGeometry(new Rect(0, 0, itemsPresenter.ActualWidth, itemsPresenter.ActualHeight), x, x);
-                itemsPresenter.Clip = r;
+                double radius = CornerRadius.TopLeft;
+                if (CornerRadius.TopLeft > 2) radius = CornerRadius.TopLeft;
+                RectangleGeometry clip = new RectangleGeometry(new Rect(0, 0, itemsPresenter.ActualWidth, itemsPresenter.ActualHeight), radius, radius);
+                itemsPresenter.Clip = clip;
             }
         }
 
@@ -168,62 +168,62 @@ namespace TORREBEX.WPF.Core.Dock.Controls
                 }
 
                 if (_p1 == null || _p2 == null) return;
-                HsContextMenu me = e.Source as HsContextMenu;
-                if (me == null) return;
-                if (me.PlacementTarget == null) return;
+                HsContextMenu menu = e.Source as HsContextMenu;
+                if (menu == null) return;
+                if (menu.PlacementTarget == null) return;
                 // This is the menu's top-left corner in the target's coordinates. A positive Y
                 // means the menu opened below the target.
-                Point P = me.TranslatePoint(new Point(0, 0), me.PlacementTarget);
+                Point corner = menu.TranslatePoint(new Point(0, 0), menu.PlacementTarget);
 
                 // Below the target, _p1 is shown with a drop shadow. Otherwise _p2 is shown
                 // without one.
-                if (P.Y > 0)
+                if (corner.Y > 0)
                 {
                     _p1.Visibility = System.Windows.Visibility.Visible;
                     _p2.Visibility = System.Windows.Visibility.Hidden;
                     this._IsBottom = true;
-                    me.HasDropShadow = true;
+                    menu.HasDropShadow = true;
                 }
                 else
                 {
                     _p1.Visibility = System.Windows.Visibility.Hidden;
                     _p2.Visibility = System.Windows.Visibility.Visible;
                     this._IsBottom = false;
-                    me.HasDropShadow = false;
+                    menu.HasDropShadow = false;
                 }
 
                 // At the mouse point the menu gets no offset, and the pointer keeps its current
                 // margin.
-                if (me.Placement == PlacementMode.MousePoint)
+                if (menu.Placement == PlacementMode.MousePoint)
                 {
                     return;
                 }
-                else if (me.Placement == PlacementMode.Bottom)
+                else if (menu.Placement == PlacementMode.Bottom)
                 {
                     if (IsBottom)
                     {
                         // BottomOffset moves the menu away from the target on either side. With
                         // BottomOffset 0, the offset is -10 below the target and +10 above it.
-                        me.VerticalOffset = -10 + (double)BottomOffset;
+                        menu.VerticalOffset = -10 + (double)BottomOffset;
                     }
                     else
                     {
-                        me.VerticalOffset = 10 - (double)BottomOffset;
+                        menu.VerticalOffset = 10 - (double)BottomOffset;
                     }
                     // This centres the menu on the target. For example, a target 100 wide and a
                     // menu 160 wide give -30.
-                    me.HorizontalOffset = (me.PlacementTarget.RenderSize.Width - me.ActualWidth) / 2;
+                    menu.HorizontalOffset = (menu.PlacementTarget.RenderSize.Width - menu.ActualWidth) / 2;
 
                     //多边形的偏移量
-                    if (P.X == 0) return;
+                    if (corner.X == 0) return;
                     //计算实际宽度
-                    double menuWidth = me.ActualWidth;
+                    double menuWidth = menu.ActualWidth;
                     //计算控件宽度
-                    double targetWidth = me.PlacementTarget.RenderSize.Width;
+                    double targetWidth = menu.PlacementTarget.RenderSize.Width;
                     //计算出菜单偏移量
                     int menuOffset = (int)((targetWidth - menuWidth) / 2 + 0.5);
                     //菜单坐标-偏移量
-                    int menuPoint = (int)(P.X + 0.5) - menuOffset;
+                    int menuPoint = (int)(corner.X + 0.5) - menuOffset;
 
                     // A difference of 2 px or less counts as centred, so the pointer margin is
                     // reset to 0.

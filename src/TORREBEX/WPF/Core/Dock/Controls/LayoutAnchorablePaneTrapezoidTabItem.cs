@@ -308,8 +308,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
                 // change an element that is never shown rather than getting null.
                 element = new T();
             }
-            T result = element;
-            return result;
+            return element;
         }
     }
 }

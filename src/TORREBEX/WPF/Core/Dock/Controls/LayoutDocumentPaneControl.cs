@@ -29,8 +29,8 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 		/// <summary>The mouse down</summary>
 		private bool mouseDown;
 
-		/// <summary>The change</summary>
-		private bool change;
+		/// <summary>True for one second after a double-click maximised the window.</summary>
+		private bool recentlyMaximized;
 
 		/// <summary>True from a double-click that floated a tab's plugin until the next release or press.</summary>
 		private bool floatedOnDoubleClick;
@@ -160,7 +160,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 		internal LayoutDocumentPaneControl(global::TORREBEX.WPF.Core.Dock.Layout.LayoutDocumentPane model)
 		{
 			pages = new global::System.Collections.Generic.List<object>();
-			change = false;
+			recentlyMaximized = false;
 			mTimer = new global::System.Windows.Threading.DispatcherTimer();
 			// The model must already belong to a root with a manager, since Model.Root.Manager is
 			// read below. The fields above are set before this check.
@@ -181,7 +181,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 			base.LayoutUpdated += LayoutDocumentPaneControl_LayoutUpdated;
 			base.Loaded += LayoutDocumentPaneControl_Loaded;
 			// Any manager property change reapplies the tab style and template.
-			Model.Root.Manager.PropertyChanged += PropertyChanged_;
+			Model.Root.Manager.PropertyChanged += Manager_PropertyChanged;
 			base.FocusVisualStyle = null;
 		}
 
@@ -237,14 +237,14 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 			}
 			// On Add only the last new item counts. It replaces the title expansion only when its
 			// plugin is activated.
-			if (!(e.NewItems[e.NewItems.Count - 1] is global::TORREBEX.WPF.Core.Dock.Layout.LayoutAnchorable layoutAnchorable2))
+			if (!(e.NewItems[e.NewItems.Count - 1] is global::TORREBEX.WPF.Core.Dock.Layout.LayoutAnchorable lastNewAnchorable))
 			{
 				return;
 			}
-			object content2 = layoutAnchorable2.Content;
-			if (content2 != null && content2 is PluginBase pluginBase2 && pluginBase2.IsActivated)
+			object newContent = lastNewAnchorable.Content;
+			if (newContent != null && newContent is PluginBase newPlugin && newPlugin.IsActivated)
 			{
-				TitleExpansion = pluginBase2.TitleExpansion;
+				TitleExpansion = newPlugin.TitleExpansion;
 			}
 		}
 
@@ -260,11 +260,11 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 			ApplyItemMargins();
 		}
 
-		/// <summary>Props the changed.</summary>
+		/// <summary>Handles the PropertyChanged event of the manager.</summary>
 		/// <param name="sender">The sender.</param>
 		/// <param name="args">The arguments.</param>
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void PropertyChanged_(object sender, global::System.EventArgs args)
+		private void Manager_PropertyChanged(object sender, global::System.EventArgs args)
 		{
 			ApplyChange();
 		}
@@ -380,10 +380,9 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void LayoutDocumentPaneControl_LayoutUpdated(object sender, global::System.EventArgs e)
 		{
-			global::LayoutGroupBase layoutGroup = myModel;
 			// Mirrors the rendered size into the model on every layout pass.
-			layoutGroup.ActualWidth = ActualWidth;
-			layoutGroup.ActualHeight = ActualHeight;
+			myModel.ActualWidth = ActualWidth;
+			myModel.ActualHeight = ActualHeight;
 		}
 
 		/// <summary>Called before the <see cref="E:System.Windows.Controls.ItemsControl.SelectionChanged" /> event occurs.</summary>
@@ -528,34 +527,34 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 		internal global::System.Windows.Rect GetTabPanelRect()
 		{
 			// Walks back from the last item to the last container whose Visibility is Visible,
-			// skipping Hidden and Collapsed tabs. With no items, num is -1 and tabItem stays null,
+			// skipping Hidden and Collapsed tabs. With no items, lastVisibleIndex is -1 and tabItem stays null,
 			// so X and Y stay at 0.
 			global::System.Windows.Rect result = default(global::System.Windows.Rect);
 			global::System.Windows.Controls.TabItem tabItem = null;
-			int num = base.Items.Count - 1;
+			int lastVisibleIndex = base.Items.Count - 1;
 			while (true)
 			{
-				if (num >= base.Items.Count || num < 0)
+				if (lastVisibleIndex >= base.Items.Count || lastVisibleIndex < 0)
 				{
 					break;
 				}
-				tabItem = (global::System.Windows.Controls.TabItem)base.ItemContainerGenerator.ContainerFromIndex(num);
+				tabItem = (global::System.Windows.Controls.TabItem)base.ItemContainerGenerator.ContainerFromIndex(lastVisibleIndex);
 				if (tabItem.Visibility == global::System.Windows.Visibility.Hidden)
 				{
-					num--;
+					lastVisibleIndex--;
 					continue;
 				}
 				if (tabItem.Visibility == global::System.Windows.Visibility.Visible)
 				{
 					break;
 				}
-				num--;
+				lastVisibleIndex--;
 			}
-			// contentDragIndex starts at 0. When no tab is visible (num is -1), this returns the
+			// contentDragIndex starts at 0. When no tab is visible (lastVisibleIndex is -1), this returns the
 			// zero-sized default rect unless the index was first set to -1, as the mouse handlers
 			// do. A drag index past the last visible tab also returns it, so no drag or
 			// double-click starts.
-			if (GetContentDragIndex() > num)
+			if (GetContentDragIndex() > lastVisibleIndex)
 			{
 				return result;
 			}
@@ -568,27 +567,27 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 			}
 			if (GetTemplateChild("PART_TabPanelGrid") is global::System.Windows.FrameworkElement frameworkElement)
 			{
-				global::System.Windows.Point p = frameworkElement.TranslatePoint(new global::System.Windows.Point(0.0, 0.0), global::System.Windows.Window.GetWindow(this));
+				global::System.Windows.Point end = frameworkElement.TranslatePoint(new global::System.Windows.Point(0.0, 0.0), global::System.Windows.Window.GetWindow(this));
 				// Width runs from the last tab to PART_TabPanelGrid. Example: a tab edge at 300
 				// and the grid at 800 give 500. If the grid lies at or left of the tab edge, say
 				// at 250, the width runs to this control's right edge instead: a control at 0 that
 				// is 1000 wide gives 700.
-				if (p.X - result.X > 0.0)
+				if (end.X - result.X > 0.0)
 				{
-					result.Width = p.X - result.X;
+					result.Width = end.X - result.X;
 				}
 				else
 				{
-					p = TranslatePoint(new global::System.Windows.Point(0.0, 0.0), global::System.Windows.Window.GetWindow(this));
-					p.X += ActualWidth;
-					result.Width = p.X - result.X;
+					end = TranslatePoint(new global::System.Windows.Point(0.0, 0.0), global::System.Windows.Window.GetWindow(this));
+					end.X += ActualWidth;
+					result.Width = end.X - result.X;
 				}
 			}
 			else
 			{
-				global::System.Windows.Point p2 = TranslatePoint(new global::System.Windows.Point(0.0, 0.0), global::System.Windows.Window.GetWindow(this));
-				p2.X += ActualWidth;
-				result.Width = p2.X - result.X;
+				global::System.Windows.Point end = TranslatePoint(new global::System.Windows.Point(0.0, 0.0), global::System.Windows.Window.GetWindow(this));
+				end.X += ActualWidth;
+				result.Width = end.X - result.X;
 			}
 			// The height comes from the manager, not from the measured tabs.
 			result.Height = Model.Root.Manager.TabPanelHeight;
@@ -638,10 +637,10 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 						// Resets the drag index so that later calls to GetTabPanelRect do not
 						// return the empty rect.
 						SetContentDragIndex(-1);
-						// change is true for one second after a double-click maximised the window.
+						// recentlyMaximized is true for one second after a double-click maximised the window.
 						// During that second a drag does not restore the window, so the press and
 						// move that end the double-click do not undo the maximise at once.
-						if (window.WindowState == global::System.Windows.WindowState.Maximized && !change)
+						if (window.WindowState == global::System.Windows.WindowState.Maximized && !recentlyMaximized)
 						{
 							window.WindowState = global::System.Windows.WindowState.Normal;
 							// Puts the restored window at the top of the screen before DragMove
@@ -706,7 +705,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 		{
 			// Ends the interval opened by a double-click maximise, stops the timer so it fires
 			// only once per start and removes the handler that the double-click added.
-			change = false;
+			recentlyMaximized = false;
 			mTimer.Stop();
 			mTimer.Tick -= new global::System.EventHandler(MTimer_Tick);
 		}
@@ -750,7 +749,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 					{
 						// Opens the one-second interval in which OnMouseMove will not restore the
 						// window; MTimer_Tick closes it.
-						change = true;
+						recentlyMaximized = true;
 						mTimer.Interval = new global::System.TimeSpan(0, 0, 1);
 						mTimer.Tick += new global::System.EventHandler(MTimer_Tick);
 						mTimer.Start();
