@@ -107,11 +107,11 @@ namespace TORREBEX.WPF.Core
         #region 事件
         private event MethodInvokeLisener MethodInvokeLisener;
 
-        private void AddMethodInvokeLisener(MethodInvokeLisener tempListener)
+        private void AddMethodInvokeLisener(MethodInvokeLisener listener)
         {
-            if (tempListener != null)
+            if (listener != null)
             {
-                this.MethodInvokeLisener += tempListener;
+                this.MethodInvokeLisener += listener;
             }
         }
 
@@ -201,8 +201,7 @@ namespace TORREBEX.WPF.Core
             {
                 // While a listener is attached, every public call is forwarded to it under a
                 // method-name key and its result is cast back. None of the local logic runs.
-                object flag = MethodInvokeLisener.Invoke("openPluginAsync", new object[] { dllName, classFullName, pluginTitle, pluginID, innerParams });
-                return (PluginBase)flag;
+                return (PluginBase)MethodInvokeLisener.Invoke("openPluginAsync", new object[] { dllName, classFullName, pluginTitle, pluginID, innerParams });
             }
             return OpenPluginAsync(new PluginOpenParam(dllName, classFullName, pluginTitle, pluginID, innerParams), null, null);
         }
@@ -220,8 +219,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("openPluginAsync", new object[] { dllName, classFullName, pluginTitle, pluginID, innerParams });
-                return (PluginBase)flag;
+                return (PluginBase)MethodInvokeLisener.Invoke("openPluginAsync", new object[] { dllName, classFullName, pluginTitle, pluginID, innerParams });
             }
             return OpenPluginAsync(new PluginOpenParam(dllName, classFullName, pluginTitle, pluginID, innerParams), opened, closed);
         }
@@ -235,8 +233,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("openPluginAsync", new object[] { param });
-                return (PluginBase)flag;
+                return (PluginBase)MethodInvokeLisener.Invoke("openPluginAsync", new object[] { param });
             }
 
             return OpenPluginAsyncCore(param, true, opened, closed);
@@ -252,8 +249,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("openPlugin", new object[] { openParam, throwException });
-                return (PluginBase)flag;
+                return (PluginBase)MethodInvokeLisener.Invoke("openPlugin", new object[] { openParam, throwException });
             }
 
             // This reserves the ID for the length of the asynchronous open. A second open request
@@ -310,9 +306,9 @@ namespace TORREBEX.WPF.Core
             }
 
             UcfContext.OutTime("PluginOper.OpenPlugin.OpenPlugin1 开始");
-            var p1 = OpenPluginWithPlaceholder(openParam, true, throwException, opened, closed);
+            var newPlugin = OpenPluginWithPlaceholder(openParam, true, throwException, opened, closed);
             UcfContext.OutTime("PluginOper.OpenPlugin.OpenPlugin1 结束");
-            return p1;
+            return newPlugin;
         }
 
         PluginBase OpenPluginWithPlaceholder(PluginOpenParam openParams, bool isThrowException = true, bool isShowPlugin = true, PluginOpened opened = null, PluginClosed closed = null)
@@ -365,8 +361,8 @@ namespace TORREBEX.WPF.Core
 
                 if (isShowPlugin)
                 {
-                    DockDirection dis = openParams.Direction;
-                    if (dis == default(DockDirection) || dis == DockDirection.Document)
+                    DockDirection direction = openParams.Direction;
+                    if (direction == default(DockDirection) || direction == DockDirection.Document)
                     {
                         // The loading text is replaced by the plugin inside the same grid, so the
                         // document keeps the ContentId and tab position of the placeholder.
@@ -407,19 +403,19 @@ namespace TORREBEX.WPF.Core
                         p.IsFlicker = openParams.IsFlicker;
                         layAnchor.Content = p;
                         p.LayoutContent = layAnchor;
-                        if (dis == DockDirection.OutLeft)
+                        if (direction == DockDirection.OutLeft)
                         {
                             layAnchor.AddToLayout(pluginPanel, AnchorableShowStrategy.Left);
                         }
-                        else if (dis == DockDirection.OutTop)
+                        else if (direction == DockDirection.OutTop)
                         {
                             layAnchor.AddToLayout(pluginPanel, AnchorableShowStrategy.Top);
                         }
-                        else if (dis == DockDirection.OutRight)
+                        else if (direction == DockDirection.OutRight)
                         {
                             layAnchor.AddToLayout(pluginPanel, AnchorableShowStrategy.Right);
                         }
-                        else if (dis == DockDirection.OutBottom)
+                        else if (direction == DockDirection.OutBottom)
                         {
                             layAnchor.AddToLayout(pluginPanel, AnchorableShowStrategy.Bottom);
                         }
@@ -477,10 +473,10 @@ namespace TORREBEX.WPF.Core
             {
                 // The concrete type was resolved and stored on the parameter by RegisterPlugin
                 // through SetTargetType. This call requires a public parameterless constructor.
-                object obj = Activator.CreateInstance(param.GetTargetType());
+                object instance = Activator.CreateInstance(param.GetTargetType());
                 // "as" yields null for a type that is not a PluginBase, and the next member access
                 // then throws. The catch below wraps that failure like any other.
-                plugin = obj as PluginBase;
+                plugin = instance as PluginBase;
                 if (param.InnerParams != null && param.InnerParams.Length > 0)
                 {
                     plugin.SetParams(param.InnerParams);
@@ -564,8 +560,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("openPluginbyPanelID", new object[] { dllName, classFullName, pluginID, innerParams });
-                return (PluginBase)flag;
+                return (PluginBase)MethodInvokeLisener.Invoke("openPluginbyPanelID", new object[] { dllName, classFullName, pluginID, innerParams });
             }
             // Setting this flag to false marks an ordinary open as opposed to a layout restore.
             // The restore methods set it to true.
@@ -583,8 +578,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("openPluginbyPanelID", new object[] { param });
-                return (PluginBase)flag;
+                return (PluginBase)MethodInvokeLisener.Invoke("openPluginbyPanelID", new object[] { param });
             }
             OpenLayoutsMode.flag = false;
             return OpenPluginbyPanelSelect(panelID, param, true);
@@ -602,8 +596,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("openPluginbyPanelSelect", new object[] { openParam, throwException });
-                return (PluginBase)flag;
+                return (PluginBase)MethodInvokeLisener.Invoke("openPluginbyPanelSelect", new object[] { openParam, throwException });
             }
 
             if (pluginPanel == null) throw new PluginException(PluginPanelNullMessage);
@@ -636,8 +629,7 @@ namespace TORREBEX.WPF.Core
 
             }
 
-            PluginBase plu = OpenPluginbyPanelID(panelID, openParam, throwException, throwException);
-            return plu;
+            return OpenPluginbyPanelID(panelID, openParam, throwException, throwException);
         }
 
         PluginBase OpenPluginbyPanelID(string panelID, PluginOpenParam param, bool isThrowException = true, bool isShowPlugin = true)
@@ -731,8 +723,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("saveLayoutsbyPanelID", new object[] { panelID });
-                return (IEnumerable<string>)flag;
+                return (IEnumerable<string>)MethodInvokeLisener.Invoke("saveLayoutsbyPanelID", new object[] { panelID });
             }
             try
             {
@@ -777,8 +768,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("saveLayoutsbyPanelID", new object[] { panelID });
-                return (IEnumerable<string>)flag;
+                return (IEnumerable<string>)MethodInvokeLisener.Invoke("saveLayoutsbyPanelID", new object[] { panelID });
             }
             try
             {
@@ -825,7 +815,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("openLayoutsbyPanelID", new object[] { panelID, setInnerParams });
+                MethodInvokeLisener.Invoke("openLayoutsbyPanelID", new object[] { panelID, setInnerParams });
                 return;
             }
             try
@@ -965,8 +955,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("openPlugin", new object[] { dllName, classFullName, pluginID, innerParams });
-                return (PluginBase)flag;
+                return (PluginBase)MethodInvokeLisener.Invoke("openPlugin", new object[] { dllName, classFullName, pluginID, innerParams });
             }
             OpenLayoutsMode.flag = false;
             return OpenPlugin(new PluginOpenParam(dllName, classFullName, pluginID, innerParams));
@@ -982,8 +971,7 @@ namespace TORREBEX.WPF.Core
             UcfContext.OutTime("openPlugin");
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("openPlugin", new object[] { param });
-                return (PluginBase)flag;
+                return (PluginBase)MethodInvokeLisener.Invoke("openPlugin", new object[] { param });
             }
             OpenLayoutsMode.flag = false;
             return OpenPluginCore(param, true);
@@ -999,8 +987,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("openPlugin", new object[] { openParam, throwException });
-                return (PluginBase)flag;
+                return (PluginBase)MethodInvokeLisener.Invoke("openPlugin", new object[] { openParam, throwException });
             }
 
             if (pluginPanel == null) throw new PluginException(PluginPanelNullMessage);
@@ -1042,9 +1029,9 @@ namespace TORREBEX.WPF.Core
 
             // As in OpenPluginbyPanelSelect, a restore (throwException false) leaves the plugin to
             // the layout being deserialized instead of opening it in the panel.
-            var p1 = CreatePluginInstance(openParam, throwException, throwException);
+            var newPlugin = CreatePluginInstance(openParam, throwException, throwException);
             UcfContext.OutTime("PluginOper.OpenPlugin.OpenPlugin1 结束");
-            return p1;
+            return newPlugin;
         }
 
         /// <summary>
@@ -1256,13 +1243,13 @@ namespace TORREBEX.WPF.Core
             try
             {
                 UcfContext.OutTime("PluginOper.CreatePluginInstance.CreateInstance 开始");
-                object obj = Activator.CreateInstance(param.GetTargetType());
+                object instance = Activator.CreateInstance(param.GetTargetType());
                 UcfContext.OutTime("PluginOper.CreatePluginInstance.CreateInstance 结束");
                 // If the created object is not a PluginBase, plugin stays null and the next access
                 // throws into the catch.
-                if (obj is PluginBase)
+                if (instance is PluginBase)
                 {
-                    plugin = obj as PluginBase;
+                    plugin = instance as PluginBase;
                 }
                 if (innerParams != null && innerParams.Length > 0)
                 {
@@ -1356,7 +1343,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("openPlugins", new object[] { plugins });
+                MethodInvokeLisener.Invoke("openPlugins", new object[] { plugins });
                 return;
             }
 
@@ -1422,8 +1409,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("closePlugin", new object[] { pluginID });
-                return (bool)flag;
+                return (bool)MethodInvokeLisener.Invoke("closePlugin", new object[] { pluginID });
             }
 
             if (pluginPanel == null) throw new PluginException(PluginPanelNullMessage);
@@ -1448,7 +1434,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("closeAll", new object[0]);
+                MethodInvokeLisener.Invoke("closeAll", new object[0]);
                 return;
             }
 
@@ -1483,7 +1469,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("closeButThis", new object[] { pluginID });
+                MethodInvokeLisener.Invoke("closeButThis", new object[] { pluginID });
                 return;
             }
 
@@ -1523,7 +1509,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("maximum", new object[] { pluginID });
+                MethodInvokeLisener.Invoke("maximum", new object[] { pluginID });
                 return;
             }
 
@@ -1557,8 +1543,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("activate", new object[] { pluginID });
-                return (PluginBase)flag;
+                return (PluginBase)MethodInvokeLisener.Invoke("activate", new object[] { pluginID });
             }
 
             if (string.IsNullOrWhiteSpace(pluginID)) throw new PluginException(IdNotNullMessage);
@@ -1740,8 +1725,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("getOpenedPlugins", new object[] { });
-                return (List<PluginBase>)flag;
+                return (List<PluginBase>)MethodInvokeLisener.Invoke("getOpenedPlugins", new object[] { });
             }
 
             // Null, not an empty list, is returned when nothing is registered, so callers must
@@ -1776,8 +1760,8 @@ namespace TORREBEX.WPF.Core
                         LayoutAnchorSide lp = item as LayoutAnchorSide;
                         foreach (var child in lp.Children)
                         {
-                            LayoutAnchorGroup chia = child as LayoutAnchorGroup;
-                            foreach (var anchorable in chia.Children)
+                            LayoutAnchorGroup anchorGroup = child as LayoutAnchorGroup;
+                            foreach (var anchorable in anchorGroup.Children)
                             {
                                 if (anchorable != null)
                                 {
@@ -1875,8 +1859,8 @@ namespace TORREBEX.WPF.Core
                     LayoutAnchorSide lp = item as LayoutAnchorSide;
                     foreach (var child in lp.Children)
                     {
-                        LayoutAnchorGroup chia = child as LayoutAnchorGroup;
-                        result = result.Concat(CollectTabPanelRects(chia)).ToList();
+                        LayoutAnchorGroup anchorGroup = child as LayoutAnchorGroup;
+                        result = result.Concat(CollectTabPanelRects(anchorGroup)).ToList();
                     }
                 }
             }
@@ -1892,8 +1876,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("getActivatedPlugins", new object[] { });
-                return (List<PluginBase>)flag;
+                return (List<PluginBase>)MethodInvokeLisener.Invoke("getActivatedPlugins", new object[] { });
             }
 
             if (plugins == null || plugins.Count <= 0) return null;
@@ -1936,8 +1919,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("getFocused", new object[] { });
-                return (PluginBase)flag;
+                return (PluginBase)MethodInvokeLisener.Invoke("getFocused", new object[] { });
             }
 
             if (pluginPanel == null) throw new PluginException(PluginPanelNullMessage);
@@ -1973,7 +1955,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("setFloatWndLock", new object[] { pluginID, state });
+                MethodInvokeLisener.Invoke("setFloatWndLock", new object[] { pluginID, state });
                 return;
             }
 
@@ -2014,7 +1996,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("setFloatWndTitle", new object[] { pluginID, title });
+                MethodInvokeLisener.Invoke("setFloatWndTitle", new object[] { pluginID, title });
                 return;
             }
 
@@ -2045,8 +2027,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("saveLayoutsbyPanelID", new object[] { name });
-                return (IEnumerable<string>)flag;
+                return (IEnumerable<string>)MethodInvokeLisener.Invoke("saveLayoutsbyPanelID", new object[] { name });
             }
             try
             {
@@ -2085,8 +2066,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("saveLayoutsbyPanelID", new object[] { name });
-                return (IEnumerable<string>)flag;
+                return (IEnumerable<string>)MethodInvokeLisener.Invoke("saveLayoutsbyPanelID", new object[] { name });
             }
             try
             {
@@ -2143,7 +2123,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("openLayoutsbyPanelID", new object[] { name, setInnerParams });
+                MethodInvokeLisener.Invoke("openLayoutsbyPanelID", new object[] { name, setInnerParams });
                 return;
             }
             try
@@ -2268,8 +2248,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("getLayoutInfos", new object[] { });
-                return (List<LayoutInfo>)flag;
+                return (List<LayoutInfo>)MethodInvokeLisener.Invoke("getLayoutInfos", new object[] { });
             }
             try
             {
@@ -2350,7 +2329,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("setLayoutsDir", new object[] { url });
+                MethodInvokeLisener.Invoke("setLayoutsDir", new object[] { url });
                 return;
             }
             // A blank URL keeps the current directory.
@@ -2373,10 +2352,10 @@ namespace TORREBEX.WPF.Core
                 xmlDoc.Load(xmlPath);
                 // Only LayoutAnchorable nodes are pruned. Documents stay in the file whatever IDs
                 // are passed.
-                XmlNodeList anchorblesXNL = xmlDoc.SelectNodes("//LayoutAnchorable");
+                XmlNodeList anchorableNodes = xmlDoc.SelectNodes("//LayoutAnchorable");
                 // ToArray reads the whole result before any node is removed, so removing one does
                 // not end the lazily evaluated list early.
-                foreach (XmlNode item in anchorblesXNL.Cast<XmlNode>().ToArray())
+                foreach (XmlNode item in anchorableNodes.Cast<XmlNode>().ToArray())
                 {
                     string pid = item.Attributes["ContentId"].Value;
                     // pluginIDs lists the IDs to keep. A node whose ID is not in it is removed
@@ -2408,11 +2387,11 @@ namespace TORREBEX.WPF.Core
             {
                 // Only entries whose weak target is still alive are scanned. A plugin that has
                 // been collected is skipped here even though its key may remain in the dictionary.
-                IEnumerable<KeyValuePair<string, WeakEntry>> kvs = from s in this.plugins where s.Value.GetEntryTarget() != null && s.Value.GetEntryTarget().IsAlive select s;
+                IEnumerable<KeyValuePair<string, WeakEntry>> liveEntries = from s in this.plugins where s.Value.GetEntryTarget() != null && s.Value.GetEntryTarget().IsAlive select s;
 
-                if (kvs == null || kvs.Count() <= 0) return null;
+                if (liveEntries == null || liveEntries.Count() <= 0) return null;
 
-                foreach (var item in kvs)
+                foreach (var item in liveEntries)
                 {
                     var p = (item.Value.GetEntryTarget().Target as TORREBEX.WPF.Core.PluginBase);
                     // Closed plugins are ignored, so an ID can be reused once its previous
@@ -2452,13 +2431,13 @@ namespace TORREBEX.WPF.Core
         /// <summary>
         /// 通过垂直和水平方向对工作面板进行分区自动排列
         /// </summary>
-        /// <param name="a">垂直和水平方向</param>
-        /// <param name="b">某插件的某级父容器</param>
-        void ArrangeContainer(System.Windows.Controls.Orientation a, ILayoutElement b)
+        /// <param name="orientation">垂直和水平方向</param>
+        /// <param name="container">某插件的某级父容器</param>
+        void ArrangeContainer(System.Windows.Controls.Orientation orientation, ILayoutElement container)
         {
-            if (b is LayoutAnchorablePane)
+            if (container is LayoutAnchorablePane)
             {
-                LayoutAnchorablePane lap = b as LayoutAnchorablePane;
+                LayoutAnchorablePane lap = container as LayoutAnchorablePane;
                 if (lap.Children.Count <= 1) return; //只有一个children时没必要做排列，提高性能
 
                 List<LayoutAnchorable> entries = new List<LayoutAnchorable>();
@@ -2489,13 +2468,13 @@ namespace TORREBEX.WPF.Core
                 {
                     // Each detached child is split off the original pane. Because entries were
                     // gathered last first, the split panes are created in reverse order.
-                    SplitPane(lap, item, a);
+                    SplitPane(lap, item, orientation);
                 }
 
             }
-            else if (b is LayoutDocumentPane)
+            else if (container is LayoutDocumentPane)
             {
-                LayoutDocumentPane lap = b as LayoutDocumentPane;
+                LayoutDocumentPane lap = container as LayoutDocumentPane;
                 if (lap.Children.Count <= 1) return; //只有一个children时没必要做排列，提高性能
 
                 List<LayoutContent> entries = new List<LayoutContent>();
@@ -2524,7 +2503,7 @@ namespace TORREBEX.WPF.Core
                 }
                 foreach (var item in entries)
                 {
-                    SplitPane(lap, item as LayoutAnchorable, a);
+                    SplitPane(lap, item as LayoutAnchorable, orientation);
                 }
             }
         }
@@ -2532,15 +2511,15 @@ namespace TORREBEX.WPF.Core
         /// <summary>
         /// 通过垂直和水平方向对工作面板进行分区自动排列
         /// </summary>
-        /// <param name="a">当前面板</param>
-        /// <param name="b">需要放入新面板的插件</param>
-        /// <param name="c">垂直和水平方向</param>
-        private ILayoutContainer SplitPane(ILayoutContainer a, LayoutAnchorable b, System.Windows.Controls.Orientation c)
+        /// <param name="pane">当前面板</param>
+        /// <param name="anchorable">需要放入新面板的插件</param>
+        /// <param name="orientation">垂直和水平方向</param>
+        private ILayoutContainer SplitPane(ILayoutContainer pane, LayoutAnchorable anchorable, System.Windows.Controls.Orientation orientation)
         {
-            if (a is LayoutDocumentPane)
+            if (pane is LayoutDocumentPane)
             {
-                LayoutDocumentPane lastPane = a as LayoutDocumentPane;
-                switch (c)
+                LayoutDocumentPane lastPane = pane as LayoutDocumentPane;
+                switch (orientation)
                 {
                     case System.Windows.Controls.Orientation.Horizontal:
                         {
@@ -2579,7 +2558,7 @@ namespace TORREBEX.WPF.Core
                                 }
 
                             }
-                            newPane.Children.Add(b);
+                            newPane.Children.Add(anchorable);
                             return newPane;
                         }
                     case System.Windows.Controls.Orientation.Vertical:
@@ -2613,21 +2592,20 @@ namespace TORREBEX.WPF.Core
                                 }
 
                             }
-                            newPane.Children.Add(b);
+                            newPane.Children.Add(anchorable);
                             return newPane;
 
                         }
                 }
             }
-            else if (a is LayoutAnchorablePane)
+            else if (pane is LayoutAnchorablePane)
             {
-                LayoutAnchorablePane lastPane = a as LayoutAnchorablePane;
-                switch (c)
+                LayoutAnchorablePane lastPane = pane as LayoutAnchorablePane;
+                switch (orientation)
                 {
                     case System.Windows.Controls.Orientation.Horizontal:
                         {
                             var parent = lastPane.Parent as LayoutAnchorablePaneGroup;
-                            LayoutSettings.AnchorablePaneBase lastAnchorPane = lastPane;
                             var newPane = new LayoutAnchorablePane();
                             if (parent == null)
                             {
@@ -2635,8 +2613,8 @@ namespace TORREBEX.WPF.Core
                                 var newGroup = new LayoutAnchorablePaneGroup()
                                 {
                                     Orientation = System.Windows.Controls.Orientation.Horizontal,
-                                    DockWidth = new GridLength(lastAnchorPane.DockWidth.Value, lastAnchorPane.DockWidth.GridUnitType),
-                                    DockHeight = new GridLength(lastAnchorPane.DockHeight.Value, lastAnchorPane.DockHeight.GridUnitType)
+                                    DockWidth = new GridLength(lastPane.DockWidth.Value, lastPane.DockWidth.GridUnitType),
+                                    DockHeight = new GridLength(lastPane.DockHeight.Value, lastPane.DockHeight.GridUnitType)
                                 };
                                 lastParent.ReplaceChild(lastPane, newGroup);
                                 newGroup.Children.Add(lastPane);
@@ -2656,8 +2634,8 @@ namespace TORREBEX.WPF.Core
                                     var newGroup = new LayoutAnchorablePaneGroup()
                                     {
                                         Orientation = System.Windows.Controls.Orientation.Horizontal,
-                                        DockWidth = new GridLength(lastAnchorPane.DockWidth.Value * 0.5, lastAnchorPane.DockWidth.GridUnitType),
-                                        DockHeight = new GridLength(lastAnchorPane.DockHeight.Value, lastAnchorPane.DockHeight.GridUnitType)
+                                        DockWidth = new GridLength(lastPane.DockWidth.Value * 0.5, lastPane.DockWidth.GridUnitType),
+                                        DockHeight = new GridLength(lastPane.DockHeight.Value, lastPane.DockHeight.GridUnitType)
                                     };
                                     parent.ReplaceChild(lastPane, newGroup);
                                     newGroup.Children.Add(lastPane);
@@ -2665,13 +2643,12 @@ namespace TORREBEX.WPF.Core
                                 }
 
                             }
-                            newPane.Children.Add(b);
+                            newPane.Children.Add(anchorable);
                             return newPane;
                         }
                     case System.Windows.Controls.Orientation.Vertical:
                         {
                             var parent = lastPane.Parent as LayoutAnchorablePaneGroup;
-                            LayoutSettings.AnchorablePaneBase lastAnchorPane = lastPane;
                             var newPane = new LayoutAnchorablePane();
                             if (parent == null)
                             {
@@ -2679,8 +2656,8 @@ namespace TORREBEX.WPF.Core
                                 var newGroup = new LayoutAnchorablePaneGroup()
                                 {
                                     Orientation = System.Windows.Controls.Orientation.Vertical,
-                                    DockWidth = new GridLength(lastAnchorPane.DockWidth.Value, lastAnchorPane.DockWidth.GridUnitType),
-                                    DockHeight = new GridLength(lastAnchorPane.DockHeight.Value, lastAnchorPane.DockHeight.GridUnitType)
+                                    DockWidth = new GridLength(lastPane.DockWidth.Value, lastPane.DockWidth.GridUnitType),
+                                    DockHeight = new GridLength(lastPane.DockHeight.Value, lastPane.DockHeight.GridUnitType)
                                 };
                                 lastParent.ReplaceChild(lastPane, newGroup);
                                 newGroup.Children.Add(lastPane);
@@ -2700,8 +2677,8 @@ namespace TORREBEX.WPF.Core
                                     var newGroup = new LayoutAnchorablePaneGroup()
                                     {
                                         Orientation = System.Windows.Controls.Orientation.Vertical,
-                                        DockWidth = new GridLength(lastAnchorPane.DockWidth.Value * 0.5, lastAnchorPane.DockWidth.GridUnitType),
-                                        DockHeight = new GridLength(lastAnchorPane.DockHeight.Value, lastAnchorPane.DockHeight.GridUnitType)
+                                        DockWidth = new GridLength(lastPane.DockWidth.Value * 0.5, lastPane.DockWidth.GridUnitType),
+                                        DockHeight = new GridLength(lastPane.DockHeight.Value, lastPane.DockHeight.GridUnitType)
                                     };
                                     parent.ReplaceChild(lastPane, newGroup);
                                     newGroup.Children.Add(lastPane);
@@ -2709,7 +2686,7 @@ namespace TORREBEX.WPF.Core
                                 }
 
                             }
-                            newPane.Children.Add(b);
+                            newPane.Children.Add(anchorable);
                             return newPane;
                         }
                 }
@@ -2729,7 +2706,7 @@ namespace TORREBEX.WPF.Core
             if (MethodInvokeLisener != null)
             {
                 // Forwarding does not pass PluginIDs, so a listener cannot apply the ID filter.
-                object flag = MethodInvokeLisener.Invoke("pluginsTile", new object[] { orientation, refPluginID });
+                MethodInvokeLisener.Invoke("pluginsTile", new object[] { orientation, refPluginID });
                 return;
             }
 
@@ -2772,14 +2749,14 @@ namespace TORREBEX.WPF.Core
         /// <summary>
         /// 对某个父容器下的插件进行垂直或水平方向排列
         /// </summary>
-        /// <param name="a">垂直和水平方向</param>
-        /// <param name="c">某级父容器</param>
-        void ArrangeElement(System.Windows.Controls.Orientation a, ILayoutElement c, string[] ids)
+        /// <param name="orientation">垂直和水平方向</param>
+        /// <param name="element">某级父容器</param>
+        void ArrangeElement(System.Windows.Controls.Orientation orientation, ILayoutElement element, string[] ids)
         {
 
-            if (c is LayoutDocumentPaneGroup)
+            if (element is LayoutDocumentPaneGroup)
             {
-                LayoutDocumentPaneGroup lap = c as LayoutDocumentPaneGroup;
+                LayoutDocumentPaneGroup lap = element as LayoutDocumentPaneGroup;
                 List<ILayoutDocumentPane> lists = lap.Children.ToList();
                 foreach (var item in lists)
                 {
@@ -2787,29 +2764,29 @@ namespace TORREBEX.WPF.Core
                     // pane is kept because later splits start from it.
                     if (item is LayoutDocumentPane && (item as LayoutDocumentPane).ChildrenCount == 0)
                     {
-                        var result = item.Equals(pluginPanel.GetMainDocumentPane());
-                        if (result) continue;
+                        var isMainPane = item.Equals(pluginPanel.GetMainDocumentPane());
+                        if (isMainPane) continue;
                         lap.RemoveChild(item);
                     }
                 }
                 foreach (var item in lists)
                 {
-                    ArrangeElement(a, item, ids);
+                    ArrangeElement(orientation, item, ids);
                 }
             }
-            if (c is Dock.Layout.LayoutDocumentPane)
+            if (element is Dock.Layout.LayoutDocumentPane)
             {
-                LayoutDocumentPane lap = c as LayoutDocumentPane;
-                var result = lap.Equals(pluginPanel.GetMainDocumentPane());
+                LayoutDocumentPane lap = element as LayoutDocumentPane;
+                var isMainPane = lap.Equals(pluginPanel.GetMainDocumentPane());
                 // Index 0 is held back only in the main pane. Non-main panes move all of their
                 // matching anchorables.
-                if (result && lap.Children.Count <= 1) return; //只有一个children时没必要做排列，提高性能
+                if (isMainPane && lap.Children.Count <= 1) return; //只有一个children时没必要做排列，提高性能
 
                 List<LayoutContent> entries = new List<LayoutContent>();
                 List<LayoutContent> childrenList = lap.Children.ToList();
                 for (int i = childrenList.Count - 1; i >= 0; i--)
                 {
-                    if (result && i == 0) continue;
+                    if (isMainPane && i == 0) continue;
                     if (lap.Children[i] is LayoutAnchorable)
                     {
                         LayoutAnchorable lb = lap.Children[i] as LayoutAnchorable;
@@ -2849,8 +2826,7 @@ namespace TORREBEX.WPF.Core
                     // Each split chains off the pane created by the previous one, so the plugins
                     // are laid out in sequence from the main pane. For example, with three plugins
                     // the split runs main → A → B → C.
-                    var applyParent = SplitPane(validatedParent, item as LayoutAnchorable, a);
-                    validatedParent = applyParent;
+                    validatedParent = SplitPane(validatedParent, item as LayoutAnchorable, orientation);
                 }
             
             }
@@ -2866,8 +2842,7 @@ namespace TORREBEX.WPF.Core
         {
             if (MethodInvokeLisener != null)
             {
-                object flag = MethodInvokeLisener.Invoke("searchPlugins", new object[] { searchStr, pluginIDInContainer });
-                return (List<PluginBase>)flag;
+                return (List<PluginBase>)MethodInvokeLisener.Invoke("searchPlugins", new object[] { searchStr, pluginIDInContainer });
             }
 
             if (plugins == null || plugins.Count <= 0) return null;

@@ -162,8 +162,7 @@ namespace TORREBEX.WPF.Core
         public static PluginPanel ConvertToPluginPanel(DockingManager manager)
         {
             // Returns null when the manager is not a PluginPanel.
-            var ret = manager as PluginPanel;
-            return ret;
+            return manager as PluginPanel;
         }
 
         /// <summary>
@@ -209,12 +208,12 @@ namespace TORREBEX.WPF.Core
                 if (documentPanes != null)
                 {
                     //存在LayoutDocumentPane
-                    var aa = documentPanes.Where(x => x.Equals(m_layoutDocumentPane)).FirstOrDefault();
+                    var trackedPane = documentPanes.Where(x => x.Equals(m_layoutDocumentPane)).FirstOrDefault();
 
                     // If the tracked main pane is no longer in the group (for example, removed
                     // after its content was moved), the first pane found becomes the main pane. A
                     // new pane is created only when the group has none.
-                    if (aa == null)
+                    if (trackedPane == null)
                     {
                         LayoutDocumentPane mainDocumentPane = documentPaneGroup.Descendents().OfType<LayoutDocumentPane>().FirstOrDefault();
                         if (mainDocumentPane != null)
@@ -242,8 +241,7 @@ namespace TORREBEX.WPF.Core
                 // give null.
                 if (documentPanes.Count == 1)
                 {
-                    LayoutDocumentPane mainDocumentPane = documentPanes.FirstOrDefault();
-                    return mainDocumentPane;
+                    return documentPanes.FirstOrDefault();
                 }
             }
             return null;
@@ -467,9 +465,7 @@ namespace TORREBEX.WPF.Core
                 else
                 {
                     //内部只有一个上下拆分
-                    var originGrp = m_layoutDocumentPane;
-
-                    var groupPanel = new LayoutDocumentPaneGroup() { Orientation = System.Windows.Controls.Orientation.Horizontal, DockWidth = originGrp.DockWidth, DockHeight = originGrp.DockHeight };
+                    var groupPanel = new LayoutDocumentPaneGroup() { Orientation = System.Windows.Controls.Orientation.Horizontal, DockWidth = m_layoutDocumentPane.DockWidth, DockHeight = m_layoutDocumentPane.DockHeight };
 
                     m_layoutDocumentPane.RemoveChild(content);
                     parentGroupPanel.InsertChildAt(0, groupPanel);
@@ -486,11 +482,11 @@ namespace TORREBEX.WPF.Core
                 // other content in that pane is closed. Closing is done from a separate list
                 // because each Close changes the pane's children while they would otherwise still
                 // be enumerated.
-                var temp = new List<LayoutContent>();
+                var othersToClose = new List<LayoutContent>();
                 // Selected at once, so closing the others hands no activation on.
                 WithoutActivation(() => { otherDocumentPane.InsertChildAt(0, content); otherDocumentPane.SelectedContentIndex = 0; });
-                otherDocumentPane.Descendents().OfType<LayoutContent>().ForEach(x => { if (!x.Equals(content)) temp.Add(x); });
-                temp.ForEach(x => { x.Close(); });
+                otherDocumentPane.Descendents().OfType<LayoutContent>().ForEach(x => { if (!x.Equals(content)) othersToClose.Add(x); });
+                othersToClose.ForEach(x => { x.Close(); });
             }
         }
 
