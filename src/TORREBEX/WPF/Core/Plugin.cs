@@ -189,8 +189,7 @@ namespace TORREBEX.WPF.Core
         {
             get
             {
-                int t = Thread.CurrentThread.ManagedThreadId;
-                return t;
+                return Thread.CurrentThread.ManagedThreadId;
             }
         }
         public PluginException(string msg, Exception inner) : base(msg, inner) { }

@@ -170,11 +170,11 @@ namespace TORREBEX.WPF.Core
         /// <summary>
         /// 插件标题改变事件
         /// </summary>
-        /// <param name="obj"></param>
+        /// <param name="d"></param>
         /// <param name="e"></param>
-        private static void OnPluginTitleChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+        private static void OnPluginTitleChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            PluginBase pb = obj as PluginBase;
+            PluginBase pb = d as PluginBase;
             if (pb != null)
             {
                 if (pb.LayoutContent != null)
@@ -607,19 +607,19 @@ namespace TORREBEX.WPF.Core
 
             // The group's title area takes this plugin's TitleExpansion when the plugin sits in a
             // document or anchorable pane inside a group.
-            LayoutDocumentPane previousContainer = LayoutContent.Parent as LayoutDocumentPane;
-            if (previousContainer != null)
+            LayoutDocumentPane documentPane = LayoutContent.Parent as LayoutDocumentPane;
+            if (documentPane != null)
             {
-                if (previousContainer.GetParentOfLayoutDocumentPaneGroup() != null)
-                    previousContainer.GetParentOfLayoutDocumentPaneGroup().TitleExpansion = this.TitleExpansion;
+                if (documentPane.GetParentOfLayoutDocumentPaneGroup() != null)
+                    documentPane.GetParentOfLayoutDocumentPaneGroup().TitleExpansion = this.TitleExpansion;
             }
             else
             {
-                LayoutAnchorablePane previousContainer1 = LayoutContent.Parent as LayoutAnchorablePane;
-                if (previousContainer1 != null)
+                LayoutAnchorablePane anchorablePane = LayoutContent.Parent as LayoutAnchorablePane;
+                if (anchorablePane != null)
                 {
-                    if (previousContainer1.GetParentOfLayoutAnchorablePaneGroup() != null)
-                        previousContainer1.GetParentOfLayoutAnchorablePaneGroup().TitleExpansion = this.TitleExpansion;
+                    if (anchorablePane.GetParentOfLayoutAnchorablePaneGroup() != null)
+                        anchorablePane.GetParentOfLayoutAnchorablePaneGroup().TitleExpansion = this.TitleExpansion;
                 }
                 else
                 {
@@ -679,14 +679,14 @@ namespace TORREBEX.WPF.Core
         /// <summary>
         /// 操作插件的显示状态
         /// </summary>
-        /// <param name="v"></param>
-        internal void SetLayoutVisible(bool v)
+        /// <param name="visible"></param>
+        internal void SetLayoutVisible(bool visible)
         {
             if (LayoutContent != null)
             {
                 if (LayoutContent is LayoutAnchorable)
                 {
-                    ((LayoutAnchorable)LayoutContent).IsVisible = v;
+                    ((LayoutAnchorable)LayoutContent).IsVisible = visible;
                 }
             }
         }
@@ -1145,7 +1145,7 @@ namespace TORREBEX.WPF.Core
             try
             {
                 List<string> idList = new List<string>();
-                List<PluginBase> list = new List<PluginBase>();
+                List<PluginBase> plugins = new List<PluginBase>();
                 //获取当前插件的浮动窗口
                 if (this.LayoutContent != null && this.LayoutContent.FloatWindow != null
                     && this.LayoutContent.FloatWindow.Model != null)
@@ -1157,11 +1157,11 @@ namespace TORREBEX.WPF.Core
                         // floating in another kind of window gives an empty list.
                         foreach (var lap in ((LayoutAnchorableFloatingWindow)this.LayoutContent.FloatWindow.Model).RootPanel.Children)
                         {
-                            list = list.Concat(PluginOper.CollectPluginsFromElement(lap)).ToList();
+                            plugins = plugins.Concat(PluginOper.CollectPluginsFromElement(lap)).ToList();
                         }
                     }
 
-                    foreach (var plugin in list)
+                    foreach (var plugin in plugins)
                     {
                         idList.Add(plugin.PluginID);
                     }
@@ -1211,12 +1211,12 @@ namespace TORREBEX.WPF.Core
             // Document panes are consolidated before the comparison, so the parent pane reflects
             // the merged layout.
             this.PluginPanel.ConsolidateDocumentPanes();
-            LayoutDocumentPane LDpane = this.LayoutContent.Parent as LayoutDocumentPane;
-            if (LDpane == null) return false;
+            LayoutDocumentPane documentPane = this.LayoutContent.Parent as LayoutDocumentPane;
+            if (documentPane == null) return false;
 
             // The comparison uses Equals on the pane, so it is true only for the panel's current
             // main document pane.
-            if (LDpane.Equals(this.PluginPanel.GetMainDocumentPane())) return true;
+            if (documentPane.Equals(this.PluginPanel.GetMainDocumentPane())) return true;
 
             return false;
         }
@@ -1412,11 +1412,11 @@ namespace TORREBEX.WPF.Core
             orgSize = new Size(cw, ch);
 
             if (!IsCanScale) return;
-            ScaleTransform tranform = this.contentPresenter.RenderTransform as ScaleTransform;
-            if (tranform == null) return;
+            ScaleTransform transform = this.contentPresenter.RenderTransform as ScaleTransform;
+            if (transform == null) return;
             if (this.PluginPanel == null) return;
-            tranform.ScaleX = this.PluginPanel.PluginScaleX;
-            tranform.ScaleY = this.PluginPanel.PluginScaleY;
+            transform.ScaleX = this.PluginPanel.PluginScaleX;
+            transform.ScaleY = this.PluginPanel.PluginScaleY;
 
             // The rectangle is sized to the scaled size so that the ScrollViewer extent follows
             // the scaled content. Example: width 1200 at scale 0.5 gives a rectangle width of 600.
@@ -1638,8 +1638,8 @@ namespace TORREBEX.WPF.Core
                             {
                                 // Document panes hold documents and anchorables, so children are
                                 // read as their common base LayoutContent.
-                                var anchorable = lc as LayoutContent;
-                                if (anchorable.Content == obj)
+                                var content = lc as LayoutContent;
+                                if (content.Content == obj)
                                 {
                                     LayoutDocumentPane objPane = childobj as LayoutDocumentPane;
                                     objPane.DockWidth = value;
@@ -1710,8 +1710,8 @@ namespace TORREBEX.WPF.Core
                         {
                             if (lc != null)
                             {
-                                var anchorable = lc as LayoutContent;
-                                if (anchorable.Content == obj)
+                                var content = lc as LayoutContent;
+                                if (content.Content == obj)
                                 {
                                     LayoutDocumentPane objPane = childobj as LayoutDocumentPane;
                                     objPane.DockHeight = value;
@@ -1780,8 +1780,8 @@ namespace TORREBEX.WPF.Core
                         {
                             if (lc != null)
                             {
-                                var anchorable = lc as LayoutContent;
-                                if (anchorable.Content == obj)
+                                var content = lc as LayoutContent;
+                                if (content.Content == obj)
                                 {
                                     LayoutDocumentPane objPane = childobj as LayoutDocumentPane;
                                     objPane.DockMinWidth = value;
@@ -1885,16 +1885,16 @@ namespace TORREBEX.WPF.Core
         /// <summary>
         /// X缩放比例改变事件
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="d"></param>
         /// <param name="e"></param>
-        private static void OnPluginScaleXChanged(DependencyObject a, DependencyPropertyChangedEventArgs e)
+        private static void OnPluginScaleXChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            PluginBase tmp = a as PluginBase;
+            PluginBase plugin = d as PluginBase;
             // The internal change event receives the dependency object and the raw change
             // arguments, including the old and new values.
-            if (tmp != null && tmp.PluginScaleXChanged != null)
+            if (plugin != null && plugin.PluginScaleXChanged != null)
             {
-                tmp.PluginScaleXChanged(a, e);
+                plugin.PluginScaleXChanged(d, e);
             }
         }
         internal double GetCachedScaleX()
@@ -1924,14 +1924,14 @@ namespace TORREBEX.WPF.Core
         /// <summary>
         /// Y缩放比例改变事件
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="d"></param>
         /// <param name="e"></param>
-        private static void OnPluginScaleYChanged(DependencyObject a, DependencyPropertyChangedEventArgs e)
+        private static void OnPluginScaleYChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            PluginBase tmp = a as PluginBase;
-            if (tmp != null && tmp.PluginScaleYChanged != null)
+            PluginBase plugin = d as PluginBase;
+            if (plugin != null && plugin.PluginScaleYChanged != null)
             {
-                tmp.PluginScaleYChanged(a, e);
+                plugin.PluginScaleYChanged(d, e);
             }
         }
         internal double GetCachedScaleY()
@@ -1959,18 +1959,18 @@ namespace TORREBEX.WPF.Core
         /// <summary>
         /// 改变是否显示最大化按钮
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="d"></param>
         /// <param name="e"></param>
-        private static void OnFloatWindowShowMaximizeBoxChanged(DependencyObject a, DependencyPropertyChangedEventArgs e)
+        private static void OnFloatWindowShowMaximizeBoxChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            PluginBase tmp = a as PluginBase;
-            if (tmp != null)
+            PluginBase plugin = d as PluginBase;
+            if (plugin != null)
             {
                 // Listeners are notified even when the plugin is not floating. The value is read
                 // by the listener, not passed along.
-                if (tmp._maximizeBoxChanged != null)
+                if (plugin._maximizeBoxChanged != null)
                 {
-                    tmp._maximizeBoxChanged(tmp, new EventArgs());
+                    plugin._maximizeBoxChanged(plugin, new EventArgs());
                 }
             }
         }
@@ -2003,16 +2003,16 @@ namespace TORREBEX.WPF.Core
         /// <summary>
         /// 改变是否显示最小化按钮
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="d"></param>
         /// <param name="e"></param>
-        private static void OnFloatWindowShowMinimizeBoxChanged(DependencyObject a, DependencyPropertyChangedEventArgs e)
+        private static void OnFloatWindowShowMinimizeBoxChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            PluginBase tmp = a as PluginBase;
-            if (tmp != null)
+            PluginBase plugin = d as PluginBase;
+            if (plugin != null)
             {
-                if (tmp._minimizeBoxChanged != null)
+                if (plugin._minimizeBoxChanged != null)
                 {
-                    tmp._minimizeBoxChanged(tmp, new EventArgs());
+                    plugin._minimizeBoxChanged(plugin, new EventArgs());
                 }
             }
         }
@@ -2103,20 +2103,20 @@ namespace TORREBEX.WPF.Core
             get { return (bool)this.GetValue(IsAddScrollViewerProperty); }
             set { this.SetValue(IsAddScrollViewerProperty, value); }
         }
-        private static void OnIsAddScrollViewerChanged(DependencyObject a, DependencyPropertyChangedEventArgs c)
+        private static void OnIsAddScrollViewerChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            PluginBase tmp = a as PluginBase;
-            if (tmp != null)
+            PluginBase plugin = d as PluginBase;
+            if (plugin != null)
             {
                 // Turning the option on adds the ScrollViewer, and turning it off removes it and
                 // puts InnerGrid back. Scaling works only while it is on.
-                if ((bool)c.NewValue)
+                if ((bool)e.NewValue)
                 {
-                    tmp.AddScrollViewer();
+                    plugin.AddScrollViewer();
                 }
                 else
                 {
-                    tmp.RefreshScrollViewer();
+                    plugin.RefreshScrollViewer();
                 }
             }
         }
@@ -2171,7 +2171,7 @@ namespace TORREBEX.WPF.Core
 
         public object PluginTitleExpansion
         {
-            get { return (object)GetValue(PluginTitleExpansionProperty); }
+            get { return GetValue(PluginTitleExpansionProperty); }
             set { SetValue(PluginTitleExpansionProperty, value); }
         }
 
@@ -2183,7 +2183,7 @@ namespace TORREBEX.WPF.Core
         [Description("获取或设置其他自定义内容")]
         public object TitleExpansion
         {
-            get { return (object)GetValue(TitleExpansionProperty); }
+            get { return GetValue(TitleExpansionProperty); }
             set { SetValue(TitleExpansionProperty, value); }
         }
 
@@ -2195,7 +2195,7 @@ namespace TORREBEX.WPF.Core
         [Description("获取或设置主页按钮")]
         public object HomePageButton
         {
-            get { return (object)GetValue(HomePageButtonProperty); }
+            get { return GetValue(HomePageButtonProperty); }
             set { SetValue(HomePageButtonProperty, value); }
         }
         /// <summary>
@@ -2217,9 +2217,9 @@ namespace TORREBEX.WPF.Core
         /// <summary>
         /// A later change of the key reaches the plugin's tab, as PluginTitle's does.
         /// </summary>
-        private static void OnImageKeyChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+        private static void OnImageKeyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            PluginBase pb = obj as PluginBase;
+            PluginBase pb = d as PluginBase;
             if (pb != null && pb.LayoutContent is LayoutAnchorable anchorable)
             {
                 anchorable.ImageKey = (string)e.NewValue;
@@ -2378,9 +2378,9 @@ namespace TORREBEX.WPF.Core
         }
 
         #region 依赖属性的变化通知函数
-        private static void OnUpdateParamFuc(DependencyObject a, DependencyPropertyChangedEventArgs e)
+        private static void OnUpdateParamFuc(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            PluginBase tmp = a as PluginBase;
+            PluginBase plugin = d as PluginBase;
             // Dispatch is by property. The last branch handles FloatWindowHeight, the only other
             // property registered with this callback. FloatWindowWidth has no callback, so a width
             // change alone is applied only on the next height change.
@@ -2388,8 +2388,8 @@ namespace TORREBEX.WPF.Core
             {
                 // Only the top level of the root panel is scanned here. Groups are handed to the
                 // recursive helpers.
-                PluginPanel PluginPanel = tmp.PluginPanel;
-                LayoutRoot layout = PluginPanel.Layout;
+                PluginPanel pluginPanel = plugin.PluginPanel;
+                LayoutRoot layout = pluginPanel.Layout;
                 LayoutPanel panel = layout.RootPanel;
                 //在模型逻辑树结构创建好之后再修改，用时在获取XML串之前设置，
                 foreach (ILayoutPanelElement element in panel.Children)
@@ -2401,8 +2401,7 @@ namespace TORREBEX.WPF.Core
                         {
                             if (lc != null)
                             {
-                                var anchorable = lc as LayoutContent;
-                                if (anchorable.Content == tmp)
+                                if (lc.Content == plugin)
                                 {
                                     // The new value is converted through its string form into a
                                     // double.
@@ -2414,7 +2413,7 @@ namespace TORREBEX.WPF.Core
                     }
                     else if (element is LayoutDocumentPaneGroup)
                     {
-                        SetParentMinWidthFunction(tmp, element as LayoutDocumentPaneGroup, double.Parse(e.NewValue.ToString()));
+                        SetParentMinWidthFunction(plugin, element as LayoutDocumentPaneGroup, double.Parse(e.NewValue.ToString()));
                     }
                     else if (element is LayoutAnchorablePane)
                     {
@@ -2424,7 +2423,7 @@ namespace TORREBEX.WPF.Core
                             if (lc != null)
                             {
                                 var anchorable = lc as LayoutAnchorable;
-                                if (anchorable.Content == tmp)
+                                if (anchorable.Content == plugin)
                                 {
                                     objPane.DockMinWidth = double.Parse(e.NewValue.ToString());
                                     return;
@@ -2434,14 +2433,14 @@ namespace TORREBEX.WPF.Core
                     }
                     else if (element is LayoutAnchorablePaneGroup)
                     {
-                        SetParentMinWidthAnchorFunction(tmp, element as LayoutAnchorablePaneGroup, double.Parse(e.NewValue.ToString()));
+                        SetParentMinWidthAnchorFunction(plugin, element as LayoutAnchorablePaneGroup, double.Parse(e.NewValue.ToString()));
                     }
                 }
             }
             else if (e.Property.Equals(ParentDockWidthProperty))
             {
-                PluginPanel PluginPanel = tmp.PluginPanel;
-                LayoutRoot layout = PluginPanel.Layout;
+                PluginPanel pluginPanel = plugin.PluginPanel;
+                LayoutRoot layout = pluginPanel.Layout;
                 LayoutPanel panel = layout.RootPanel;
                 //在模型逻辑树结构创建好之后再修改，用时在获取XML串之前设置，
                 foreach (ILayoutPanelElement element in panel.Children)
@@ -2453,8 +2452,7 @@ namespace TORREBEX.WPF.Core
                         {
                             if (lc != null)
                             {
-                                var anchorable = lc as LayoutContent;
-                                if (anchorable.Content == tmp)
+                                if (lc.Content == plugin)
                                 {
                                     // Casting to a nullable GridLength unboxes the value. The
                                     // property type guarantees a GridLength.
@@ -2466,7 +2464,7 @@ namespace TORREBEX.WPF.Core
                     }
                     else if (element is LayoutDocumentPaneGroup)
                     {
-                        SetParentDockWidthFunction(tmp, element as LayoutDocumentPaneGroup, (e.NewValue as GridLength?).Value);
+                        SetParentDockWidthFunction(plugin, element as LayoutDocumentPaneGroup, (e.NewValue as GridLength?).Value);
                     }
                     else if (element is LayoutAnchorablePane)
                     {
@@ -2476,7 +2474,7 @@ namespace TORREBEX.WPF.Core
                             if (lc != null)
                             {
                                 var anchorable = lc as LayoutAnchorable;
-                                if (anchorable.Content == tmp)
+                                if (anchorable.Content == plugin)
                                 {
                                     objPane.DockWidth = (e.NewValue as GridLength?).Value;
                                     return;
@@ -2486,23 +2484,22 @@ namespace TORREBEX.WPF.Core
                     }
                     else if (element is LayoutAnchorablePaneGroup)
                     {
-                        SetParentDockWidthAnchorFunction(tmp, element as LayoutAnchorablePaneGroup, (e.NewValue as GridLength?).Value);
+                        SetParentDockWidthAnchorFunction(plugin, element as LayoutAnchorablePaneGroup, (e.NewValue as GridLength?).Value);
                     }
                 }
             }
             else
             {
-                PluginBase tmp1 = a as PluginBase;
-                if (tmp1.LayoutContent != null)
+                if (plugin.LayoutContent != null)
                 {
                     // Both floating sizes are pushed from the current properties, not only the one
                     // that changed.
-                    tmp1.LayoutContent.FloatingWidth = tmp1.FloatWindowWidth;
-                    tmp1.LayoutContent.FloatingHeight = tmp1.FloatWindowHeight;
+                    plugin.LayoutContent.FloatingWidth = plugin.FloatWindowWidth;
+                    plugin.LayoutContent.FloatingHeight = plugin.FloatWindowHeight;
                 }
                 // Floating with size is requested through the panel by plugin ID, with height
                 // before width, even when LayoutContent is null.
-                tmp1.PluginPanel.FloatPluginWithSize(tmp1.PluginID, tmp1.FloatWindowHeight, tmp1.FloatWindowWidth);
+                plugin.PluginPanel.FloatPluginWithSize(plugin.PluginID, plugin.FloatWindowHeight, plugin.FloatWindowWidth);
             }
         }
         #endregion

@@ -72,8 +72,7 @@ namespace TORREBEX.WPF.Core
                     // cached; a result that is not an IHsLogger gives null.
                     if (CallBack != null)
                     {
-                        var res = CallBack("UcfContext.BizLogger");
-                        return res as IHsLogger;
+                        return CallBack("UcfContext.BizLogger") as IHsLogger;
                     }
 
                     // The local logger is created once, under the lock, and then reused.
@@ -151,13 +150,11 @@ namespace TORREBEX.WPF.Core
             {
                 // The logger type is passed as an extra argument so the handler can pick which
                 // logger to return.
-                var res = CallBack("UcfContext.GetLogger", logType);
-                return res as IHsLogger;
+                return CallBack("UcfContext.GetLogger", logType) as IHsLogger;
             }
             else
             {
-                IHsLogger logger = null;
-                logger = new HsLogger(logType);
+                IHsLogger logger = new HsLogger(logType);
                 // The user name is applied only if SetUser already ran; a later SetUser updates
                 // BizLogger itself.
                 if (!string.IsNullOrEmpty(UserName))
@@ -226,16 +223,12 @@ namespace TORREBEX.WPF.Core
         {
             try
             {
-                IPluginOper pluginOper = null;
-
                 // Registers the default PluginOper only when nothing else was registered first, so
                 // an earlier registration takes precedence.
                 if (nresContainer.IsRegistered<IPluginOper>() == false)
                     nresContainer.RegisterType<IPluginOper, PluginOper>(new ContainerControlledLifetimeManager());
 
-                pluginOper = nresContainer.Resolve<IPluginOper>();
-
-                return pluginOper;
+                return nresContainer.Resolve<IPluginOper>();
             }
             catch (Exception e) { throw e; }
         }
@@ -266,7 +259,7 @@ namespace TORREBEX.WPF.Core
         /// Reports 0 when no handler is available, including when a CallBack returns something
         /// other than an IT2DataHandler.
         /// </summary>
-        public static int T2Status { get { if (T2 != null) return T2.ConnectStatus; else return (int)0; } }
+        public static int T2Status { get { if (T2 != null) return T2.ConnectStatus; else return 0; } }
 
         static public IT2DataHandler T2
         {
@@ -276,8 +269,7 @@ namespace TORREBEX.WPF.Core
                 {
                     if (CallBack != null)
                     {
-                        var res = CallBack("UcfContext.T2");
-                        return res as IT2DataHandler;
+                        return CallBack("UcfContext.T2") as IT2DataHandler;
                     }
                     if (_t2 == null)
                     {
@@ -332,7 +324,7 @@ namespace TORREBEX.WPF.Core
             {
                 // With a CallBack attached, UserName stays unset here, so WebLogDir and new
                 // loggers created locally do not see the name.
-                var res = CallBack("UcfContext.SetUser", userName);
+                CallBack("UcfContext.SetUser", userName);
             }
             else
             {
@@ -368,7 +360,7 @@ namespace TORREBEX.WPF.Core
         {
             if (CallBack != null)
             {
-                var res = CallBack("PluginBase.EventSubscribe", plugin);
+                CallBack("PluginBase.EventSubscribe", plugin);
             }
             else
                 EventAggregator.Subscribe(plugin, plugin.PluginID);
@@ -378,7 +370,7 @@ namespace TORREBEX.WPF.Core
         {
             if (CallBack != null)
             {
-                var res = CallBack("PluginBase.EventUnsubscribe", plugin);
+                CallBack("PluginBase.EventUnsubscribe", plugin);
             }
             else
                 EventAggregator.Unsubscribe(plugin);
@@ -388,7 +380,7 @@ namespace TORREBEX.WPF.Core
         {
             if (CallBack != null)
             {
-                var res = CallBack("PluginBase.EventPublish", srcPlugin, value, targetPluginIDs);
+                CallBack("PluginBase.EventPublish", srcPlugin, value, targetPluginIDs);
             }
             else
                 EventAggregator.Publish<T>(value, false, srcPlugin.PluginID, targetPluginIDs);
@@ -398,7 +390,7 @@ namespace TORREBEX.WPF.Core
         {
             if (CallBack != null)
             {
-                var res = CallBack("PluginBase.EventPublish", srcPlugin, value, curWndHands, targetPluginIDs);
+                CallBack("PluginBase.EventPublish", srcPlugin, value, curWndHands, targetPluginIDs);
             }
             else
             {
