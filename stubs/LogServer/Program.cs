@@ -144,11 +144,11 @@ namespace LogServer
             Directory.CreateDirectory(dir);
             string file = Path.Combine(dir, Path.GetFileName(fileName));
             File.WriteAllBytes(file, latin1.GetBytes(content));
-            int us = fileName.IndexOf('_');
-            if (us > 0)
+            int underscore = fileName.IndexOf('_');
+            if (underscore > 0)
             {
                 lock (userStatus)
-                    userLog[fileName.Substring(0, us)] = int.Parse(id);
+                    userLog[fileName.Substring(0, underscore)] = int.Parse(id);
             }
             return Answer(0, string.Empty, new JObject { { "id", id }, { "file", Path.GetFullPath(file) } });
         }

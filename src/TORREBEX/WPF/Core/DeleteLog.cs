@@ -30,7 +30,7 @@ namespace TORREBEX.WPF.Core
                     {
                         continue;
                     }
-                    DeleteDirectory(LogDir, day);
+                    DeleteLogFiles(LogDir, day);
 
                 }
             }
@@ -45,7 +45,7 @@ namespace TORREBEX.WPF.Core
         /// </summary>
         /// <param name="LogFolder">目录文件路径</param>
         /// <param name="date">截止日期，早于该日期的日志文件将被删除</param>
-        private static void DeleteDirectory(string LogFolder, DateTime date)
+        private static void DeleteLogFiles(string LogFolder, DateTime date)
         {
             var target = new DirectoryInfo(LogFolder);
             FileInfo[] fileInfos = target.GetFiles();
@@ -73,11 +73,11 @@ namespace TORREBEX.WPF.Core
                 }
             }
             var direInfos = target.GetDirectories();
-            foreach (var li in direInfos)
+            foreach (var subDirectory in direInfos)
             {
                 // Recursion goes into every subfolder; an error listing any folder propagates up
                 // to LogFilesDelete and stops the remaining folders.
-                DeleteDirectory(li.FullName, date);
+                DeleteLogFiles(subDirectory.FullName, date);
             }
         }
     }

@@ -111,9 +111,8 @@ namespace TORREBEX.WPF.Core
                     request.Headers.Add("Authorization", strToken);
                 }
 
-                string tempstr = UcfContext.HttpFormParametersTemplate;
                 // The template takes the field name as {0} and the id as {1}.
-                string bodystr = String.Format(tempstr, UcfContext.RecognizeResultFieldName, id);
+                string bodystr = String.Format(UcfContext.HttpFormParametersTemplate, UcfContext.RecognizeResultFieldName, id);
                 byte[] postHeaderBytes = Encoding.UTF8.GetBytes(bodystr);
 
                 ms.Write(beginBoundary, 0, beginBoundary.Length);

@@ -23,8 +23,8 @@ namespace TORREBEX.WPF.Core
         /// </summary>
         static LogStartInfo startLogInfo = null;
         static LogMsg logMsg = null;
-        static DateTime strLogStrat;
-        static DateTime strLogEnd;
+        static DateTime logStart;
+        static DateTime logEnd;
         static string strTime = string.Empty;
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace TORREBEX.WPF.Core
                 mc2S.OnPublished += OnPublishedImpl;
 
                 // 订阅主题
-                ICCSubscirbeSvr(mc2S, info);
+                ICCSubscribeSvr(mc2S, info);
 
             }
             catch (T2FileUpdateException ex)
@@ -104,24 +104,24 @@ namespace TORREBEX.WPF.Core
             if (logMsg == null)
                 return;
 
-            strLogStrat = LogUtil.DateTimeJs2Csharp(logMsg.start_time);
-            strLogEnd = LogUtil.DateTimeJs2Csharp(logMsg.end_time);
+            logStart = LogUtil.DateTimeJs2Csharp(logMsg.start_time);
+            logEnd = LogUtil.DateTimeJs2Csharp(logMsg.end_time);
             string start = string.Empty;
             string end = string.Empty;
             // Same-day ranges show only hours and minutes in the window, and the file-name part is
             // "yyyyMMdd HHmm-yyyyMMdd HHmm" (no ':', which Windows file names refuse). Ranges that
             // span days use an underscore between date and time instead of a space.
-            if (LogUtil.IsSameDay(strLogStrat, strLogEnd))
+            if (LogUtil.IsSameDay(logStart, logEnd))
             {
-                start = strLogStrat.ToString("HH:mm");
-                end = strLogEnd.ToString("HH:mm");
-                strTime = strLogStrat.ToString("yyyyMMdd HHmm") + "-" + strLogEnd.ToString("yyyyMMdd HHmm");
+                start = logStart.ToString("HH:mm");
+                end = logEnd.ToString("HH:mm");
+                strTime = logStart.ToString("yyyyMMdd HHmm") + "-" + logEnd.ToString("yyyyMMdd HHmm");
             }
             else
             {
-                start = strLogStrat.ToString("yyyy-MM-dd HH:mm");
-                end = strLogEnd.ToString("yyyy-MM-dd HH:mm");
-                strTime = strLogStrat.ToString("yyyyMMdd_HHmm") + "-" + strLogEnd.ToString("yyyyMMdd_HHmm");
+                start = logStart.ToString("yyyy-MM-dd HH:mm");
+                end = logEnd.ToString("yyyy-MM-dd HH:mm");
+                strTime = logStart.ToString("yyyyMMdd_HHmm") + "-" + logEnd.ToString("yyyyMMdd_HHmm");
             }
 
             // The callback does not run on the UI thread, so the window is created through the
@@ -188,7 +188,7 @@ namespace TORREBEX.WPF.Core
                 // Only existing directories get a number. If the second of three listed
                 // directories is missing, the output subfolders are "1" and "2".
                 int v_log_idx = 0;
-                if (LogUtil.IsSameDay(strLogStrat, strLogEnd))
+                if (LogUtil.IsSameDay(logStart, logEnd))
                 {
                     foreach (string v_LogDir in startLogInfo.LogDirList)
                     {
@@ -201,7 +201,7 @@ namespace TORREBEX.WPF.Core
                         string rootdir = Path.Combine(v_logfiles_dir, v_log_idx.ToString());
 
                         // 获取时间戳后缀文件，打包
-                        LogUtil.CopyPartLogDir(v_LogDir, outdir, rootdir, strLogStrat, strLogEnd);
+                        LogUtil.CopyPartLogDir(v_LogDir, outdir, rootdir, logStart, logEnd);
                     }
 
                     // In the same-day case an absent output directory is the only sign that
@@ -229,7 +229,7 @@ namespace TORREBEX.WPF.Core
                         string v_temp_outfile_dir = Path.Combine(v_outfile_dir, v_log_idx.ToString());
 
                         // 获取时间戳后缀文件，打包
-                        LogUtil.CopyLogDir(v_LogDir, v_temp_outfile_dir, strLogStrat, strLogEnd, "");
+                        LogUtil.CopyLogDir(v_LogDir, v_temp_outfile_dir, logStart, logEnd, "");
 
                         // CopyLogDir copies the whole tree, so files in any subfolder count as collected.
                         if (Directory.Exists(v_temp_outfile_dir) && Directory.GetFiles(v_temp_outfile_dir, "*", SearchOption.AllDirectories).Count() > 0) v_bNoFile = false;
@@ -368,7 +368,7 @@ namespace TORREBEX.WPF.Core
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void ICCSubscirbeSvr(IMC2Subscriber a, LogStartInfo c)
+        private static void ICCSubscribeSvr(IMC2Subscriber subscriber, LogStartInfo info)
         {
             //订阅
             string topicName = ConstantDef.ICC_LogTopicFullName;
@@ -382,13 +382,13 @@ namespace TORREBEX.WPF.Core
                 paramsSub.TopicName = topicName;
 
                 paramsSub.SetFilter(ConstantDef.MC2onlyRCVZMQ, ConstantDef.MC2onlyRCVZMQ_value);
-                paramsSub.SetFilter(ConstantDef.MC2MsgDataFilter, c.UserID);
+                paramsSub.SetFilter(ConstantDef.MC2MsgDataFilter, info.UserID);
 
                 try
                 {
                     // A subscribe failure is logged, not thrown, so Start returns normally without
                     // a subscription.
-                    a.Subscribe(paramsSub, 3000);
+                    subscriber.Subscribe(paramsSub, 3000);
 
                     _err_msg = "ICC对象订阅主题（" + topicName + "）完成";
                     UcfContext.LogInfo(_err_msg, null);

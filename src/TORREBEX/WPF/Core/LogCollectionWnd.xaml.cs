@@ -24,10 +24,10 @@ namespace TORREBEX.WPF.Core
         /// </summary>
         public LogCollectionWnd(string startDt,string endDt):this()
         {
-            string sDt = "本次要收集用户操作日志的时间段是" + startDt + "到" + endDt+ "\n本次进行日志收集完全出于研究目的，不会侵犯到人的隐私和单位泄密，请您放心。";
+            string message = "本次要收集用户操作日志的时间段是" + startDt + "到" + endDt+ "\n本次进行日志收集完全出于研究目的，不会侵犯到人的隐私和单位泄密，请您放心。";
             // The dates are shown exactly as passed in, so the caller decides their format; null
             // shows as empty text.
-            this.TB.Text = sDt;
+            this.TB.Text = message;
         }
 
         private void BtnRefuse_Click(object sender, RoutedEventArgs e)

@@ -27,24 +27,24 @@ namespace TORREBEX.WPF.Core
         /// <summary>
         /// 判断该文件名中的日期在特定的范围内
         /// </summary>
-        /// <param name="str"></param>
+        /// <param name="fileName"></param>
         /// <param name="dtStart"></param>
         /// <param name="dtEnd"></param>
         /// <returns></returns>
-        private static bool IsMatchDate(string str, DateTime dtStart, DateTime dtEnd)
+        private static bool IsMatchDate(string fileName, DateTime dtStart, DateTime dtEnd)
         {
-            if (string.IsNullOrEmpty(str)) return false;
+            if (string.IsNullOrEmpty(fileName)) return false;
             string pattern = @"\d{4}-\d{1,2}-\d{1,2}";
-            string dt = Regex.Match(str, pattern).Value;
-            if (string.IsNullOrEmpty(dt)) return false;
+            string dateText = Regex.Match(fileName, pattern).Value;
+            if (string.IsNullOrEmpty(dateText)) return false;
             // "yyyy-M-d" reads a month or day of one or two digits, as the pattern above accepts
             // ("2015-1-12" and "2015-01-12"). A date that does not exist, such as "2015-13-45",
             // throws FormatException up to CopyLogDir, which logs it and rethrows.
-            DateTime dt1 = DateTime.ParseExact(dt, "yyyy-M-d", System.Globalization.CultureInfo.CurrentCulture);
+            DateTime fileDate = DateTime.ParseExact(dateText, "yyyy-M-d", System.Globalization.CultureInfo.CurrentCulture);
             // The file date is at midnight, so it is compared with dtStart's day: a file dated on
             // the start day belongs to the range. dtEnd's day is kept whenever dtEnd is at or
             // after midnight.
-            if (dt1 >= dtStart.Date && dt1 <= dtEnd) return true;
+            if (fileDate >= dtStart.Date && fileDate <= dtEnd) return true;
             else return false;
         }
 
@@ -133,15 +133,15 @@ namespace TORREBEX.WPF.Core
             // Files are picked by dtStart's date alone, so a window that crosses midnight only
             // reads the logs of the first day.
             GetAimFiles(srcPath, tmpPath, dtStart, ref dic);
-            foreach (string str in dic.Keys)
+            foreach (string key in dic.Keys)
             {
-                List<string> lstFileNames = dic[str];
+                List<string> lstFileNames = dic[key];
                 foreach (string srcFileName in lstFileNames)
                 {
                     // Each part is appended to aimPath under its key, so keys with several parts
                     // get one merged file. Running this twice into the same aimPath doubles the
                     // content, because the writer appends.
-                    InterceptLogFile(srcFileName, aimPath, str, dtStart, dtEnd);
+                    InterceptLogFile(srcFileName, aimPath, key, dtStart, dtEnd);
                 }
             }
         }
@@ -178,8 +178,7 @@ namespace TORREBEX.WPF.Core
             // The milliseconds count from 1970-01-01 UTC; the sum is turned into local time with
             // the offset that applies at the timestamp itself (daylight saving included).
             DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-            DateTime dt2 = dt.AddMilliseconds(jsTimeStamp).ToLocalTime();
-            return dt2;
+            return dt.AddMilliseconds(jsTimeStamp).ToLocalTime();
         }
 
         /// <summary>
@@ -196,15 +195,15 @@ namespace TORREBEX.WPF.Core
             // An empty directory ends this level only. Subfolders are walked depth-first and add
             // to the same dictionary.
             if (files == null || files.Count() == 0) return;
-            foreach (string str in files)
+            foreach (string entry in files)
             {
-                if (Directory.Exists(str))
+                if (Directory.Exists(entry))
                 {
-                    GetAimFiles(str, tmpPath, dt, ref dic);
+                    GetAimFiles(entry, tmpPath, dt, ref dic);
                 }
                 else
                 {
-                    FileInfo fileInfo = new FileInfo(str);
+                    FileInfo fileInfo = new FileInfo(entry);
                     if (IsAimDay(fileInfo.Name, dt))
                     {
                         string pattern = @"\d{4}-\d{1,2}-\d{1,2}";
@@ -222,10 +221,10 @@ namespace TORREBEX.WPF.Core
                         }
                         // Each copy is numbered by the files listed so far, so files with the same
                         // name from different subfolders do not overwrite each other.
-                        string destPath = System.IO.Path.Combine(tmpPath, dic.Values.Sum(l => l.Count) + "_" + System.IO.Path.GetFileName(str));
+                        string destPath = System.IO.Path.Combine(tmpPath, dic.Values.Sum(l => l.Count) + "_" + System.IO.Path.GetFileName(entry));
                         // Reading from a copy in tmpPath avoids an open error while the live log
                         // is still being written.
-                        File.Copy(str, destPath, true);
+                        File.Copy(entry, destPath, true);
                         if (!dic.ContainsKey(strKey))
                         {
                             List<string> lstFileNames = new List<string>();
@@ -455,11 +454,11 @@ namespace TORREBEX.WPF.Core
         /// <returns></returns>
         public int getLogLevel()
         {
-            string str = System.Configuration.ConfigurationManager.AppSettings["LogLevel"];
+            string level = System.Configuration.ConfigurationManager.AppSettings["LogLevel"];
             // -1 means LogLevel is not set. A value that is not a number throws FormatException,
             // and one outside the int range throws OverflowException.
-            if (string.IsNullOrEmpty(str)) return -1;
-            else return Convert.ToInt32(str);
+            if (string.IsNullOrEmpty(level)) return -1;
+            else return Convert.ToInt32(level);
         }
 
         /// <summary>
