@@ -36,7 +36,7 @@ namespace TORREBEX.WPF.Core.Dock.Layout
     /// <summary>
     /// A pane of anchorable tabs.
     /// </summary>
-    public class LayoutAnchorablePane : LayoutSettings.AnchorablePaneBase, ILayoutAnchorablePane
+    public class LayoutAnchorablePane : LayoutPane<LayoutAnchorable>, ILayoutAnchorablePane
     {
         private LayoutAnchorablePaneControl paneControl;
 
