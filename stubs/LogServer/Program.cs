@@ -128,14 +128,14 @@ namespace LogServer
                 int idx = part.IndexOf("\r\n\r\n");
                 string headers = part.Substring(0, idx);
                 string value = part.Substring(idx + 4);
-                int f = headers.IndexOf("filename=\"");
-                if (f < 0)
+                int nameStart = headers.IndexOf("filename=\"");
+                if (nameStart < 0)
                 {
                     id = id ?? value.Trim();
                     continue;
                 }
-                f += 10;
-                fileName = Encoding.UTF8.GetString(latin1.GetBytes(headers.Substring(f, headers.IndexOf('"', f) - f)));
+                nameStart += 10;
+                fileName = Encoding.UTF8.GetString(latin1.GetBytes(headers.Substring(nameStart, headers.IndexOf('"', nameStart) - nameStart)));
                 content = value;
             }
             if (id == null || fileName == null)

@@ -25,12 +25,12 @@ namespace TORREBEX.WPF.Core
                     request.Headers.Add("Authorization", strToken);
                 }
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                Stream s = response.GetResponseStream();
-                using (StreamReader sr = new StreamReader(s, Encoding.UTF8))
+                Stream responseStream = response.GetResponseStream();
+                using (StreamReader sr = new StreamReader(responseStream, Encoding.UTF8))
                 {
                     string content = sr.ReadToEnd();
                     sr.Close();
-                    s.Close();
+                    responseStream.Close();
                     return content;
                 }
             }

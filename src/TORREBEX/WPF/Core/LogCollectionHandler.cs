@@ -443,8 +443,7 @@ namespace TORREBEX.WPF.Core
                 // within the URL.
                 string httpurl = ConstantDef.UploadReqUrlHead + address + ConstantDef.QueryStatus_ReqPath + userID;
                 string httpReply = HttpRequestUtil.HttpGet(httpurl, token);
-                QueryStatusInfo queryInfo = JsonConvert.DeserializeObject<QueryStatusInfo>(httpReply);
-                return queryInfo;
+                return JsonConvert.DeserializeObject<QueryStatusInfo>(httpReply);
             }
             catch (Exception ex)
             {

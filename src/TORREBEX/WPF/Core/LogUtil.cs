@@ -177,8 +177,8 @@ namespace TORREBEX.WPF.Core
         {
             // The milliseconds count from 1970-01-01 UTC; the sum is turned into local time with
             // the offset that applies at the timestamp itself (daylight saving included).
-            DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-            return dt.AddMilliseconds(jsTimeStamp).ToLocalTime();
+            DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            return epoch.AddMilliseconds(jsTimeStamp).ToLocalTime();
         }
 
         /// <summary>
