@@ -202,9 +202,9 @@ namespace TORREBEX.WPF.Core
             // A line break goes between the prefix and the exception text only when the prefix is
             // not empty.
             str += (!string.IsNullOrEmpty(str) ? "\r\n" : "") + e.Message + string.Format("\r\n线程ID：{0}\r\n", Resources.StringResources.ResourceText33()) + e.StackTrace;
-            Exception ie = e.InnerException;
-            if (ie != null)
-                str = GetMsg(ie, str);
+            Exception inner = e.InnerException;
+            if (inner != null)
+                str = GetMsg(inner, str);
 			return str;
 		}
 	}

@@ -238,11 +238,11 @@ namespace TORREBEX.WPF.Core
         /// <summary>
         /// ScrollViewer是否已处理过加载
         /// </summary>
-        private bool _isInnerDispatchScrollViewer = false;
+        private bool _isScrollViewerLoadHandled = false;
         /// <summary>
         /// 插件切入后是否跳过下一次ScrollViewer加载处理
         /// </summary>
-        private bool _isInnerDispatchPluginBase = false;
+        private bool _skipNextScrollViewerLoad = false;
         /// <summary>
         /// 修改缩放比例时原始大小《ScrollViewer》
         /// </summary>
@@ -303,7 +303,7 @@ namespace TORREBEX.WPF.Core
         /// <summary>
         /// 插件加载完成事件处理
         /// </summary>
-        private void controlBase_Loaded(object sender, RoutedEventArgs e)
+        private void PluginBase_Loaded(object sender, RoutedEventArgs e)
         {
             // In the designer the lifecycle events are not raised, so plugin code is not run at
             // design time.
@@ -647,7 +647,7 @@ namespace TORREBEX.WPF.Core
             // The flag is set before the Actived event is raised. Reactivating a tab reloads the
             // ScrollViewer, and the next scViewer Loaded is skipped once, so the scale already
             // applied is not recomputed from the reloaded sizes.
-            _isInnerDispatchPluginBase = true;
+            _skipNextScrollViewerLoad = true;
             OnPluginActived(new RoutedEventArgs(PluginActivedEvent, this));
         }
         /// <summary>
@@ -1369,8 +1369,7 @@ namespace TORREBEX.WPF.Core
 
             // PluginScaled is registered with Direct routing, so only handlers on this element
             // receive it and it does not bubble.
-            PluginScaleEventArgs eventArgs = new PluginScaleEventArgs(PluginScaledEvent, this, x, y, canAnimation);
-            OnPluginScaled(eventArgs);
+            OnPluginScaled(new PluginScaleEventArgs(PluginScaledEvent, this, x, y, canAnimation));
         }
         /// <summary>
         /// 面板加载完成的时候
@@ -1382,13 +1381,13 @@ namespace TORREBEX.WPF.Core
             // The first Loaded always measures. A later Loaded is skipped only when it follows an
             // activation and the flag is consumed here. Any other Loaded re-measures orgSize and
             // reapplies the panel scale.
-            if (_isInnerDispatchScrollViewer && _isInnerDispatchPluginBase)
+            if (_isScrollViewerLoadHandled && _skipNextScrollViewerLoad)
             {
-                _isInnerDispatchPluginBase = false;
+                _skipNextScrollViewerLoad = false;
             }
             else
             {
-                _isInnerDispatchScrollViewer = true;
+                _isScrollViewerLoadHandled = true;
                 scViewerXLoader();
             }
         }
@@ -1459,8 +1458,7 @@ namespace TORREBEX.WPF.Core
                     contentPresenter.VerticalAlignment = System.Windows.VerticalAlignment.Stretch;
             }
 
-            PluginScaleEventArgs eventArgs = new PluginScaleEventArgs(PluginScaledEvent, this, this.PluginPanel.PluginScaleX, this.PluginPanel.PluginScaleY, false);
-            OnPluginScaled(eventArgs);
+            OnPluginScaled(new PluginScaleEventArgs(PluginScaledEvent, this, this.PluginPanel.PluginScaleX, this.PluginPanel.PluginScaleY, false));
         }
         private void DoAnimation(double to, Orientation ori, ScaleTransform st)
         {
@@ -1475,7 +1473,7 @@ namespace TORREBEX.WPF.Core
             // With FillBehavior.Stop the property falls back to its base value when the animation
             // ends. The Completed handler writes the target as the base value, so the final scale
             // sticks.
-            doubleAnimation.Completed += (sd, e) =>
+            doubleAnimation.Completed += (sender, e) =>
                 {
                     if (ori == System.Windows.Controls.Orientation.Horizontal)
                         st.ScaleX = to;
@@ -2373,8 +2371,8 @@ namespace TORREBEX.WPF.Core
             // before that value is set keep a null PluginPanel.
             this.PluginPanel = PluginOper.PluginPanel;
             // Removing before adding keeps the handler to a single subscription.
-            this.Loaded -= new RoutedEventHandler(controlBase_Loaded);
-            this.Loaded += new RoutedEventHandler(controlBase_Loaded);
+            this.Loaded -= new RoutedEventHandler(PluginBase_Loaded);
+            this.Loaded += new RoutedEventHandler(PluginBase_Loaded);
         }
 
         #region 依赖属性的变化通知函数
@@ -2388,11 +2386,8 @@ namespace TORREBEX.WPF.Core
             {
                 // Only the top level of the root panel is scanned here. Groups are handed to the
                 // recursive helpers.
-                PluginPanel pluginPanel = plugin.PluginPanel;
-                LayoutRoot layout = pluginPanel.Layout;
-                LayoutPanel panel = layout.RootPanel;
                 //在模型逻辑树结构创建好之后再修改，用时在获取XML串之前设置，
-                foreach (ILayoutPanelElement element in panel.Children)
+                foreach (ILayoutPanelElement element in plugin.PluginPanel.Layout.RootPanel.Children)
                 {
                     if (element is LayoutDocumentPane)
                     {
@@ -2422,8 +2417,7 @@ namespace TORREBEX.WPF.Core
                         {
                             if (lc != null)
                             {
-                                var anchorable = lc as LayoutAnchorable;
-                                if (anchorable.Content == plugin)
+                                if (lc.Content == plugin)
                                 {
                                     objPane.DockMinWidth = double.Parse(e.NewValue.ToString());
                                     return;
@@ -2439,11 +2433,8 @@ namespace TORREBEX.WPF.Core
             }
             else if (e.Property.Equals(ParentDockWidthProperty))
             {
-                PluginPanel pluginPanel = plugin.PluginPanel;
-                LayoutRoot layout = pluginPanel.Layout;
-                LayoutPanel panel = layout.RootPanel;
                 //在模型逻辑树结构创建好之后再修改，用时在获取XML串之前设置，
-                foreach (ILayoutPanelElement element in panel.Children)
+                foreach (ILayoutPanelElement element in plugin.PluginPanel.Layout.RootPanel.Children)
                 {
                     if (element is LayoutDocumentPane)
                     {
@@ -2473,8 +2464,7 @@ namespace TORREBEX.WPF.Core
                         {
                             if (lc != null)
                             {
-                                var anchorable = lc as LayoutAnchorable;
-                                if (anchorable.Content == plugin)
+                                if (lc.Content == plugin)
                                 {
                                     objPane.DockWidth = (e.NewValue as GridLength?).Value;
                                     return;

@@ -394,7 +394,7 @@ namespace TORREBEX.WPF.Core
             }
             else
             {
-                IEnumerable<string> targetStr = null;
+                IEnumerable<string> targetIDs = null;
                 // When curWndHands is set, targets are the plugin IDs of the source plugin's float
                 // window together with the explicit IDs. If the window list is null and no
                 // explicit IDs are given, nothing is published.
@@ -404,18 +404,18 @@ namespace TORREBEX.WPF.Core
                     if (curWndPluginIDList == null)
                     {
                         if (targetPluginIDs != null && targetPluginIDs.Count() > 0)
-                            targetStr = targetPluginIDs;
+                            targetIDs = targetPluginIDs;
                         else
                             return;
                     }
                     else
-                        targetStr = curWndPluginIDList.Union(targetPluginIDs);
+                        targetIDs = curWndPluginIDList.Union(targetPluginIDs);
                 }
                 else
-                    targetStr = targetPluginIDs;
+                    targetIDs = targetPluginIDs;
 
                 // Target IDs may be null here when none were passed.
-                EventAggregator.Publish<T>(value, false, srcPlugin.PluginID, targetStr?.ToArray());
+                EventAggregator.Publish<T>(value, false, srcPlugin.PluginID, targetIDs?.ToArray());
             }
         }
 
