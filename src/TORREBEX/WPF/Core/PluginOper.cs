@@ -511,13 +511,13 @@ namespace TORREBEX.WPF.Core
                 {
                     PluginBase p = sd as PluginBase;
                     string pluginid = p.PluginID;
-                    WeakEntry data = null;
+                    WeakEntry removedEntry = null;
                     if (this.plugins.ContainsKey(pluginid))
                     {
                         // The entry is removed and its weak target is cleared, so any enumeration
                         // still holding the entry sees it as dead.
-                        this.plugins.TryRemove(pluginid, out data);
-                        data.GetEntryTarget().Target = null;
+                        this.plugins.TryRemove(pluginid, out removedEntry);
+                        removedEntry.GetEntryTarget().Target = null;
                     }
 
                     // Event subscriptions are dropped when the plugin closes so that the
@@ -664,11 +664,11 @@ namespace TORREBEX.WPF.Core
                 {
                     PluginBase p = sd as PluginBase;
                     string pluginid = p.PluginID;
-                    WeakEntry data = null;
+                    WeakEntry removedEntry = null;
                     if (this.plugins.ContainsKey(pluginid))
                     {
-                        this.plugins.TryRemove(pluginid, out data);
-                        data.GetEntryTarget().Target = null;
+                        this.plugins.TryRemove(pluginid, out removedEntry);
+                        removedEntry.GetEntryTarget().Target = null;
                     }
 
                     UcfContext.EventUnsubscribe(p);
@@ -1316,11 +1316,11 @@ namespace TORREBEX.WPF.Core
         {
             PluginBase p = sender as PluginBase;
             string pluginid = p.PluginID;
-            WeakEntry data = null;
+            WeakEntry removedEntry = null;
             if (this.plugins.ContainsKey(pluginid))
             {
-                this.plugins.TryRemove(pluginid, out data);
-                data.GetEntryTarget().Target = null;
+                this.plugins.TryRemove(pluginid, out removedEntry);
+                removedEntry.GetEntryTarget().Target = null;
             }
 
             UcfContext.EventUnsubscribe(p);
@@ -1757,27 +1757,25 @@ namespace TORREBEX.WPF.Core
                     }
                     else if (item is Dock.Layout.LayoutAnchorSide)
                     {
-                        LayoutAnchorSide lp = item as LayoutAnchorSide;
-                        foreach (var child in lp.Children)
+                        LayoutAnchorSide anchorSide = item as LayoutAnchorSide;
+                        foreach (var anchorGroup in anchorSide.Children)
                         {
-                            LayoutAnchorGroup anchorGroup = child as LayoutAnchorGroup;
                             foreach (var anchorable in anchorGroup.Children)
                             {
                                 if (anchorable != null)
                                 {
-                                    LayoutAnchorable anchor = anchorable as LayoutAnchorable;
-                                    if (anchor.Content != null && anchor.Content is Grid)
+                                    if (anchorable.Content != null && anchorable.Content is Grid)
                                     {
-                                        Grid grid = anchor.Content as Grid;
+                                        Grid grid = anchorable.Content as Grid;
                                         var gridChildren = grid.Children;
                                         if (gridChildren != null && gridChildren[0] is PluginBase)
                                         {
                                             result.Add(gridChildren[0] as PluginBase);
                                         }
                                     }
-                                    else if (anchor.Content != null && anchor.Content is PluginBase)
+                                    else if (anchorable.Content != null && anchorable.Content is PluginBase)
                                     {
-                                        result.Add(anchor.Content as PluginBase);
+                                        result.Add(anchorable.Content as PluginBase);
                                     }
                                 }
                             }
@@ -1856,10 +1854,9 @@ namespace TORREBEX.WPF.Core
                 }
                 else if (item is Dock.Layout.LayoutAnchorSide)
                 {
-                    LayoutAnchorSide lp = item as LayoutAnchorSide;
-                    foreach (var child in lp.Children)
+                    LayoutAnchorSide anchorSide = item as LayoutAnchorSide;
+                    foreach (var anchorGroup in anchorSide.Children)
                     {
-                        LayoutAnchorGroup anchorGroup = child as LayoutAnchorGroup;
                         result = result.Concat(CollectTabPanelRects(anchorGroup)).ToList();
                     }
                 }
@@ -2474,19 +2471,19 @@ namespace TORREBEX.WPF.Core
             }
             else if (container is LayoutDocumentPane)
             {
-                LayoutDocumentPane lap = container as LayoutDocumentPane;
-                if (lap.Children.Count <= 1) return; //只有一个children时没必要做排列，提高性能
+                LayoutDocumentPane pane = container as LayoutDocumentPane;
+                if (pane.Children.Count <= 1) return; //只有一个children时没必要做排列，提高性能
 
                 List<LayoutContent> entries = new List<LayoutContent>();
-                List<LayoutContent> childrenList = lap.Children.ToList();
+                List<LayoutContent> childrenList = pane.Children.ToList();
                 for (int i = childrenList.Count - 1; i >= 0; i--)
                 {
                     if (i == 0) continue;
                     // In a document pane only anchorables are moved. LayoutDocument children stay
                     // in place.
-                    if (lap.Children[i] is LayoutAnchorable)
+                    if (pane.Children[i] is LayoutAnchorable)
                     {
-                        LayoutContent processedContent = lap.Children[i] as LayoutAnchorable;
+                        LayoutContent processedContent = pane.Children[i] as LayoutAnchorable;
                         ILayoutPane lp = processedContent.Parent as ILayoutPane;
                         var previousContainerIndex = lp.Children.ToList().IndexOf(processedContent);
 
@@ -2503,7 +2500,7 @@ namespace TORREBEX.WPF.Core
                 }
                 foreach (var item in entries)
                 {
-                    SplitPane(lap, item as LayoutAnchorable, orientation);
+                    SplitPane(pane, item as LayoutAnchorable, orientation);
                 }
             }
         }
@@ -2538,11 +2535,11 @@ namespace TORREBEX.WPF.Core
                             }
                             else
                             {
-                                var parentRoot = parent.Root.Manager;
+                                var manager = parent.Root.Manager;
                                 // When mixed orientation is not allowed, the existing group is
                                 // forced to the requested orientation and the new pane is inserted
                                 // right after the old one.
-                                if (!parentRoot.AllowMixedOrientation || parent.Orientation == System.Windows.Controls.Orientation.Horizontal)
+                                if (!manager.AllowMixedOrientation || parent.Orientation == System.Windows.Controls.Orientation.Horizontal)
                                 {
                                     parent.Orientation = System.Windows.Controls.Orientation.Horizontal;
                                     var lastIndex = parent.IndexOfChild(lastPane);
@@ -2575,8 +2572,8 @@ namespace TORREBEX.WPF.Core
                             }
                             else
                             {
-                                var parentRoot = parent.Root.Manager;
-                                if (!parentRoot.AllowMixedOrientation || parent.Orientation == System.Windows.Controls.Orientation.Vertical)
+                                var manager = parent.Root.Manager;
+                                if (!manager.AllowMixedOrientation || parent.Orientation == System.Windows.Controls.Orientation.Vertical)
                                 {
                                     parent.Orientation = System.Windows.Controls.Orientation.Vertical;
                                     var lastIndex = parent.IndexOfChild(lastPane);
@@ -2622,8 +2619,8 @@ namespace TORREBEX.WPF.Core
                             }
                             else
                             {
-                                var parentRoot = parent.Root.Manager;
-                                if (!parentRoot.AllowMixedOrientation || parent.Orientation == System.Windows.Controls.Orientation.Horizontal)
+                                var manager = parent.Root.Manager;
+                                if (!manager.AllowMixedOrientation || parent.Orientation == System.Windows.Controls.Orientation.Horizontal)
                                 {
                                     parent.Orientation = System.Windows.Controls.Orientation.Horizontal;
                                     var lastIndex = parent.IndexOfChild(lastPane);
@@ -2665,8 +2662,8 @@ namespace TORREBEX.WPF.Core
                             }
                             else
                             {
-                                var parentRoot = parent.Root.Manager;
-                                if (!parentRoot.AllowMixedOrientation || parent.Orientation == System.Windows.Controls.Orientation.Vertical)
+                                var manager = parent.Root.Manager;
+                                if (!manager.AllowMixedOrientation || parent.Orientation == System.Windows.Controls.Orientation.Vertical)
                                 {
                                     parent.Orientation = System.Windows.Controls.Orientation.Vertical;
                                     var lastIndex = parent.IndexOfChild(lastPane);
@@ -2756,9 +2753,9 @@ namespace TORREBEX.WPF.Core
 
             if (element is LayoutDocumentPaneGroup)
             {
-                LayoutDocumentPaneGroup lap = element as LayoutDocumentPaneGroup;
-                List<ILayoutDocumentPane> lists = lap.Children.ToList();
-                foreach (var item in lists)
+                LayoutDocumentPaneGroup group = element as LayoutDocumentPaneGroup;
+                List<ILayoutDocumentPane> panes = group.Children.ToList();
+                foreach (var item in panes)
                 {
                     // Empty document panes other than the main one are removed first. The main
                     // pane is kept because later splits start from it.
@@ -2766,42 +2763,41 @@ namespace TORREBEX.WPF.Core
                     {
                         var isMainPane = item.Equals(pluginPanel.GetMainDocumentPane());
                         if (isMainPane) continue;
-                        lap.RemoveChild(item);
+                        group.RemoveChild(item);
                     }
                 }
-                foreach (var item in lists)
+                foreach (var item in panes)
                 {
                     ArrangeElement(orientation, item, ids);
                 }
             }
             if (element is Dock.Layout.LayoutDocumentPane)
             {
-                LayoutDocumentPane lap = element as LayoutDocumentPane;
-                var isMainPane = lap.Equals(pluginPanel.GetMainDocumentPane());
+                LayoutDocumentPane pane = element as LayoutDocumentPane;
+                var isMainPane = pane.Equals(pluginPanel.GetMainDocumentPane());
                 // Index 0 is held back only in the main pane. Non-main panes move all of their
                 // matching anchorables.
-                if (isMainPane && lap.Children.Count <= 1) return; //只有一个children时没必要做排列，提高性能
+                if (isMainPane && pane.Children.Count <= 1) return; //只有一个children时没必要做排列，提高性能
 
                 List<LayoutContent> entries = new List<LayoutContent>();
-                List<LayoutContent> childrenList = lap.Children.ToList();
+                List<LayoutContent> childrenList = pane.Children.ToList();
                 for (int i = childrenList.Count - 1; i >= 0; i--)
                 {
                     if (isMainPane && i == 0) continue;
-                    if (lap.Children[i] is LayoutAnchorable)
+                    if (pane.Children[i] is LayoutAnchorable)
                     {
-                        LayoutAnchorable lb = lap.Children[i] as LayoutAnchorable;
+                        LayoutAnchorable anchorable = pane.Children[i] as LayoutAnchorable;
                         // A non-empty ID list restricts which anchorables move. A null or empty
                         // list moves all of them.
-                        if (ids != null && ids.Count() > 0 && !ids.Contains(lb.ContentId)) continue;
+                        if (ids != null && ids.Count() > 0 && !ids.Contains(anchorable.ContentId)) continue;
 
-                        LayoutContent anchor = lb;
-                        ILayoutPane lp = anchor.Parent as ILayoutPane;
-                        var previousContainerIndex = lp.Children.ToList().IndexOf(anchor);
+                        ILayoutPane lp = anchorable.Parent as ILayoutPane;
+                        var previousContainerIndex = lp.Children.ToList().IndexOf(anchorable);
 
-                        if (anchor.FindParent<LayoutFloatingWindow>() == null)
+                        if (anchorable.FindParent<LayoutFloatingWindow>() == null)
                         {
-                            ((LayoutContentState)anchor).PreviousContainer = lp;
-                            anchor.PreviousContainerIndex = previousContainerIndex;
+                            ((LayoutContentState)anchorable).PreviousContainer = lp;
+                            anchorable.PreviousContainerIndex = previousContainerIndex;
                         }
 
                         lp.RemoveChildAt(previousContainerIndex);
@@ -2969,8 +2965,7 @@ namespace TORREBEX.WPF.Core
         /// <param name="pluginId">插件id</param>
         internal static bool IsPluginInGroup(string pluginId)
         {
-            var group = pluginGroups.Where(p => p.Value.Contains(pluginId));
-            return group.Count() > 0;
+            return pluginGroups.Where(p => p.Value.Contains(pluginId)).Count() > 0;
         }
 
         /// <summary>
@@ -2983,8 +2978,7 @@ namespace TORREBEX.WPF.Core
         {
             // A group counts only if it contains both IDs. A source ID equal to the target ID just
             // needs one group containing it.
-            var group = pluginGroups.Where(p =>p.Value.Contains(sourcePluginId) && p.Value.Contains(targetPluginId) );
-            return group.Count() > 0;
+            return pluginGroups.Where(p =>p.Value.Contains(sourcePluginId) && p.Value.Contains(targetPluginId) ).Count() > 0;
         }
         #endregion
         #region 窗体拉伸与伸缩

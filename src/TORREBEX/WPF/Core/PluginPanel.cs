@@ -436,11 +436,11 @@ namespace TORREBEX.WPF.Core
 
             var parentGroupPanel = m_layoutDocumentPane.Parent as ILayoutGroup;
             var orientablePanel = m_layoutDocumentPane.Parent as ILayoutOrientableGroup;
-            var parentContent = content.Parent as LayoutDocumentPane;
+            var contentPane = content.Parent as LayoutDocumentPane;
 
             // Splitting only applies to content that currently sits in the main document pane.
             // Content in any other pane is left where it is.
-            if (!(m_layoutDocumentPane.Equals(parentContent))) return;
+            if (!(m_layoutDocumentPane.Equals(contentPane))) return;
 
             //如果主布局文档窗格从属于DocumentPaneGroup，则内容窗格移动后PluginPanel布局会产生问题
 
