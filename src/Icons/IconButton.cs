@@ -182,19 +182,19 @@ namespace Icons
         /// <summary>
         /// 加载Icon
         /// </summary>
-        /// <param name="ResourceKey">资源key</param>
+        /// <param name="resourceKey">资源key</param>
         /// <param name="brush">画笔</param>
         /// <returns>Icon内容</returns>
-        private Visual LoadIcon(string ResourceKey, Brush brush)
+        private Visual LoadIcon(string resourceKey, Brush brush)
         {
             //获取icon资源
             object iconRes = null;
             // All looks only in the application's resources. Local uses TryFindResource, which walks
             // up the element tree and returns null if the key is not found.
             if (ResourceLocation == ResourceScope.All)
-                iconRes = System.Windows.Application.Current.Resources[ResourceKey];
+                iconRes = System.Windows.Application.Current.Resources[resourceKey];
             else
-                iconRes = TryFindResource(ResourceKey);
+                iconRes = TryFindResource(resourceKey);
 
             //资源错误，未找到
             if (iconRes == null)
