@@ -81,8 +81,7 @@ namespace DockSplitLineTabs
             // Containers that are not yet generated are skipped until they load.
             for (int i = 0; i < tabControl.Items.Count; i++)
             {
-                var container = tabControl.ItemContainerGenerator.ContainerFromIndex(i);
-                if (container is SplitLineDocumentTabItem tabItem)
+                if (tabControl.ItemContainerGenerator.ContainerFromIndex(i) is SplitLineDocumentTabItem tabItem)
                 {
 
                     if (i == 0)

@@ -131,8 +131,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
                 //强制菜单绘制的宽高度一致
                 double radius = CornerRadius.TopLeft;
                 if (CornerRadius.TopLeft > 2) radius = CornerRadius.TopLeft;
-                RectangleGeometry clip = new RectangleGeometry(new Rect(0, 0, itemsPresenter.ActualWidth, itemsPresenter.ActualHeight), radius, radius);
-                itemsPresenter.Clip = clip;
+                itemsPresenter.Clip = new RectangleGeometry(new Rect(0, 0, itemsPresenter.ActualWidth, itemsPresenter.ActualHeight), radius, radius);
             }
         }
 

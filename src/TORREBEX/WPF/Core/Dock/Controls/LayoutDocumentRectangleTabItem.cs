@@ -31,10 +31,9 @@ namespace TORREBEX.WPF.Core.Dock.Controls
 
         void OnRectMouseUp(ExCommandParameter parameter)
         {
-            MouseButtonEventArgs eventArgs = parameter.EventArgs as MouseButtonEventArgs;
             // Passes the mouse-up on as a left-button-up on this tab. A non-mouse-button event
             // arrives as null.
-            this.OnMouseLeftButtonUp(eventArgs);
+            this.OnMouseLeftButtonUp(parameter.EventArgs as MouseButtonEventArgs);
         }
     }
 }

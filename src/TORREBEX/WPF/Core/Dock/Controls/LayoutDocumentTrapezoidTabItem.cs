@@ -29,8 +29,7 @@ namespace TORREBEX.WPF.Core.Dock.Controls
     {
       // The model is activated before the button-up handling runs.
       Model.IsActive = true;
-      System.Windows.Input.MouseButtonEventArgs eventArgs = parameter.EventArgs as System.Windows.Input.MouseButtonEventArgs;
-      this.OnMouseLeftButtonUp(eventArgs);
+      this.OnMouseLeftButtonUp(parameter.EventArgs as System.Windows.Input.MouseButtonEventArgs);
     }
   }
 }
